@@ -1,0 +1,4 @@
+namespace DorvoRix.Wizard.NewDataSet
+{
+    public delegate void ButtonsControlHandler(bool backEnable, bool nextEnable, bool cancelEnable);
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace RSSQLAgent
+{
+    class ShadowCopyID
+    {
+        public string DriveID;
+        public Guid SnapshotID;
+    }
+}

@@ -1,0 +1,6 @@
+namespace RSWinUtil
+{
+    public class FileTime
+    {
+    }
+}

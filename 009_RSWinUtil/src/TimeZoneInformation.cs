@@ -1,0 +1,12 @@
+using System;
+
+namespace RSWinUtil
+{
+    [Serializable]
+    public class TimeZoneInformation
+    {
+
+    }
+
+
+}
