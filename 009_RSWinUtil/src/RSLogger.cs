@@ -6,7 +6,9 @@ namespace RSWinUtil
         Error,
         Warning,
         Info,
-        Verbose
+        Verbose,
+        Fatal,
+        warn
     }
 
     public class RSLogger
@@ -30,12 +32,14 @@ namespace RSWinUtil
             switch (sev)
             {
                 case LogSeverity.Critical:
+                case LogSeverity.Fatal:
                     logger.Error(msg);
                     break;
                 case LogSeverity.Error:
                     logger.Error(msg);
                     break;
                 case LogSeverity.Warning:
+                case LogSeverity.warn:
                     logger.Warn(msg);
                     break;
                 case LogSeverity.Verbose:
