@@ -2,7 +2,7 @@ using System;
 using System.Text;
 
 namespace TaldeDor {
-    public class RSMessage {
+    public partial class RSMessage {
         public const int HEADLER_LENGTH = 16;
 
         public const int MESSAGE_BODY_MAX_LENGTH = 2147483647;
