@@ -766,6 +766,7 @@ namespace TaldeDor
                 p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
                 p.WaitForExit(1800000);
+                p.WaitForExit();
 
                 bool loadwriter = false;
                 bool loadwriterid = false;
