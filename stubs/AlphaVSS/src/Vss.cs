@@ -9,7 +9,8 @@
 //     </writer>
 //   </vss>
 // A snapshot is a copy of the volume's folder made at DoSnapshotSet, kept in <snapshots>/<set id>/<snapshot id>;
-// its SnapshotDeviceObject is that folder.
+// its SnapshotDeviceObject is that folder. A running test writer (stubs/vsswrt) registers its TestWriter
+// configuration as <snapshots>/writers/<process id>.xml and is listed while that process lives.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -176,9 +177,30 @@ namespace Alphaleonis.Win32.Vss
         public IVssAsync BackupComplete() { return new Done(); }
         public void AbortBackup() { }
 
+        public const string TestWriterId = "5affb034-969f-4919-8875-88f830d0ef89";
+
+        public string Snapshots { get { return snapshots; } }
+
+        /// <summary>The TestWriter configurations of the test writers that are running, as writer elements.</summary>
+        private IEnumerable<XElement> TestWriters()
+        {
+            string dir = Path.Combine(snapshots, "writers");
+            if (!Directory.Exists(dir)) yield break;
+            foreach (string file in Directory.GetFiles(dir, "*.xml"))
+            {
+                try { System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileNameWithoutExtension(file))); }
+                catch (ArgumentException) { continue; }
+                yield return new XElement("writer", new XAttribute("name", "TestVssWriter"), new XAttribute("id", TestWriterId), new XAttribute("instance", Guid.NewGuid()),
+                    XElement.Load(file).Elements("Component").Select(c => new XElement("component", new XAttribute("logicalPath", ""),
+                        new XAttribute("name", (string)c.Attribute("componentName")), new XAttribute("type", "FileGroup"),
+                        c.Elements("ComponentFile").Select(f => new XElement("file", new XAttribute("path", ((string)f.Attribute("path")).TrimEnd('\\')),
+                            new XAttribute("spec", (string)f.Attribute("filespec")))))));
+            }
+        }
+
         public IVssAsync GatherWriterMetadata()
         {
-            WriterMetadata = config.Elements("writer").Select(w => (IVssExamineWriterMetadata)new Writer
+            WriterMetadata = config.Elements("writer").Concat(TestWriters()).Select(w => (IVssExamineWriterMetadata)new Writer
             {
                 WriterName = (string)w.Attribute("name"),
                 WriterId = new Guid((string)w.Attribute("id")),
