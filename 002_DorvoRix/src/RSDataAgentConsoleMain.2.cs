@@ -11,8 +11,6 @@ using CynoFen;
 using BelriVan;
 using Microsoft.Win32;
 
-using Microsoft.Practices.EnterpriseLibrary.Caching;
-using Microsoft.Practices.EnterpriseLibrary.Caching.Expirations;
 
 
 namespace DorvoRix
@@ -50,7 +48,7 @@ namespace DorvoRix
 
             RX_task task = new RX_task();
             task.SetAttribute(RX_task.AttributeKey.sid.ToString(), uk_id);
-            task.SetAttribute(RX_task.AttributeKey.task_type.ToString(), Convert.ToString((int)RSTaskMessageType.RSTaskMessageTypes.TASK_TYPE_NORMAL_BACKUP));
+            task.SetAttribute(RX_task.AttributeKey.task_type.ToString(), Convert.ToString((int)RSC_tasktype.Backup));
             task.SetAttribute(RX_task.AttributeKey.from_sched.ToString(), Convert.ToString((int)RSSchedConstants.RSC_YESNO.NO));
             task.SetAttribute(RX_task.AttributeKey.agent_id.ToString(), dataagent_id);
             task.SetAttribute(RX_task.AttributeKey.dataset_id.ToString(), dataset.P_id);
@@ -270,7 +268,7 @@ namespace DorvoRix
 
         private void button1_Click_1(object sender, EventArgs e)
         {
-            int ret = (int)BelriVan.RSC_ERR.RSS_OK;
+            int ret = (int)BelriVan.RSC_errorcode.success;
 
             string destdirectory = txdefaultlocal.Text;
             String localbackupfolder = txdefaultlocal.Text;
@@ -283,7 +281,7 @@ namespace DorvoRix
 
             String dataagentid = dataagent.P_id;
             ret = rsdataagent.updateDataAgentProperty(dataagent, lst_property);
-            if (ret != (int)RSC_ERR.RSS_OK)
+            if (ret != (int)RSC_errorcode.success)
             {
                 MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret), BradaFen.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -337,7 +335,7 @@ namespace DorvoRix
 
                             ret = rsdataagent.updateAmazonS3Property(dataagent, da_s3.getAccessKey(), da_s3.getSecretKey());
 
-                            if (ret != (int)RSC_ERR.RSS_OK)
+                            if (ret != (int)RSC_errorcode.success)
                             {
                                 MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret),
                                      BradaFen.GetText("zenvoRa Backup"),
@@ -373,7 +371,7 @@ namespace DorvoRix
                                 da_windowsazure.getAccountName(),
                                 da_windowsazure.getAccountKey());
 
-                            if (ret != (int)RSC_ERR.RSS_OK)
+                            if (ret != (int)RSC_errorcode.success)
                             {
                                 MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret),
                                      BradaFen.GetText("zenvoRa Backup"),
@@ -406,7 +404,7 @@ namespace DorvoRix
 
                             ret = rsdataagent.updateAliYunProperty(dataagent, da_aliyun.getAccessID(), da_aliyun.getAccessKey());
 
-                            if (ret != (int)RSC_ERR.RSS_OK)
+                            if (ret != (int)RSC_errorcode.success)
                             {
                                 MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret),
                                      BradaFen.GetText("zenvoRa Backup"),
@@ -434,7 +432,7 @@ namespace DorvoRix
                             }
                             ret = rsdataagent.updateFTPServerProperty(dataagent, da_ftpserver.getProperties());
 
-                            if (ret != (int)RSC_ERR.RSS_OK)
+                            if (ret != (int)RSC_errorcode.success)
                             {
                                 MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret),
                                      BradaFen.GetText("zenvoRa Backup"),
@@ -489,7 +487,7 @@ namespace DorvoRix
 
                 RX_dataset dataset = lst_selected_datasets[cbDataSets.SelectedIndex - 1];
                 ret = BackupDataSets(true, lst_agents[cbAgents.SelectedIndex - 1], dataset, lst_sched_params);
-                if (ret != (int)RSC_ERR.RSS_OK)
+                if (ret != (int)RSC_errorcode.success)
                 {
                     MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret),
                          BradaFen.GetText("zenvoRa Backup"),
@@ -543,7 +541,7 @@ namespace DorvoRix
                 console.SetAttribute(RX_console.AttributeKey.user_id.ToString(), dataagent.P_user_id);
 
                 RSCommandMessage commandMsg = new RSCommandMessage(
-                    (ushort)RSMessageHandler.RSMsgKeys.MSG_COMMAND_CREATE_SCHED,
+                    (ushort)RSMessageID.cmd_systray_dataset_sched_create,
                     console.WriteStartElement() + msg + console.WriteEndElement());
 
                 if (!connection.sendMessage(commandMsg))
@@ -558,7 +556,7 @@ namespace DorvoRix
             }
             catch (Exception)
             {
-                ret = (int)RSC_ERR.RSS_FAIL_SERVER;
+                ret = (int)RSC_errorcode.console_fail_to_connect_to_dataagent;
             }
             finally
             {

@@ -8,11 +8,9 @@ using System.Data.SqlClient;
 using RSWinConnection;
 using TaldeDor;
 using BelriVan;
-using RSDataProcess;
 using RSWinXml;
 using RSWinUtil;
 using CynoFen;
-using Microsoft.Practices.EnterpriseLibrary.Caching;
 namespace DorvoRix
 {
     public partial class RSDataAgentConsoleMain : Form

@@ -5,14 +5,12 @@ using System.Windows.Forms;
 using RSWinXml ;
 using TaldeDor;
 using DorvoRix.Comm;
-using DorvoRix.Util;
 using RSWinConnection;
 using BelriVan;
 using RSWinUtil;
 using CynoFen;
 using System.Net.Sockets;
 using System.Drawing.Imaging;
-using DorvoRix.Cloud;
 using Microsoft.Win32;
 using System.ServiceProcess;
 

@@ -10,14 +10,10 @@ using System.Windows.Forms;
 using RSWinXml;
 using CynoFen;
 using DorvoRix.Wizard.NewDataSet;
-using DorvoRix.DataTransfer;
 using System.Net.Sockets;
 using BelriVan;
-using DorvoRix.TraceManager;
 using RSWinConnection;
-using DorvoRix.DataAgentSnapshot;
 using RSWinUtil;
-using DorvoRix.Help;
 
 namespace DorvoRix
 {

@@ -13,9 +13,7 @@ using RSWinXml;
 using CynoFen;
 using DorvoRix;
 using RSWinUtil;
-using RSDataAgentConstClass;
 using RSWinConnection;
-using RSLicenseConstClass;
 
 
 namespace DorvoRix

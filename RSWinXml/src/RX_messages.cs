@@ -653,6 +653,8 @@ namespace RSWinXml
         public string P_name { get { return GetAttribute("name"); } set { SetAttribute("name", value); } }
         public string P_notes { get { return GetAttribute("notes"); } set { SetAttribute("notes", value); } }
         public long P_sizeinbytes { get { return GetLong("sizeinbytes"); } set { SetAttribute("sizeinbytes", value.ToString()); } }
+        public string P_agent_name { get { return GetAttribute("agent_name"); } }
+        public string P_sizeString { get { return FormatBytes(P_sizeinbytes); } }
     }
 
     public class RX_dataset_extprop : RX_base

@@ -3,8 +3,6 @@ using TaldeDor;
 using RSWinConnection;
 using RSWinXml;
 using BelriVan;
-using BelriVan.CommandCode;
-using BelriVan.EventCode;
 using RSWinUtil;
 
 namespace DorvoRix.Comm

@@ -4,7 +4,6 @@ using System.Text;
 using RSWinXml;
 using TaldeDor;
 using System.Net.Sockets;
-using RSWinUtil.RSLog;
 
 namespace DorvoRix.Comm
 {
@@ -42,7 +41,7 @@ namespace DorvoRix.Comm
             if (includeall)
                 req.SetAttribute(RX_console_dataset_exmbfolder_get.AttributeKey.IncludeAll.ToString(), "1");
 
-            lastEventCode = sendRequest((UInt16)MSG_ID.REQ_DATASET_EXMB_FOLDERS, req.ToXml());
+            lastEventCode = sendRequest((UInt16)RSMessageID.cmd_console_dataset_exmbfolder_get, req.ToXml());
             string resp = receiveResponse();
 
             RX_ack ack = new RX_ack(resp);
@@ -61,7 +60,7 @@ namespace DorvoRix.Comm
         internal string getDataSetExmbMailBoxes(RX_exmbcontent exmbcontent)
         {
             
-            lastEventCode = sendRequest((UInt16)MSG_ID.REQ_DATASET_EXMB_MAILBOXES, exmbcontent.ToXml());
+            lastEventCode = sendRequest((UInt16)RSMessageID.cmd_console_dataset_exmbmailbox_get, exmbcontent.ToXml());
             string resp = receiveResponse();
 
             RX_ack ack = new RX_ack(resp);
@@ -91,7 +90,7 @@ namespace DorvoRix.Comm
             if (includeall)
                 req.SetAttribute(RX_console_dataset_exmbitem_browse.AttributeKey.IncludeAll.ToString(), "1");
 
-            lastEventCode = sendRequest((UInt16)MSG_ID.REQ_DATASET_EXMB_ITEMS, req.ToXml());
+            lastEventCode = sendRequest((UInt16)RSMessageID.cmd_console_dataset_exmbitem_browse, req.ToXml());
             string resp = receiveResponse();
 
             RX_ack ack = new RX_ack(resp);
@@ -134,7 +133,7 @@ namespace DorvoRix.Comm
             sb.Append(dataset.WriteEndElement());
 
 
-            return sendAndReceiveAck((UInt16)MSG_ID.REQ_CREATE_DATASET, sb.ToString());
+            return sendAndReceiveAck((UInt16)RSMessageID.cmd_console_dataset_exmb_create, sb.ToString());
         }
 
         /// <summary>
@@ -168,9 +167,9 @@ namespace DorvoRix.Comm
 
             sb.Append(dataset.WriteEndElement());
 
-            int eventCode = sendAndReceiveAck((UInt16)MSG_ID.REQ_MOD_DATASET, sb.ToString());
+            int eventCode = sendAndReceiveAck((UInt16)RSMessageID.cmd_console_dataset_exmb_update, sb.ToString());
 
-            if (eventCode == (int)RESPONSE_CODE.ACK_SUCCESS)
+            if (eventCode == (int)BelriVan.RSC_errorcode.success)
             {
                 string key = RX_dataset.NodeName + ";dt=" + dataset.GetAttribute(RX_dataset.AttributeKey.SysDtLastMod.ToString());
                 RSCaching.remove(RSCaching.CacheKey_Header_DataSet, key);

@@ -283,7 +283,7 @@ namespace DorvoRix.Comm
         /// <returns>返回xml格式的License XML</returns>
         internal string getLicense()
         {
-            lastEventCode = sendRequest((ushort)MessageCmd.Console_License_Get_Req, "");
+            lastEventCode = sendRequest((ushort)TaldeDor.RSMessageID.cmd_console_license_check, "");
             if (lastEventCode != 0)
             {
                 return null;
@@ -308,7 +308,7 @@ namespace DorvoRix.Comm
             RX_console_license_update option = new RX_console_license_update();
             option.SetAttribute(RX_console_license_update.AttributeKey.userid.ToString(), getUserID());
             option.SetAttribute(RX_console_license_update.AttributeKey.license.ToString(), key);
-            sendAndReceiveAck((ushort)MessageCmd.Console_License_Update_Req, option.ToXml(), (ushort)TransferType.License_File_SD, licenseBytes);
+            sendAndReceiveAck((ushort)TaldeDor.RSMessageID.cmd_console_license_update, option.ToXml(), (ushort)TaldeDor.RSMessageID.data_console_license_update, licenseBytes);
             return lastEventCode;
         }
     }

@@ -19,7 +19,7 @@ namespace DorvoRix.Comm
             RSWinXml.RX_report sreport = new RSWinXml.RX_report();
             sreport.SetAttribute(RSWinXml.RX_report.AttributeKey.REPORT_ID.ToString(), report_id);
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_GET_EXEC, sreport.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -255,7 +255,7 @@ namespace DorvoRix.Comm
             RSBase.getConsole().GetAttribute(RSWinXml.RX_console.AttributeKey.CONSOLE_ID.ToString()));
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_TASK_GET,
                 msg.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -266,7 +266,7 @@ namespace DorvoRix.Comm
                 lastEventCode = int.Parse(ack.GetAttribute(RSWinXml.RX_ack.AttributeKey.ERROR_CODE.ToString()));
             }
 
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -283,7 +283,7 @@ namespace DorvoRix.Comm
             RSBase.getConsole().GetAttribute(RSWinXml.RX_console.AttributeKey.CONSOLE_ID.ToString()));
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_TASK_DETAIL_GET,
                 msg.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -294,7 +294,7 @@ namespace DorvoRix.Comm
                 lastEventCode = int.Parse(ack.GetAttribute(RSWinXml.RX_ack.AttributeKey.ERROR_CODE.ToString()));
             }
 
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -314,7 +314,7 @@ namespace DorvoRix.Comm
             RSWinXml.RX_report sreport = new RSWinXml.RX_report();
             sreport.SetAttribute(RSWinXml.RX_report.AttributeKey.REPORT_ID.ToString(), report_id);
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_OPEN, sreport.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -336,7 +336,7 @@ namespace DorvoRix.Comm
             RSWinXml.RX_report sreport = new RSWinXml.RX_report();
             sreport.SetAttribute(RSWinXml.RX_report.AttributeKey.REPORT_ID.ToString(), report_id);
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_DELETE, sreport.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return lastEventCode;
             }
@@ -363,7 +363,7 @@ namespace DorvoRix.Comm
 
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_RECORD_GET,
                 msg.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -374,7 +374,7 @@ namespace DorvoRix.Comm
                 lastEventCode = int.Parse(ack.GetAttribute(RSWinXml.RX_ack.AttributeKey.ERROR_CODE.ToString()));
             }
 
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -387,7 +387,7 @@ namespace DorvoRix.Comm
                 RSBase.getConsole().GetAttribute(RSWinXml.RX_console.AttributeKey.CONSOLE_ID.ToString()));
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_EVENT_GET,
                 msg.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -398,7 +398,7 @@ namespace DorvoRix.Comm
                 lastEventCode = int.Parse(ack.GetAttribute(RSWinXml.RX_ack.AttributeKey.ERROR_CODE.ToString()));
             }
 
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -414,7 +414,7 @@ namespace DorvoRix.Comm
             RSBase.getConsole().GetAttribute(RSWinXml.RX_console.AttributeKey.CONSOLE_ID.ToString()));
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_STORAGE_GET,
                 msg.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -425,7 +425,7 @@ namespace DorvoRix.Comm
                 lastEventCode = int.Parse(ack.GetAttribute(RSWinXml.RX_ack.AttributeKey.ERROR_CODE.ToString()));
             }
 
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -441,7 +441,7 @@ namespace DorvoRix.Comm
             RSBase.getConsole().GetAttribute(RSWinXml.RX_console.AttributeKey.CONSOLE_ID.ToString()));
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_DATAAGENT_GET,
                 msg.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -452,7 +452,7 @@ namespace DorvoRix.Comm
                 lastEventCode = int.Parse(ack.GetAttribute(RSWinXml.RX_ack.AttributeKey.ERROR_CODE.ToString()));
             }
 
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -468,7 +468,7 @@ namespace DorvoRix.Comm
             RSBase.getConsole().GetAttribute(RSWinXml.RX_console.AttributeKey.CONSOLE_ID.ToString()));
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_DATASET_GET,
                 msg.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -479,7 +479,7 @@ namespace DorvoRix.Comm
                 lastEventCode = int.Parse(ack.GetAttribute(RSWinXml.RX_ack.AttributeKey.ERROR_CODE.ToString()));
             }
 
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -495,7 +495,7 @@ namespace DorvoRix.Comm
             RSBase.getConsole().GetAttribute(RSWinXml.RX_console.AttributeKey.CONSOLE_ID.ToString()));
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_DATASERVER_GET,
                 msg.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -506,7 +506,7 @@ namespace DorvoRix.Comm
                 lastEventCode = int.Parse(ack.GetAttribute(RSWinXml.RX_ack.AttributeKey.ERROR_CODE.ToString()));
             }
 
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -523,7 +523,7 @@ namespace DorvoRix.Comm
             RSBase.getConsole().GetAttribute(RSWinXml.RX_console.AttributeKey.CONSOLE_ID.ToString()));
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_USER_GET,
                 msg.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -534,7 +534,7 @@ namespace DorvoRix.Comm
                 lastEventCode = int.Parse(ack.GetAttribute(RSWinXml.RX_ack.AttributeKey.ERROR_CODE.ToString()));
             }
 
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -550,7 +550,7 @@ namespace DorvoRix.Comm
             RSBase.getConsole().GetAttribute(RSWinXml.RX_console.AttributeKey.CONSOLE_ID.ToString()));
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_USER_ACTIVITY_GET,
                 msg.ToXml());
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -561,7 +561,7 @@ namespace DorvoRix.Comm
                 lastEventCode = int.Parse(ack.GetAttribute(RSWinXml.RX_ack.AttributeKey.ERROR_CODE.ToString()));
             }
 
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return null;
             }
@@ -604,7 +604,7 @@ namespace DorvoRix.Comm
 
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_TASK_GET,
                 xmlData);
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return lastEventCode;
             }
@@ -647,7 +647,7 @@ namespace DorvoRix.Comm
 
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_TASK_DETAIL_GET,
                 xmlData);
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return lastEventCode;
             }
@@ -687,7 +687,7 @@ namespace DorvoRix.Comm
             }
             xmlData += msg.WriteEndElement();
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_EVENT_GET, xmlData);
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return lastEventCode;
             }
@@ -728,7 +728,7 @@ namespace DorvoRix.Comm
             xmlData += msg.WriteEndElement();
 
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_STORAGE_GET, xmlData);
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return lastEventCode;
             }
@@ -770,7 +770,7 @@ namespace DorvoRix.Comm
             xmlData += msg.WriteEndElement();
 
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_DATAAGENT_GET, xmlData);
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return lastEventCode;
             }
@@ -812,7 +812,7 @@ namespace DorvoRix.Comm
             xmlData += msg.WriteEndElement();
 
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_DATASET_GET, xmlData);
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return lastEventCode;
             }
@@ -854,7 +854,7 @@ namespace DorvoRix.Comm
             xmlData += msg.WriteEndElement();
 
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_DATASERVER_GET, xmlData);
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return lastEventCode;
             }
@@ -896,7 +896,7 @@ namespace DorvoRix.Comm
             xmlData += msg.WriteEndElement();
 
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_USER_GET, xmlData);
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return lastEventCode;
             }
@@ -938,7 +938,7 @@ namespace DorvoRix.Comm
             xmlData += msg.WriteEndElement();
 
             lastEventCode = sendRequest(RSWinXml.RX_event.EventCode.CMD_CONSOLE_REPORT_USER_ACTIVITY_GET, xmlData);
-            if (lastEventCode != (int)TaldeDor.ERR_OK)
+            if (lastEventCode != BelriVan.RSC_errorcode.success)
             {
                 return lastEventCode;
             }

@@ -39,7 +39,7 @@ namespace DorvoRix.Comm
             request.SetAttribute(RX_console_schedule_list_get.AttributeKey.runinnextsec.ToString(), runinnextsec.ToString());
 
             // 2. send the request to back-end 
-            this.lastEventCode = this.sendRequest((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_LIST_GET, request.ToXml());
+            this.lastEventCode = this.sendRequest((UInt16)RSMessageID.cmd_console_schedule_list_get, request.ToXml());
 
             if (this.lastEventCode != 0)
             {
@@ -88,7 +88,7 @@ namespace DorvoRix.Comm
        
             request.SetAttribute(RX_console_schedule_get.AttributeKey.SchedID.ToString(), sched_id);
             // 2. send the request to back-end 
-            this.lastEventCode = this.sendRequest((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_GET, request.ToXml());
+            this.lastEventCode = this.sendRequest((UInt16)RSMessageID.cmd_console_schedule_get, request.ToXml());
 
             if (this.lastEventCode != 0)
             {
@@ -142,7 +142,7 @@ namespace DorvoRix.Comm
 
             request.SetAttribute(RX_console_schedule_get.AttributeKey.SchedID.ToString(), sched_id);
             // 2. send the request to back-end 
-            this.lastEventCode = this.sendRequest((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_GET, request.ToXml());
+            this.lastEventCode = this.sendRequest((UInt16)RSMessageID.cmd_console_schedule_get, request.ToXml());
 
             if (this.lastEventCode != 0)
             {
@@ -185,7 +185,7 @@ namespace DorvoRix.Comm
         internal int deleteSchedule(RX_sched sched)
         {
 
-            this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_DELETE, sched.ToXml());
+            this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_schedule_delete, sched.ToXml());
             if (this.lastEventCode == 0)
             {
                 RSCaching.remove(RSCaching.CacheKey_Header_Schedule);
@@ -224,13 +224,13 @@ namespace DorvoRix.Comm
             int recordTypeAttr = System.Int32.Parse(sched.GetAttribute(RX_sched.AttributeKey.Recordtype.ToString()));
 
 
-            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CREATE_SCHEDULE_PREVIEW, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CREATE_SCHEDULE_SCHEDULE, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_MIRROR_CREATE_MIRROR, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_CREATE_ENQUEUE, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_CREATE_SMARTRUN, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_COOKIEDEFERMENT) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_CREATE_COOKIE_DEFERMENT, xmlRequest); }
-            else { this.lastEventCode = (int)REvent.EVENT_WFS_INVALID_DATA_FORMAT; }
+            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_replicate_schedule_create, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_COOKIEDEFERMENT) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
+            else { this.lastEventCode = RSC_errorcode.message_not_supported; }
 
             if (this.lastEventCode == 0)
             {
@@ -245,12 +245,12 @@ namespace DorvoRix.Comm
             int recordTypeAttr = System.Int32.Parse(sched.GetAttribute(RX_sched.AttributeKey.Recordtype.ToString()));
 
 
-            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_UPDATE_SCHEDULE_PREVIEW, sched.ToXml()); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_UPDATE_SCHEDULE_SCHEDULE, sched.ToXml()); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_MIRROR_UPDATE_MIRROR, sched.ToXml()); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_UPDATE_ENQUEUE, sched.ToXml()); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_UPDATE_SMARTRUN, sched.ToXml()); }
-            else { this.lastEventCode = (int)REvent.EVENT_WFS_INVALID_DATA_FORMAT; }
+            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
+            else { this.lastEventCode = RSC_errorcode.message_not_supported; }
 
             if (this.lastEventCode == 0)
             {
@@ -294,12 +294,12 @@ namespace DorvoRix.Comm
             int recordTypeAttr = System.Int32.Parse(sched.GetAttribute(RX_sched.AttributeKey.Recordtype.ToString()));
 
 
-            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_UPDATE_SCHEDULE_PREVIEW, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_UPDATE_SCHEDULE_SCHEDULE, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_MIRROR_UPDATE_MIRROR, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_UPDATE_ENQUEUE, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_UPDATE_SMARTRUN, xmlRequest); }
-            else { this.lastEventCode = (int)REvent.EVENT_WFS_INVALID_DATA_FORMAT; }
+            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
+            else { this.lastEventCode = RSC_errorcode.message_not_supported; }
 
             if (this.lastEventCode == 0)
             {
@@ -316,7 +316,7 @@ namespace DorvoRix.Comm
             xmlRequest += sched.WriteEndElement();
 
 
-            this.lastEventCode = this.sendAndReceiveAck((UInt16)REvent.EVENT_WFS_CONSOLE_SCHEDULE_START, xmlRequest);
+            this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_schedule_start, xmlRequest);
 
             return this.lastEventCode;
 
