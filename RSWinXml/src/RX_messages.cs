@@ -28,6 +28,8 @@ namespace RSWinXml
         public enum AttributeKey { agent_id, agent_name, dataagent_id, name, P_agenttype_id }
 
         protected override string Name { get { return NodeName; } }
+        static readonly string[][] aliases = { new[] { "id", "agent_id" }, new[] { "name", "agent_name" }, new[] { "agenttype_id", "agenttype" } };
+        protected override string[][] Aliases { get { return aliases; } }
 
         public RX_agent() { }
         public RX_agent(XPathNavigator node) : base(node) { }
@@ -548,6 +550,8 @@ namespace RSWinXml
         public enum AttributeKey { address, dataagent_id, dataagent_name, dataagentpool_id, gb, lasthours, notes }
 
         protected override string Name { get { return NodeName; } }
+        static readonly string[][] aliases = { new[] { "id", "dataagent_id" }, new[] { "name", "dataagent_name" } };
+        protected override string[][] Aliases { get { return aliases; } }
 
         public RX_dataagent() { }
         public RX_dataagent(string xml) : base(xml) { }
@@ -641,6 +645,8 @@ namespace RSWinXml
         public enum AttributeKey { agent_id, dataset_id, dataset_name, dataset_time, DatasetId, id, SysDtLastMod }
 
         protected override string Name { get { return NodeName; } }
+        static readonly string[][] aliases = { new[] { "id", "dataset_id", "DatasetId" }, new[] { "name", "dataset_name" } };
+        protected override string[][] Aliases { get { return aliases; } }
 
         public RX_dataset() { }
         public RX_dataset(XPathNavigator node) : base(node) { }
@@ -937,6 +943,7 @@ namespace RSWinXml
 
         public RX_sched() { }
         public RX_sched(string xml) : base(xml) { }
+        public static List<RX_sched> fromXml2List(string xml) { return ListOf<RX_sched>(xml, NodeName); }
     }
 
     public class RX_sched_fsobject : RX_base
