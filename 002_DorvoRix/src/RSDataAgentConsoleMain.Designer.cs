@@ -221,26 +221,26 @@ namespace DorvoRix
             this.lblicensetype.AutoSize = true;
 
             // layout: each tab and group lists its controls in order
-            Page(this.tabData, Box(this.gbdatafile, this.pbAddDataSet, this.pbImportDataSets, this.gvdatasets, this.lbTotalDataSets, this.lbTotalSize),
+            Page(this.tabData, Box(this.gbdatafile, 300, this.pbAddDataSet, this.pbImportDataSets, this.gvdatasets, this.lbTotalDataSets, this.lbTotalSize),
                 this.txdatanotes, this.button8);
-            Page(this.tabBackup, Box(this.gbDataSet, this.lbAgent, this.cbAgents, this.lbDataSet, this.cbDataSets),
-                Box(this.groupBox2, this.txdefaultlocal, this.button6, this.lbexfolder),
-                Box(this.gbreplication, this.rdreplicate, this.cbcloud, this.cbdeletelocalbackup, this.lbrestore),
-                Box(this.gbbackuptype, this.rdfullbackup, this.rbincrbackup, this.rbdiffbackup, this.rbfilelevel),
-                Box(this.gbtask, this.gvtaskhistory), this.button1, this.btsched, this.button2);
-            Page(this.tabRestore, Box(this.groupBox1, this.label4, this.cbAgentsRestore, this.label3, this.cbDataSetsRestore),
-                Box(this.groupBox5, this.label6, this.cbcloudrestore, this.label7, this.cblocalbackups),
-                Box(this.groupBox6, this.tv, this.rdrestoreall, this.rdrestoreselected),
-                Box(this.groupBox3, this.rboriginal, this.rbfolder, this.txrestoretolocalfolder, this.button5, this.rbvhd, this.txvhd, this.btvhdfolder, this.label5),
+            Page(this.tabBackup, Box(this.gbDataSet, 56, this.lbAgent, this.cbAgents, this.lbDataSet, this.cbDataSets),
+                Box(this.groupBox2, 56, this.txdefaultlocal, this.button6, this.lbexfolder),
+                Box(this.gbreplication, 76, this.rdreplicate, this.cbcloud, this.cbdeletelocalbackup, this.lbrestore),
+                Box(this.gbbackuptype, 50, this.rdfullbackup, this.rbincrbackup, this.rbdiffbackup, this.rbfilelevel),
+                Box(this.gbtask, 180, this.gvtaskhistory), this.button1, this.btsched, this.button2);
+            Page(this.tabRestore, Box(this.groupBox1, 56, this.label4, this.cbAgentsRestore, this.label3, this.cbDataSetsRestore),
+                Box(this.groupBox5, 76, this.label6, this.cbcloudrestore, this.label7, this.cblocalbackups),
+                Box(this.groupBox6, 250, this.tv, this.rdrestoreall, this.rdrestoreselected),
+                Box(this.groupBox3, 100, this.rboriginal, this.rbfolder, this.txrestoretolocalfolder, this.button5, this.rbvhd, this.txvhd, this.btvhdfolder, this.label5),
                 this.button4, this.button3);
-            Page(this.tabJobManager, Box(this.groupBox4, this.gvtasks, this.lbTaskTotal), this.txbackupjobnote, this.button9);
-            Page(this.tabSettings, Box(this.gbsites, this.cbcloudsettings, this.btupdatesite, this.btremovesite),
-                Box(this.gbretention, this.cklocalversions, this.txlocalversions, this.txlocalnote, this.ckremote, this.txremoteversions, this.txoffsite,
+            Page(this.tabJobManager, Box(this.groupBox4, 380, this.gvtasks, this.lbTaskTotal), this.txbackupjobnote, this.button9);
+            Page(this.tabSettings, Box(this.gbsites, 60, this.cbcloudsettings, this.btupdatesite, this.btremovesite),
+                Box(this.gbretention, 230, this.cklocalversions, this.txlocalversions, this.txlocalnote, this.ckremote, this.txremoteversions, this.txoffsite,
                     this.txretentionnote, this.btupdateretention), this.button7);
             Page(this.tabHelp, this.label13, this.label12, this.label11, this.label8, this.label10,
-                Box(this.gblicense, this.lblicensetype, this.lbexpire, this.lbmaxgb, this.label9, this.btbuy, this.btupdate),
-                Box(this.groupBox7, this.linkLabel1, this.linkLabel2, this.linkLabel3, this.linkLabel5),
-                Box(this.groupBox8, this.linkLabel4), this.button10);
+                Box(this.gblicense, 110, this.lblicensetype, this.lbexpire, this.lbmaxgb, this.label9, this.btbuy, this.btupdate),
+                Box(this.groupBox7, 60, this.linkLabel1, this.linkLabel2, this.linkLabel3, this.linkLabel5),
+                Box(this.groupBox8, 50, this.linkLabel4), this.button10);
 
             // handlers
             this.Load += new System.EventHandler(this.RSDataAgentConsoleMain_Load);
@@ -307,16 +307,16 @@ namespace DorvoRix
             grid.RowHeadersVisible = false;
         }
 
-        /// <summary>A group showing its controls one after another.</summary>
-        private static GroupBox Box(GroupBox box, params Control[] controls)
+        /// <summary>A group of the given height showing its controls one after another.</summary>
+        private static GroupBox Box(GroupBox box, int height, params Control[] controls)
         {
-            var flow = new FlowLayoutPanel { AutoSize = true, MaximumSize = new Size(750, 0), Location = new Point(6, 18) };
+            var flow = new FlowLayoutPanel { Dock = DockStyle.Fill };
             foreach (Control control in controls)
             {
                 if (control is Label || control is CheckBox || control is RadioButton || control is Button) control.AutoSize = true;
             }
             flow.Controls.AddRange(controls);
-            box.AutoSize = true;
+            box.Size = new Size(760, height);
             box.Controls.Add(flow);
             return box;
         }
