@@ -100,6 +100,7 @@ namespace DataAgent
         public void Start(int port)
         {
             listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             new Thread(() =>
             {
