@@ -31,6 +31,112 @@ namespace DraneVel.Tests
                 Assert.Equal("1", parameters["PARAM_NAME_CLOUDTYPE"]);
                 Assert.Equal("3", parameters["PARAM_NAME_REPLICATYPE"]);
                 Assert.Equal("2", parameters["PARAM_NAME_BACKUPFLAG"]);
+
+                c.Control<TextBox>("txdefaultlocal").Text = "";
+                c.Call("button1_Click_1");
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetText("A folder must be selected to continue")));
+            });
+        }
+
+        [Fact]
+        public void TaskHistoryShowsThePolledTasksOfTheChosenDataset()
+        {
+            new ConsoleDriver().Run(c =>
+            {
+                Assert.True(c.WaitFor(() => c.Control<DataGridView>("gvtasks").Rows.Count == 3, 40));
+                c.Control<ComboBox>("cbAgents").SelectedIndex = 1;
+                c.Control<ComboBox>("cbDataSets").SelectedIndex = 1;
+                var history = c.Control<DataGridView>("gvtaskhistory");
+                Assert.Equal(new[] { "Backup", "Completed" }, history.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["BackupTaskState"].Value));
+            });
+        }
+    }
+}
+
+namespace DraneVel.Tests
+{
+    [Collection("console")]
+    public class ConsoleRecoveryTests
+    {
+        private static void Choose(ConsoleDriver c, int agent, string location)
+        {
+            c.Control<ComboBox>("cbAgentsRestore").SelectedIndex = agent;
+            c.Control<ComboBox>("cbDataSetsRestore").SelectedIndex = 1;
+            c.Control<ComboBox>("cbcloudrestore").SelectedItem = location;
+            c.Control<ComboBox>("cblocalbackups").SelectedIndex = 1;
+        }
+
+        [Fact]
+        public void RestoreFromALocalBackupSendsTheChosenDatabaseAndBackup()
+        {
+            new ConsoleDriver().Run(c =>
+            {
+                Choose(c, 2, "Local Backup");
+                TreeView tree = c.Control<TreeView>("tv");
+                Assert.Equal("SQL01.Sales", tree.Nodes[0].Nodes[0].Text);
+                tree.Nodes[0].Nodes[0].Checked = true;
+                c.Call("button4_Click");
+
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
+                string request = c.Agent.Requests.Last(r => r.Key == TaldeDor.RSMessageID.cmd_systray_dataset_restore_from_local).Value;
+                Assert.Equal("DS-SALES", RX_dataset.fromXml2List(request).Single().P_id);
+                Assert.Contains(RX_sched_param.fromXml2List(request), p => p.GetAttribute("value") != null && p.GetAttribute("value").Contains("202612051800"));
+            });
+        }
+
+        [Fact]
+        public void RestoreColumnOpensTheRecoveryTabOnThatDataset()
+        {
+            new ConsoleDriver().Run(c =>
+            {
+                c.Control<ComboBox>("cbAgents").SelectedIndex = 1;
+                c.Call("gvdatasets_CellClick", new DataGridViewCellEventArgs(1, 1));
+                Assert.Equal(2, c.Control<TabControl>("tabMain").SelectedIndex);
+                Assert.Equal("Sales Database", c.Control<ComboBox>("cbDataSetsRestore").SelectedItem);
+            });
+        }
+
+        [Fact]
+        public void RestoreFromAmazonS3SendsTheSiteBackup()
+        {
+            new ConsoleDriver().Run(c =>
+            {
+                Choose(c, 1, "Amazon S3");
+                Assert.NotEmpty(c.Control<TreeView>("tv").Nodes);
+                c.Call("button4_Click");
+
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
+                string request = c.Agent.Requests.Last(r => r.Key == TaldeDor.RSMessageID.cmd_systray_dataset_restore_from_amazons3).Value;
+                Assert.Equal("DS-DOCS", RX_dataset.fromXml2List(request).Single().P_id);
+                Assert.Contains(RX_sched_param.fromXml2List(request), p => p.GetAttribute("value") == "202612020100");
+            });
+        }
+
+        [Fact]
+        public void RestoreFromAnFtpServerSendsTheSiteBackup()
+        {
+            new ConsoleDriver().Run(c =>
+            {
+                Choose(c, 1, "FTP Server");
+                c.Call("button4_Click");
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
+                string request = c.Agent.Requests.Last(r => r.Key == TaldeDor.RSMessageID.cmd_systray_dataset_restore_from_ftpserver).Value;
+                Assert.Contains(RX_sched_param.fromXml2List(request), p => p.GetAttribute("P_value") == "202612030100");
+            });
+        }
+
+        [Fact]
+        public void RetentionChangesReachTheDataAgent()
+        {
+            new ConsoleDriver().Run(c =>
+            {
+                c.Control<TextBox>("txlocalversions").Text = "5";
+                c.Control<TextBox>("txremoteversions").Text = "3";
+                c.Call("btupdateretention_Click");
+                string config = c.Agent.Handle(TaldeDor.RSMessageID.cmd_systray_dataagent_config_get, "<dataagent/>");
+                var properties = RX_property.fromXml2List(config).ToDictionary(p => p.P_name, p => p.P_value);
+                Assert.Equal("5", properties["localbackupversions"]);
+                Assert.Equal("3", properties["remotebackupversions"]);
             });
         }
     }

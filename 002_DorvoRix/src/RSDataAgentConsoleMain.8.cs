@@ -424,9 +424,9 @@ namespace DorvoRix
 
         private void rboriginal_CheckedChanged(object sender, EventArgs e)
         {
-            if (cbAgents.SelectedIndex > 0)
+            if (cbAgentsRestore.SelectedIndex > 0)
             {
-                RX_agent agent = lst_agents[cbAgents.SelectedIndex - 1];
+                RX_agent agent = lst_agents[cbAgentsRestore.SelectedIndex - 1];
                 if (agent != null && RSC_agenttype.IsBareMetal(agent.P_agenttype_id) && rboriginal.Checked)
                 {
                     MessageBox.Show(BradaFen.GetText("All data on original volumes will be overwritten"), BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -526,11 +526,11 @@ namespace DorvoRix
                         {
                             cbAgentsRestore.SelectedIndex = i + 1;
                             tabMain.SelectedIndex = 2;
-                            if (lst_selected_datasets != null)
+                            if (lst_selected_datasets_restore != null)
                             {
-                                for (int j = 0; j < lst_selected_datasets.Count; j++)
+                                for (int j = 0; j < lst_selected_datasets_restore.Count; j++)
                                 {
-                                    string ds_id_1 = lst_selected_datasets[j].P_id;                                    
+                                    string ds_id_1 = lst_selected_datasets_restore[j].P_id;                                    
                                     if (ds_id_1.ToLower().Equals(ds_id.ToLower()))
                                     {
                                         cbDataSetsRestore.SelectedIndex = j + 1;

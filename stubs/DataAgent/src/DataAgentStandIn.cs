@@ -444,7 +444,7 @@ namespace DataAgent
                 string id = Guid.NewGuid().ToString();
                 answer.Add(new XElement("dbcontent", content.Attributes().Where(a => a.Name != "password"), new XAttribute("id", id),
                     new XAttribute("dbname", name), new XAttribute("dsname", (string)instance.Attribute("sqlserver"))));
-                answer.Add(new XElement("dbcontent_file", new XAttribute("dbcontent_id", id), new XAttribute("name", name), new XAttribute("filename", name + ".mdf")));
+                answer.Add(new XElement("dbcontent_file", new XAttribute("dbcontent_id", id), new XAttribute("name", name), new XAttribute("filename", @"C:\SQLData\" + name + ".mdf")));
             }
             return Ack(0, answer);
         }
