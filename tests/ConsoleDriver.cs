@@ -23,11 +23,14 @@ namespace DraneVel.Tests
         public DialogResult Answer = DialogResult.Yes;
         public Action<Form> OnDialog = f => f.Close();
         public RSDataAgentConsoleMain Form;
+        private Exception dialogFailure;
+        private readonly HashSet<Form> handling = new HashSet<Form>();
 
-        public ConsoleDriver()
+        public ConsoleDriver(string locale = "en-US")
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            Program.workingfolder = Path.Combine(dir, "conf", "dataagent.properties");
+            Program.workingfolder = Path.Combine(dir, "conf", locale + ".properties");
+            File.WriteAllText(Program.workingfolder, File.ReadAllText(Path.Combine(dir, "conf", "dataagent.properties")).Replace("locale=en-US", "locale=" + locale));
             // each run is a fresh start of the program
             typeof(RSDataAgentConsoleMain).GetField("licenseWarningShown", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             Agent = new DataAgentStandIn(XElement.Load(Path.Combine(dir, "seed.xml")));
@@ -65,6 +68,7 @@ namespace DraneVel.Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             thread.Join();
+            failure = dialogFailure ?? failure;
             if (failure != null) throw new Exception(failure.Message, failure);
         }
 
@@ -72,7 +76,7 @@ namespace DraneVel.Tests
         {
             foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (open == Form || !open.Visible) continue;
+                if (open == Form || !open.Visible || handling.Contains(open)) continue;
                 if (open.GetType().Name == "MessageBoxForm")
                 {
                     Messages.Add(string.Join(" ", open.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
@@ -81,8 +85,14 @@ namespace DraneVel.Tests
                 }
                 else
                 {
-                    timer.Stop();
-                    try { OnDialog(open); } finally { timer.Start(); }
+                    handling.Add(open);
+                    Form dialog = open;
+                    // after this tick, so that message boxes the dialog opens are answered by later ticks
+                    dialog.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        try { OnDialog(dialog); }
+                        catch (Exception ex) { dialogFailure = dialogFailure ?? ex; dialog.Close(); }
+                    }));
                 }
             }
         }
@@ -98,6 +108,41 @@ namespace DraneVel.Tests
                 Thread.Sleep(50);
             }
             return true;
+        }
+
+        /// <summary>Types the values into the dialog's text boxes and lists, in their order on the form.</summary>
+        public static void Fill(Control form, params string[] values)
+        {
+            var fields = new List<Control>();
+            Collect(form, fields);
+            for (int i = 0; i < values.Length; i++)
+                if (values[i] != null) fields[i].Text = values[i];
+        }
+
+        public static List<Control> Fields(Control form)
+        {
+            var fields = new List<Control>();
+            Collect(form, fields);
+            return fields;
+        }
+
+        private static void Collect(Control parent, List<Control> fields)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (control is TextBox || control is ComboBox) fields.Add(control);
+                Collect(control, fields);
+            }
+        }
+
+        /// <summary>Clicks the dialog's button with that text.</summary>
+        public static void Press(Control form, string text)
+        {
+            foreach (Control control in form.Controls)
+            {
+                if (control is Button && control.Text == text) { ((Button)control).PerformClick(); return; }
+                Press(control, text);
+            }
         }
 
         public T Control<T>(string name)
