@@ -11,6 +11,7 @@ namespace DraneVel.Tests
             Assert.Equal("Select a Backup Location", BradaFen.GetText("Select a Backup Location"));
             Assert.Equal("Never expire", BradaFen.GetText("Never expire"));
             Assert.Equal("Restore as a VHD at", BradaFen.GetText("Restore as a VHD at"));
+            Assert.Equal("http://localhost", BradaFen.GetText("idatastreambuyurl"));
         }
 
         [Fact]
