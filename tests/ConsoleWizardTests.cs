@@ -1,0 +1,95 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DraneVel.Tests
+{
+    [Collection("console")]
+    public class ConsoleWizardTests
+    {
+        private static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (control is T && control.Visible) return (T)control;
+                T found = Find<T>(control);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        private static Button Button(Control parent, string text)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (control is Button && control.Text == text && control.Visible) return (Button)control;
+                Button found = Button(control, text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>Picks the agent and names the dataset, checking the rules of the first two steps on the way.</summary>
+        private static void AgentAndName(Form wizard, int agent, string name)
+        {
+            Assert.False(Button(wizard, "Next").Enabled);
+            Find<ListView>(wizard).Items[agent].Selected = true;
+            Assert.True(Button(wizard, "Next").Enabled);
+            Button(wizard, "Next").PerformClick();
+            Assert.False(Button(wizard, "Next").Enabled);
+            Find<TextBox>(wizard).Text = name;
+            Assert.True(Button(wizard, "Next").Enabled);
+            Button(wizard, "Next").PerformClick();
+        }
+
+        private static string[] Listed(ConsoleDriver c)
+        {
+            return c.Control<DataGridView>("gvdatasets").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["DataSetName"].Value).ToArray();
+        }
+
+        [Fact]
+        public void FileSystemDatasetIsCreatedWithTheChosenFolder()
+        {
+            new ConsoleDriver().Run(c =>
+            {
+                c.OnDialog = wizard =>
+                {
+                    AgentAndName(wizard, 0, "Ledgers");
+                    TreeView tree = Find<TreeView>(wizard);
+                    tree.Nodes[0].Expand();
+                    Assert.False(Button(wizard, "Finish").Enabled);
+                    tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Data").Checked = true;
+                    Button(wizard, "Finish").PerformClick();
+                };
+                c.Call("pbAddDataSet_Click_1");
+                Assert.Contains("Ledgers", Listed(c));
+                var created = c.Agent.State.Elements("dataset").Single(d => (string)d.Attribute("name") == "Ledgers");
+                Assert.Equal("AG-FILE", (string)created.Attribute("agent_id"));
+                Assert.Equal(@"C:\Data", (string)created.Element("fscontent").Attribute("path"));
+            });
+        }
+
+        [Fact]
+        public void SqlServerDatasetIsCreatedWithTheChosenDatabase()
+        {
+            new ConsoleDriver().Run(c =>
+            {
+                c.OnDialog = wizard =>
+                {
+                    AgentAndName(wizard, 1, "Human Resources");
+                    Assert.Equal("SQL01", Find<ComboBox>(wizard).Text);
+                    Button(wizard, "Select Database").PerformClick();
+                    CheckedListBox databases = Find<CheckedListBox>(wizard);
+                    Assert.Equal(new[] { "Sales", "HR" }, databases.Items.Cast<string>());
+                    databases.SetItemChecked(1, true);
+                    Application.DoEvents();
+                    Button(wizard, "Finish").PerformClick();
+                };
+                c.Call("pbAddDataSet_Click_1");
+                Assert.Contains("Human Resources", Listed(c));
+                var created = c.Agent.State.Elements("dataset").Single(d => (string)d.Attribute("name") == "Human Resources");
+                Assert.Equal(new[] { "HR" }, created.Elements("dbcontent").Select(d => (string)d.Attribute("name")));
+            });
+        }
+    }
+}
