@@ -91,5 +91,64 @@ namespace DraneVel.Tests
                 Assert.Equal(new[] { "HR" }, created.Elements("dbcontent").Select(d => (string)d.Attribute("name")));
             });
         }
+
+        /// <summary>Adds an agent of the given type to the data agent before the console starts.</summary>
+        private static ConsoleDriver With(string name, int agenttype)
+        {
+            var c = new ConsoleDriver();
+            c.Agent.State.Add(new System.Xml.Linq.XElement("agent", new System.Xml.Linq.XAttribute("id", "AG-" + agenttype),
+                new System.Xml.Linq.XAttribute("name", name), new System.Xml.Linq.XAttribute("agenttype_id", agenttype), new System.Xml.Linq.XAttribute("hostname", "localhost")));
+            return c;
+        }
+
+        private static string[] Contents(ConsoleDriver c, string dataset, string kind, string attribute)
+        {
+            return c.Agent.State.Elements("dataset").Single(d => (string)d.Attribute("name") == dataset).Elements(kind).Select(e => (string)e.Attribute(attribute)).ToArray();
+        }
+
+        [Fact]
+        public void MySqlDatasetIsCreatedWithTheChosenDatabase()
+        {
+            ConsoleDriver c = With("MySQL Database Backup", 10600);
+            c.Run(_ =>
+            {
+                c.OnDialog = wizard =>
+                {
+                    AgentAndName(wizard, 1, "Shop");
+                    Find<ComboBox>(wizard).Text = "SQL01";
+                    Button(wizard, "Select Database").PerformClick();
+                    Find<CheckedListBox>(wizard).SetItemChecked(0, true);
+                    Application.DoEvents();
+                    Button(wizard, "Finish").PerformClick();
+                };
+                c.Call("pbAddDataSet_Click_1");
+                Assert.Equal(new[] { "Sales" }, Contents(c, "Shop", "dbcontent", "name"));
+                Assert.Contains(c.Agent.Requests, r => r.Key == TaldeDor.RSMessageID.cmd_console_dataagent_dbcontent_mysql_check);
+            });
+        }
+
+        [Fact]
+        public void ExchangeAndSystemStateDatasetsAreCreatedWithTheProbedComponents()
+        {
+            ConsoleDriver c = With("Exchange Server", 15010);
+            c.Agent.State.Add(new System.Xml.Linq.XElement("agent", new System.Xml.Linq.XAttribute("id", "AG-SYS"), new System.Xml.Linq.XAttribute("name", "Operating System"),
+                new System.Xml.Linq.XAttribute("agenttype_id", 15106), new System.Xml.Linq.XAttribute("hostname", "localhost")));
+            c.Run(_ =>
+            {
+                foreach (var pick in new[] { new { Agent = 0, Name = "Mail" }, new { Agent = 2, Name = "State" } })
+                {
+                    c.OnDialog = wizard =>
+                    {
+                        AgentAndName(wizard, pick.Agent, pick.Name);
+                        Find<CheckedListBox>(wizard).SetItemChecked(0, true);
+                        Application.DoEvents();
+                        Button(wizard, "Finish").PerformClick();
+                    };
+                    c.Call("pbAddDataSet_Click_1");
+                }
+                Assert.Equal(new[] { "Mailbox Database" }, Contents(c, "Mail", "excontent", "component"));
+                Assert.Equal(new[] { "System State" }, Contents(c, "State", "syscontent", "name"));
+            });
+        }
     }
 }

@@ -3,7 +3,8 @@
 // messages through RSWinConnection, and answers each from the state it keeps, which starts from a seed
 // file (XML): the data agent, its agents and agent types, datasets with their contents and local backups,
 // tasks, schedules, replication sites with their credentials and backups, the data agent's file tree and
-// SQL Server instances. It has no licence loaded: its configuration reports licence error 402, it refuses
+// SQL Server instances, and what its probes find (<probe message="id"> with the components that message lists).
+// It has no licence loaded: its configuration reports licence error 402, it refuses
 // every licence apply, and it refuses every backup or restore start with that code.
 using System;
 using System.Collections.Generic;
@@ -61,10 +62,17 @@ namespace DataAgent
             On(DataAgentList, RSMessageID.cmd_console_dataagent_list_get);
             On(AgentTypes, RSMessageID.cmd_console_agenttype_list_get);
             On(FileList, RSMessageID.cmd_console_dataagent_file_list_get);
-            On(CreateDataSet, RSMessageID.cmd_console_dataset_fs_create, RSMessageID.cmd_console_dataset_db_create);
+            On(CreateDataSet, RSMessageID.cmd_console_dataset_fs_create, RSMessageID.cmd_console_dataset_db_create, RSMessageID.cmd_console_dataset_ex_create,
+                RSMessageID.cmd_console_dataset_exmb_create, RSMessageID.cmd_console_dataset_bmr_create, RSMessageID.cmd_console_dataset_sys_create);
             On(SqlInstances, RSMessageID.cmd_console_dataagent_dbinstance_list_get);
-            On(SqlDatabases, RSMessageID.cmd_console_dataagent_dbdatabase_list_get);
-            On(TestSqlConnection, RSMessageID.cmd_console_dataagent_dbcontent_check);
+            On(SqlDatabases, RSMessageID.cmd_console_dataagent_dbdatabase_list_get, RSMessageID.cmd_console_dataagent_mysqldatabase_list_get);
+            On(TestSqlConnection, RSMessageID.cmd_console_dataagent_dbcontent_check, RSMessageID.cmd_console_dataagent_dbcontent_mysql_check);
+            foreach (int probe in new int[] { RSMessageID.cmd_console_dataagent_excontent_check, RSMessageID.cmd_console_dataagent_exmbcontent_check,
+                RSMessageID.cmd_console_dataagent_bmrcontent_check, RSMessageID.cmd_console_dataagent_syscontent_check })
+            {
+                int id = probe;
+                On(r => Ack(0, State.Elements("probe").Where(p => (int)p.Attribute("message") == id).Elements()), id);
+            }
             On(ScheduleList, RSMessageID.cmd_console_schedule_list_get);
             On(CreateSchedule, RSMessageID.cmd_console_backup_schedule_create);
             On(DeleteSchedule, RSMessageID.cmd_console_schedule_delete);

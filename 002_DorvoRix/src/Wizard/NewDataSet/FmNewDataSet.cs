@@ -9,8 +9,8 @@ using RSWinXml;
 namespace DorvoRix.Wizard.NewDataSet
 {
     /// <summary>
-    /// The new dataset wizard: pick the agent, name the dataset, choose its contents (file system or
-    /// Microsoft SQL Server), then create it on the data agent.
+    /// The new dataset wizard: pick the agent, name the dataset, choose its contents by agent type (file system,
+    /// SQL Server, MySQL, Exchange, Exchange mailboxes, bare-metal, system state), then create it on the data agent.
     /// </summary>
     public class FmNewDataSet : Form
     {
@@ -154,7 +154,8 @@ namespace DorvoRix.Wizard.NewDataSet
                 {
                     int type = wizard.agentStep.Agent.P_agenttype_id;
                     if (contents == null || contents.AgentType != type)
-                        contents = RSC_agenttype.IsMSSQLBackup(type) ? (StepContents)new StepSQLServer(wizard, type) : new StepFileSystem(wizard, type);
+                        contents = RSC_agenttype.IsMSSQLBackup(type) || RSC_agenttype.IsMYSQLBackup(type) ? new StepSQLServer(wizard, type)
+                            : RSC_agenttype.IsFileSystem(type) ? (StepContents)new StepFileSystem(wizard, type) : new StepComponents(wizard, type);
                     return contents;
                 }
             }
@@ -250,7 +251,7 @@ namespace DorvoRix.Wizard.NewDataSet
             }
         }
 
-        /// <summary>Step 3 for Microsoft SQL Server: the instance, its login and the databases to protect.</summary>
+        /// <summary>Step 3 for Microsoft SQL Server and MySQL: the server, its login and the databases to protect.</summary>
         internal class StepSQLServer : StepContents
         {
             private readonly ComboBox cbinstance = new ComboBox { Width = 300 };
@@ -263,19 +264,26 @@ namespace DorvoRix.Wizard.NewDataSet
                 list.Click += (s, e) =>
                 {
                     lbdatabases.Items.Clear();
-                    List<string> databases = new Comm.RSDataAgent().getSQLDatabases(wizard.DataAgent, cbinstance.Text, txuser.Text, txpassword.Text);
+                    List<string> databases = MySql
+                        ? new Comm.RSDataAgent().getMySQLDatabases(wizard.DataAgent, cbinstance.Text, txuser.Text, txpassword.Text)
+                        : new Comm.RSDataAgent().getSQLDatabases(wizard.DataAgent, cbinstance.Text, txuser.Text, txpassword.Text);
                     if (databases != null) foreach (string database in databases) lbdatabases.Items.Add(database);
                 };
                 lbdatabases.ItemCheck += (s, e) => BeginInvoke(new MethodInvoker(() => _btnsControl(true, lbdatabases.CheckedItems.Count > 0, true)));
                 var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
-                flow.Controls.AddRange(new Control[] { new Label { Text = BradaFen.GetText("ProvideSQLServersettingsandselectdatabaseforthisDataSet"), AutoSize = true },
+                flow.Controls.AddRange(new Control[] { new Label { Text = BradaFen.GetText(MySql ? "ProvideMySQLServersettingsandselectdatabaseforthisDataSet" : "ProvideSQLServersettingsandselectdatabaseforthisDataSet"), AutoSize = true },
                     cbinstance, new Label { Text = BradaFen.GetText("Username"), AutoSize = true }, txuser,
                     new Label { Text = BradaFen.GetText("Password"), AutoSize = true }, txpassword, list, lbdatabases });
                 Controls.Add(flow);
                 var instances = new List<RX_dbcontent>();
-                new Comm.RSDataAgent().getSQLInstance(wizard.DataAgent, new RX_dbcontent(), ref instances);
+                if (!MySql) new Comm.RSDataAgent().getSQLInstance(wizard.DataAgent, new RX_dbcontent(), ref instances);
                 foreach (RX_dbcontent instance in instances) cbinstance.Items.Add(instance.GetAttribute(RX_dbcontent.AttributeKey.sqlserver.ToString()));
                 if (cbinstance.Items.Count > 0) cbinstance.SelectedIndex = 0;
+            }
+
+            private bool MySql
+            {
+                get { return RSC_agenttype.IsMYSQLBackup(AgentType); }
             }
 
             public override void ShowStep(Control parent)
@@ -298,10 +306,93 @@ namespace DorvoRix.Wizard.NewDataSet
                     contents.Add(content);
                 }
                 var files = new List<RX_dbcontent_file>();
-                int err = new Comm.RSDataAgent().testSQLConnection(wizard.DataAgent, ref contents, ref files);
+                int err = MySql ? new Comm.RSDataAgent().testMySQLConnection(wizard.DataAgent, ref contents, ref files)
+                    : new Comm.RSDataAgent().testSQLConnection(wizard.DataAgent, ref contents, ref files);
                 if (err != 0) return err;
                 contents.ForEach(c => c.P_dataset_id = dataset.P_id);
                 return new Comm.RSDataSet_db().createDataSet(dataset, contents, files);
+            }
+        }
+
+        /// <summary>
+        /// Step 3 for Exchange, Exchange mailboxes, bare-metal and system state agents: the components the data agent
+        /// finds (for mailboxes, on the Exchange server and profile given), of which the checked ones are protected.
+        /// </summary>
+        internal class StepComponents : StepContents
+        {
+            private readonly CheckedListBox lbcomponents = new CheckedListBox { Size = new Size(580, 220), CheckOnClick = true };
+            private readonly TextBox txserver = new TextBox { Width = 300 }, txprofile = new TextBox { Width = 300 }, txpassword = new TextBox { Width = 300, UseSystemPasswordChar = true };
+            private readonly List<RX_base> found = new List<RX_base>();
+
+            internal StepComponents(FmNewDataSet wizard, int agentType) : base(wizard, agentType)
+            {
+                var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
+                if (RSC_agenttype.IsExchangeMailbox(agentType))
+                {
+                    var probe = new Button { Text = BradaFen.GetText("Browse"), AutoSize = true };
+                    probe.Click += (s, e) => Probe();
+                    flow.Controls.AddRange(new Control[] { new Label { Text = BradaFen.GetText("Exchange Server"), AutoSize = true }, txserver,
+                        new Label { Text = BradaFen.GetText("Username"), AutoSize = true }, txprofile,
+                        new Label { Text = BradaFen.GetText("Password"), AutoSize = true }, txpassword, probe });
+                }
+                flow.Controls.Add(lbcomponents);
+                Controls.Add(flow);
+                lbcomponents.ItemCheck += (s, e) => BeginInvoke(new MethodInvoker(() => _btnsControl(true, lbcomponents.CheckedItems.Count > 0, true)));
+                if (!RSC_agenttype.IsExchangeMailbox(agentType)) Probe();
+            }
+
+            public override void ShowStep(Control parent)
+            {
+                base.ShowStep(parent);
+                _btnsControl(true, lbcomponents.CheckedItems.Count > 0, true);
+            }
+
+            private void Probe()
+            {
+                var agent = new Comm.RSDataAgent();
+                found.Clear();
+                lbcomponents.Items.Clear();
+                if (RSC_agenttype.IsExchange(AgentType))
+                {
+                    var list = new List<RX_excontent>();
+                    agent.probeExchangeComponents(wizard.DataAgent, ref list);
+                    found.AddRange(list);
+                }
+                else if (RSC_agenttype.IsExchangeMailbox(AgentType))
+                {
+                    var list = new List<RX_exmbcontent>();
+                    agent.probeExchangeMailboxes(wizard.DataAgent, txserver.Text, txprofile.Text, txpassword.Text, ref list);
+                    found.AddRange(list);
+                }
+                else if (RSC_agenttype.IsBareMetal(AgentType))
+                {
+                    var list = new List<RX_bmrcontent>();
+                    agent.probeBMRComponents(wizard.DataAgent, ref list);
+                    found.AddRange(list);
+                }
+                else
+                {
+                    var list = new List<RX_syscontent>();
+                    agent.probeSystemStateComponents(wizard.DataAgent, ref list);
+                    found.AddRange(list);
+                }
+                foreach (RX_base component in found)
+                    lbcomponents.Items.Add(component.GetAttribute("name") ?? component.GetAttribute("component") ?? component.GetAttribute("volumename") ?? "");
+            }
+
+            private List<T> Checked<T>() where T : RX_base
+            {
+                var list = new List<T>();
+                foreach (int index in lbcomponents.CheckedIndices) list.Add((T)found[index]);
+                return list;
+            }
+
+            internal override int Create(RX_dataset dataset)
+            {
+                if (RSC_agenttype.IsExchange(AgentType)) return new Comm.RSDataSet_ex().createDataSet(dataset, Checked<RX_excontent>());
+                if (RSC_agenttype.IsExchangeMailbox(AgentType)) return new Comm.RSDataSet_exmb().createDataSet(dataset, Checked<RX_exmbcontent>(), null);
+                if (RSC_agenttype.IsBareMetal(AgentType)) return new Comm.RSDataSet_bmr().createDataSet(dataset, Checked<RX_bmrcontent>());
+                return new Comm.RSDataSet_sys().createDataSet(dataset, Checked<RX_syscontent>());
             }
         }
     }
