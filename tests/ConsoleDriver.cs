@@ -12,8 +12,8 @@ using DorvoRix;
 namespace DraneVel.Tests
 {
     /// <summary>
-    /// Runs the real console against the data agent stand-in, seeded with stubs/DataAgent/seed.xml, on the port of
-    /// the console's own settings file. UI work runs on an STA thread; message boxes are answered (Yes/OK by
+    /// Runs the real console against the data agent stand-in, seeded with stubs/DataAgent/seed.xml, on a port of its
+    /// own, written into a copy of the console's settings file. UI work runs on an STA thread; message boxes are answered (Yes/OK by
     /// default) and their texts kept, and dialogs that open are handed to a test's callback.
     /// </summary>
     class ConsoleDriver
@@ -29,12 +29,15 @@ namespace DraneVel.Tests
         public ConsoleDriver(string locale = "en-US")
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
+            Agent = new DataAgentStandIn(XElement.Load(Path.Combine(dir, "seed.xml")));
+            Agent.Start(0);
+            // the console's own settings file, pointed at this stand-in's port
             Program.workingfolder = Path.Combine(dir, "conf", locale + ".properties");
-            File.WriteAllText(Program.workingfolder, File.ReadAllText(Path.Combine(dir, "conf", "dataagent.properties")).Replace("locale=en-US", "locale=" + locale));
+            File.WriteAllText(Program.workingfolder, File.ReadAllText(Path.Combine(dir, "conf", "dataagent.properties"))
+                .Replace("locale=en-US", "locale=" + locale).Replace("port=19091", "port=" + Agent.Port));
+            DorvoRix.Comm.RSBase.setCloudEndPoint("localhost", Agent.Port);
             // each run is a fresh start of the program
             typeof(RSDataAgentConsoleMain).GetField("licenseWarningShown", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-            Agent = new DataAgentStandIn(XElement.Load(Path.Combine(dir, "seed.xml")));
-            Agent.Start(int.Parse(RSWinUtil.PropertyFileHelper.Load(Program.workingfolder).GetProperty("port")));
         }
 
         /// <summary>Starts the console as Program.Main does and runs test on its thread.</summary>

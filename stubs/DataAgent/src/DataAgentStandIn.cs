@@ -108,7 +108,6 @@ namespace DataAgent
         public void Start(int port)
         {
             listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             new Thread(() =>
             {
