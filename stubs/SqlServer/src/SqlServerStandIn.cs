@@ -159,7 +159,7 @@ namespace SqlServer
             BVarChar(ack, "SQL Server stand-in");
             ack.Write(new byte[] { 11, 0, 0, 0 }, 0, 4);
             Token(reply, 0xAD, ack.ToArray());
-            Done(reply, 0xFD, 0, false);
+            Done(reply, 0xFD, 0);
         }
 
         private static string LoginString(byte[] login, int at, bool password)
@@ -261,7 +261,7 @@ namespace SqlServer
                     user.SetAttributeValue("expire", update.Groups[1].Value);
                     user.SetAttributeValue("notes", parameters["@notes"]);
                 }
-                Done(reply, rpc ? 0xFF : 0xFD, users.Count, !rpc);
+                Done(reply, rpc ? 0xFF : 0xFD, users.Count);
                 if (rpc) Procedure(reply);
             }
         }
@@ -294,7 +294,7 @@ namespace SqlServer
                 }
                 count++;
             }
-            Done(reply, rpc ? 0xFF : 0xFD, count, !rpc);
+            Done(reply, rpc ? 0xFF : 0xFD, count);
             if (rpc) Procedure(reply);
         }
 
@@ -302,7 +302,7 @@ namespace SqlServer
         {
             reply.WriteByte(0x79);
             reply.Write(BitConverter.GetBytes(0), 0, 4);
-            Done(reply, 0xFE, 0, false);
+            Done(reply, 0xFE, 0);
         }
 
         private static void Error(MemoryStream reply, string text, bool rpc, int number = 50000)
@@ -318,7 +318,7 @@ namespace SqlServer
             BVarChar(error, "");
             error.Write(BitConverter.GetBytes(1), 0, 4);
             Token(reply, 0xAA, error.ToArray());
-            Done(reply, rpc ? 0xFE : 0xFD, 0, false, 0x0002);
+            Done(reply, rpc ? 0xFE : 0xFD, 0, 0x0002);
         }
 
         private static void EnvChange(MemoryStream reply, byte type, string value, string old)
@@ -337,10 +337,10 @@ namespace SqlServer
             reply.Write(data, 0, data.Length);
         }
 
-        private static void Done(MemoryStream reply, int token, long count, bool more, int status = 0)
+        private static void Done(MemoryStream reply, int token, long count, int status = 0)
         {
             reply.WriteByte((byte)token);
-            reply.Write(BitConverter.GetBytes((ushort)(status | 0x0010 | (more ? 0 : 0))), 0, 2);
+            reply.Write(BitConverter.GetBytes((ushort)(status | 0x0010)), 0, 2);
             reply.Write(BitConverter.GetBytes((ushort)0xE0), 0, 2);
             reply.Write(BitConverter.GetBytes(count), 0, 8);
         }

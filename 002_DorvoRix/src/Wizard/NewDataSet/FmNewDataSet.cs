@@ -32,8 +32,8 @@ namespace DorvoRix.Wizard.NewDataSet
             btnext.Text = BradaFen.GetText("Next");
             btcancel.Text = BradaFen.GetText("Cancel");
             btfinish.Text = BradaFen.GetText("Finish");
-            btback.Click += (s, e) => Show(done.Pop(), false);
-            btnext.Click += (s, e) => { done.Push(current); Show(current.NextStep, true); };
+            btback.Click += (s, e) => Show(done.Pop());
+            btnext.Click += (s, e) => { done.Push(current); Show(current.NextStep); };
             btcancel.Click += (s, e) => Close();
             btfinish.Click += btfinish_Click;
             var buttons = new FlowLayoutPanel { AutoSize = true };
@@ -43,7 +43,7 @@ namespace DorvoRix.Wizard.NewDataSet
             Controls.Add(flow);
             agentStep = new StepAgent(this);
             nameStep = new StepName(this);
-            Load += (s, e) => Show(agentStep, true);
+            Load += (s, e) => Show(agentStep);
         }
 
         internal RX_dataagent DataAgent
@@ -51,7 +51,7 @@ namespace DorvoRix.Wizard.NewDataSet
             get { return DefaultDataAgent ?? Program.dataagent; }
         }
 
-        private void Show(UcNewDataSetStepBase step, bool forward)
+        private void Show(UcNewDataSetStepBase step)
         {
             if (current != null) current.HideStep();
             current = step;
