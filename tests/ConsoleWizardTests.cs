@@ -131,6 +131,7 @@ namespace DraneVel.Tests
         public void ExchangeAndSystemStateDatasetsAreCreatedWithTheProbedComponents()
         {
             ConsoleDriver c = With("Exchange Server", 15010);
+            Assert.False(BelriVan.RSC_agenttype.IsExchange2003(15010) || BelriVan.RSC_agenttype.IsExchange2003(15005));
             c.Agent.State.Add(new System.Xml.Linq.XElement("agent", new System.Xml.Linq.XAttribute("id", "AG-SYS"), new System.Xml.Linq.XAttribute("name", "Operating System"),
                 new System.Xml.Linq.XAttribute("agenttype_id", 15106), new System.Xml.Linq.XAttribute("hostname", "localhost")));
             c.Run(_ =>

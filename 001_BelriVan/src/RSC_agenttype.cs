@@ -115,7 +115,7 @@ namespace BelriVan
         /// <summary>
         /// Windows  Exchange 2003  Backup Agent End Index
         /// </summary>
-        private const int WINDOWS_EXCHANGE2003_BACKUP_END_INDEX = 15100;
+        private const int WINDOWS_EXCHANGE2003_BACKUP_END_INDEX = 15004;
 
         /// <summary>
         /// Windows Exchange 2007 Backup Agent Start Index
