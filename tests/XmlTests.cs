@@ -20,6 +20,7 @@ namespace DraneVel.Tests
             Assert.Equal("C:\\a & \"b\" <c>", back.P_path);
             Assert.Equal("1", back.GetAttribute("ISDIR"));
             Assert.Null(back.GetAttribute(RX_fspath.AttributeKey.alias.ToString()));
+            Assert.Equal(path.ToXml(), back.ToXml());
         }
 
         [Fact]

@@ -15,7 +15,8 @@ namespace RSWinXml
 
     /// <summary>
     /// An attribute bag bound to one XML element named NodeName. Values are stored as given
-    /// (callers escape with FormatXml before setting) and come back unescaped when parsed.
+    /// (callers escape with FormatXml before setting) and come back unescaped when parsed;
+    /// parsed values are escaped again when written.
     /// Names match without regard to case; "P_x" and "x" name the same datum, and a class may
     /// name further spellings of one datum in Aliases.
     /// </summary>
@@ -23,6 +24,7 @@ namespace RSWinXml
     {
         private readonly List<string> names = new List<string>();
         private readonly Dictionary<string, string> values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly HashSet<string> parsed = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         protected abstract string Name { get; }
 
@@ -43,7 +45,7 @@ namespace RSWinXml
             node = node.Clone();
             if (node.MoveToFirstAttribute())
             {
-                do { SetAttribute(node.Name, node.Value); } while (node.MoveToNextAttribute());
+                do { SetAttribute(node.Name, node.Value); parsed.Add(node.Name); } while (node.MoveToNextAttribute());
             }
         }
 
@@ -51,6 +53,7 @@ namespace RSWinXml
         {
             if (!values.ContainsKey(name)) names.Add(name);
             values[name] = value;
+            parsed.Remove(name);
         }
 
         public string GetAttribute(string name)
@@ -77,7 +80,7 @@ namespace RSWinXml
             var sb = new StringBuilder("<").Append(Name);
             foreach (string name in names)
             {
-                if (values[name] != null) sb.Append(' ').Append(name).Append("=\"").Append(values[name]).Append('"');
+                if (values[name] != null) sb.Append(' ').Append(name).Append("=\"").Append(parsed.Contains(name) ? FormatXml(values[name]) : values[name]).Append('"');
             }
             return sb.Append('>').ToString();
         }
@@ -134,7 +137,7 @@ namespace RSWinXml
         {
             if (reader.MoveToFirstAttribute())
             {
-                do { SetAttribute(reader.Name, reader.Value); } while (reader.MoveToNextAttribute());
+                do { SetAttribute(reader.Name, reader.Value); parsed.Add(reader.Name); } while (reader.MoveToNextAttribute());
                 reader.MoveToElement();
             }
         }
