@@ -72,7 +72,7 @@ namespace DraneVel.Tests
         }
 
         [Fact]
-        public void PropertyFileStopsAtTheFirstEmptyLine()
+        public void PropertyFileReadsPastEmptyLines()
         {
             string file = Path.GetTempFileName();
             try
@@ -81,7 +81,8 @@ namespace DraneVel.Tests
                 Properties props = PropertyFileHelper.Load(file);
                 Assert.Equal("9092", props.GetProperty("port"));
                 Assert.Equal("http://h/?a=b", props.GetProperty("url"));
-                Assert.Equal("", props.GetProperty("after"));
+                Assert.Equal("1", props.GetProperty("after"));
+                Assert.Equal("", props.GetProperty("missing"));
             }
             finally
             {

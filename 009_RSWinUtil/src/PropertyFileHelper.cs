@@ -43,7 +43,7 @@ namespace RSWinUtil
             {
 
                 string eachLine = tr.ReadLine();
-                while (!String.IsNullOrEmpty(eachLine))
+                while (eachLine != null)
                 {
                     if (eachLine.Contains("="))
                     {

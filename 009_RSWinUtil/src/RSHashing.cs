@@ -13,6 +13,7 @@ namespace RSWinUtil
                 var sha = new SHA1CryptoServiceProvider();
 
                 byte[] hash = sha.ComputeHash(input,0,len);
+                sha.Dispose();
 
                 hashString = BitConverter.ToString(hash).Replace("-", "");
 
