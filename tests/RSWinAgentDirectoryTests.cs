@@ -81,6 +81,8 @@ namespace DraneVel.Tests
             // Mono's DirectoryEntry.NativeObject is not implemented, so the login always reports 643 here
             var login = new RX_ack(Tools.Run("RSWinAgent.exe", "-adlogin \"" + directory.Host + "\\cn=jdoe,ou=Users,dc=example,dc=com\" jdoe-pw"));
             Assert.Equal("643", login.GetAttribute(RX_ack.AttributeKey.errorcode.ToString()));
+            var noDomain = new RX_ack(Tools.Run("RSWinAgent.exe", "-adlogin jdoe jdoe-pw"));
+            Assert.Equal("643", noDomain.GetAttribute(RX_ack.AttributeKey.errorcode.ToString()));
         }
 
         [Fact]

@@ -354,6 +354,9 @@ namespace RSWinAgent
                         userxml += user.ToXml();
                     }
                 }
+                af.Dispose();
+                search.SearchRoot.Dispose();
+                search.Dispose();
                 result = 0;
             }
             catch (DirectoryServicesCOMException eError)
@@ -497,7 +500,10 @@ namespace RSWinAgent
                             user.P_expire = expire;
                         }
                     }
+                    af.Dispose();
                 }
+                search.SearchRoot.Dispose();
+                search.Dispose();
 
                 if (users.Count > 0)
                 {
@@ -542,14 +548,14 @@ namespace RSWinAgent
             RX_ack retval = new RX_ack();
             int result = 643;
             string error_desc = null;
-            string username = args[1]; // username
-            string pwd = args[2]; // password
-            string domain = username.Substring(0, username.IndexOf('\\'));
-            username = username.Substring(username.IndexOf('\\') + 1);
             bool login = false;
 
             try
             {
+                string username = args[1]; // username
+                string pwd = args[2]; // password
+                string domain = username.Substring(0, username.IndexOf('\\'));
+                username = username.Substring(username.IndexOf('\\') + 1);
                 DirectoryEntry de = new DirectoryEntry("LDAP://" + domain, username, pwd);
                 object o = de.NativeObject;
                 login = true;
@@ -1111,13 +1117,13 @@ namespace RSWinAgent
         private static void OutputTextHandler(object process, DataReceivedEventArgs outputText)
         {
             if (!string.IsNullOrEmpty(outputText.Data))
-                standardOutputText.Append(Environment.NewLine + outputText.Data);
+                lock (standardOutputText) standardOutputText.Append(Environment.NewLine + outputText.Data);
         }
 
         private static void ErrorTextHandler(object process, DataReceivedEventArgs outputText)
         {
             if (!string.IsNullOrEmpty(outputText.Data))
-                standardErrorText.Append(Environment.NewLine + outputText.Data);
+                lock (standardErrorText) standardErrorText.Append(Environment.NewLine + outputText.Data);
         }
 
 
