@@ -119,6 +119,8 @@ namespace TaldeDor {
             var cmdMsg = new RSCommandMessage();
             cmdMsg.setVendorID(this.vendorID);
             cmdMsg.setVersionNumber(this.versionNumber);
+            cmdMsg.setMessageFlag(this.messageFlag);
+            cmdMsg.setReserved2(this.reserved2);
             cmdMsg.setMessageID(this.messageID);
             cmdMsg.setLength(this.getLength());
             cmdMsg.setBody(this.getLength(), this.getBody());
