@@ -639,7 +639,9 @@ namespace RSWinTask
         /// <param name="value">Value to be set.</param>
         public void setTotalObjects(long value)
         {
-            task.SetAttribute(RX_task.AttributeKey.task_total_objects.ToString(), Convert.ToString(value));
+            lock (_syncRoot) {
+                task.SetAttribute(RX_task.AttributeKey.task_total_objects.ToString(), Convert.ToString(value));
+            }
         }
 
         /// <summary>
