@@ -81,6 +81,7 @@ namespace TaldeDor
                             p.BeginOutputReadLine();
                             p.BeginErrorReadLine();
                             p.WaitForExit();
+                            p.Dispose();
                         }
                         catch (Exception)
                         {
@@ -100,6 +101,7 @@ namespace TaldeDor
                             p.BeginOutputReadLine();
                             p.BeginErrorReadLine();
                             p.WaitForExit();
+                            p.Dispose();
                         }
                         catch (Exception)
                         {
@@ -379,6 +381,7 @@ namespace TaldeDor
                             p.BeginOutputReadLine();
                             p.BeginErrorReadLine();
                             p.WaitForExit();
+                            p.Dispose();
                         }
                         catch (Exception)
                         {
@@ -398,6 +401,7 @@ namespace TaldeDor
                             p.BeginOutputReadLine();
                             p.BeginErrorReadLine();
                             p.WaitForExit();
+                            p.Dispose();
                         }
                         catch (Exception)
                         {
@@ -765,8 +769,8 @@ namespace TaldeDor
                 p.Start();
                 p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
-                p.WaitForExit(1800000);
-                p.WaitForExit();
+                if (p.WaitForExit(1800000))
+                    p.WaitForExit();
 
                 bool loadwriter = false;
                 bool loadwriterid = false;
