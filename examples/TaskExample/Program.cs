@@ -30,8 +30,10 @@ class Program
         var accepted = listener.AcceptTcpClientAsync();
         RSConnection conn = new RSConnectionClient().connect("localhost", ((IPEndPoint)listener.LocalEndpoint).Port);
         task.sendGenericAck(conn, 0);
-        var received = new RSConnection(accepted.Result).readCommandMessage();
+        var server = new RSConnection(accepted.Result);
+        var received = server.readCommandMessage();
         Console.WriteLine("listener received message {0}: {1}", received.getMessageID(), received.getMessage());
+        server.close();
         conn.close();
         listener.Stop();
     }
