@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using BelriVan;
 using RSWinXml;
 using Xunit;
@@ -99,10 +100,12 @@ namespace DraneVel.Tests
         [Fact]
         public void RestoreFromAmazonS3SendsTheSiteBackup()
         {
-            new ConsoleDriver().Run(c =>
+            var driver = new ConsoleDriver();
+            driver.Agent.State.Element("dataset").Add(new XElement("fscontent", new XAttribute("fscontent_id", "FC-2"), new XAttribute("path", @"C:\Users\alice\Desktop")));
+            driver.Run(c =>
             {
                 Choose(c, 1, "Amazon S3");
-                Assert.NotEmpty(c.Control<TreeView>("tv").Nodes);
+                Assert.Single(c.Control<TreeView>("tv").Nodes[0].Nodes);
                 c.Call("button4_Click");
 
                 Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
@@ -137,6 +140,10 @@ namespace DraneVel.Tests
                 var properties = RX_property.fromXml2List(config).ToDictionary(p => p.P_name, p => p.P_value);
                 Assert.Equal("5", properties["localbackupversions"]);
                 Assert.Equal("3", properties["remotebackupversions"]);
+
+                c.Agent.Stop();
+                c.Call("btupdateretention_Click");
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.con_fail_send_msg)));
             });
         }
     }

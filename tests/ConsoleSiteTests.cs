@@ -69,6 +69,10 @@ namespace DraneVel.Tests
                 Assert.Equal("2121", Stored(c, "ftpserver", "port"));
                 Assert.Equal("/backups", Stored(c, "ftpserver", "startpath"));
                 Assert.Equal("ftp", Stored(c, "ftpserver", "protocol"));
+
+                c.Agent.Stop();
+                c.Call("btupdatesite_Click");
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(BelriVan.RSC_errorcode.con_fail_send_msg)));
             });
         }
 

@@ -42,6 +42,16 @@ namespace DraneVel.Tests
         }
 
         [Fact]
+        public void TasksSortNewestFirstAcrossAYearsEnd()
+        {
+            var december = new DorvoRix.TaskObject(RX_task.fromXml2List("<task CreateTime=\"1764590400000\"/>")[0]);
+            var january = new DorvoRix.TaskObject(RX_task.fromXml2List("<task CreateTime=\"1767614400000\"/>")[0]);
+            var tasks = new System.Collections.Generic.List<DorvoRix.TaskObject> { december, january };
+            tasks.Sort();
+            Assert.Same(january, tasks[0]);
+        }
+
+        [Fact]
         public void SuspendResumeAndKillFollowTheTasksState()
         {
             new ConsoleDriver().Run(c =>

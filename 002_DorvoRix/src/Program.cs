@@ -101,12 +101,14 @@ namespace DorvoRix
 					if (lines[i].StartsWith("localbackupversions="))
 					{
 						string verionnumber = lines[i].Replace("localbackupversions=", "").Trim();
-						int.TryParse(verionnumber, out localbackupversions);
+						if (int.TryParse(verionnumber, out int versions))
+							localbackupversions = versions;
 					}
 					if (lines[i].StartsWith("remotebackupversions="))
 					{
 						string verionnumber = lines[i].Replace("remotebackupversions=", "").Trim();
-						int.TryParse(verionnumber, out remotebackupversions);
+						if (int.TryParse(verionnumber, out int versions))
+							remotebackupversions = versions;
 					}
 				}
 			}

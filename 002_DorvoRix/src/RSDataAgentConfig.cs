@@ -116,6 +116,7 @@ namespace DorvoRix
             }
             catch (Exception ex)
             {              
+                code = 301;
             }
             finally
             {
@@ -230,6 +231,7 @@ namespace DorvoRix
             }
             catch (Exception ex)
             {              
+                code = 301;
             }
             finally
             {
@@ -343,6 +345,7 @@ namespace DorvoRix
             }
             catch (Exception ex)
             {              
+                code = 301;
             }
             finally
             {
@@ -453,7 +456,7 @@ namespace DorvoRix
             }
             catch (Exception ex)
             {
-               
+                code = 301;
             }
             finally
             {
@@ -1274,11 +1277,12 @@ namespace DorvoRix
 
                 RSCommandMessage rsCmdmsg = connection.readCommandMessage();
                 RX_ack ack = new RX_ack(rsCmdmsg.getMessage());
+                code = int.Parse(ack.GetAttribute(RX_ack.AttributeKey.code + ""));
 
             }
             catch (Exception ex)
             {
-               
+                code = 301;
             }
             finally
             {

@@ -280,7 +280,7 @@ namespace DorvoRix
             lst_property.Add(property);
 
             String dataagentid = dataagent.P_id;
-            ret = rsdataagent.updateDataAgentProperty(dataagent, lst_property);
+            ret = string.IsNullOrEmpty(destdirectory) ? ret : rsdataagent.updateDataAgentProperty(dataagent, lst_property);
             if (ret != (int)RSC_errorcode.success)
             {
                 MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret), BradaFen.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -23,7 +23,7 @@ namespace DorvoRix
 			rX_property.P_value = RX_base.FormatXml(arg);
 			list.Add(rX_property);
 			_ = dataagent.P_id;
-			int num = rsdataagent.updateDataAgentProperty(dataagent, list);
+			int num = string.IsNullOrEmpty(text) ? 0 : rsdataagent.updateDataAgentProperty(dataagent, list);
 			if (num != 0)
 			{
 				MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(num), BradaFen.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);

@@ -224,6 +224,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }
@@ -253,6 +254,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }
@@ -282,6 +284,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }
@@ -308,6 +311,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
                                 
                             }
                         }
@@ -362,6 +366,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }
@@ -390,6 +395,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }
@@ -417,6 +423,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }
@@ -444,6 +451,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }
@@ -499,6 +507,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }
@@ -527,6 +536,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }
@@ -554,6 +564,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }
@@ -581,6 +592,7 @@ namespace DorvoRix
                                         parentnode_set.Nodes.Add(trn);
                                     }
                                 }
+                                break;
 
                             }
                         }

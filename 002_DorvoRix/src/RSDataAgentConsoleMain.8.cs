@@ -98,14 +98,16 @@ namespace DorvoRix
 
         private void button5_Click(object sender, EventArgs e)
         {
-            restorefolderBrowserDialog.ShowDialog();
+            if (restorefolderBrowserDialog.ShowDialog() != DialogResult.OK)
+                return;
             txrestoretolocalfolder.Text = restorefolderBrowserDialog.SelectedPath;
             rbfolder.Checked = true;
         }
 
         private void button6_Click(object sender, EventArgs e)
         {
-            defaultlocalbackupfolderBrowserDialog.ShowDialog();            
+            if (defaultlocalbackupfolderBrowserDialog.ShowDialog() != DialogResult.OK)
+                return;
             txdefaultlocal.Text = defaultlocalbackupfolderBrowserDialog.SelectedPath;
         }
 
@@ -417,7 +419,8 @@ namespace DorvoRix
 
         private void btvhdfolder_Click(object sender, EventArgs e)
         {
-            restorefolderBrowserDialog.ShowDialog();
+            if (restorefolderBrowserDialog.ShowDialog() != DialogResult.OK)
+                return;
             txvhd.Text = restorefolderBrowserDialog.SelectedPath;
             rbvhd.Checked = true;
         }

@@ -504,7 +504,7 @@ namespace DorvoRix
 
         public int CompareTo(Object obj)
         {          
-            return ((TaskObject)obj).StartTime.CompareTo(this.StartTime);
+            return ((TaskObject)obj).CTime.CompareTo(this.CTime);
         }
 
         #endregion

@@ -642,7 +642,7 @@ namespace RSWinXml
     public class RX_dataset : RX_base
     {
         public const string NodeName = "dataset";
-        public enum AttributeKey { agent_id, dataset_id, dataset_name, dataset_time, DatasetId, id, SysDtLastMod }
+        public enum AttributeKey { agent_id, dataset_id, dataset_name, DatasetId, id }
 
         protected override string Name { get { return NodeName; } }
         static readonly string[][] aliases = { new[] { "id", "dataset_id", "DatasetId" }, new[] { "name", "dataset_name" } };

@@ -96,7 +96,8 @@ namespace DorvoRix.Comm
             cmd.setMessage(rsack.ToXml());
             try
             {
-                rsconn.sendMessage(cmd);
+                if (!rsconn.sendMessage(cmd))
+                    lastEventCode = (int)TaldeDor.RSMessage.messageExceptionCode.MESSAGE_CONNECTION_DROP;
             }
             catch (Exception ex)
             {

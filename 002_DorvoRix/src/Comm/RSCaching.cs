@@ -30,9 +30,12 @@ namespace DorvoRix.Comm
 
             string catekey = category + "_" + key;
             string cachevalue = (string)cacheManager.GetData(catekey);
-            if (cachevalue == null && keys.ContainsKey(catekey))
+            lock (keys)
             {
-                keys.Remove(catekey);
+                if (cachevalue == null && keys.ContainsKey(catekey))
+                {
+                    keys.Remove(catekey);
+                }
             }
             return cachevalue;
         }
@@ -45,8 +48,11 @@ namespace DorvoRix.Comm
 
             string catekey = category + "_" + key;
             cacheManager.Add(catekey, data);
-            if (!keys.ContainsKey(catekey))
-                keys.Add(catekey, catekey);
+            lock (keys)
+            {
+                if (!keys.ContainsKey(catekey))
+                    keys.Add(catekey, catekey);
+            }
         }
 
         internal static void remove(string category, string key)
@@ -57,8 +63,11 @@ namespace DorvoRix.Comm
 
             string catekey = category + "_" + key;
             cacheManager.Remove(catekey);
-            if (keys.ContainsKey(catekey))
-                keys.Remove(catekey);
+            lock (keys)
+            {
+                if (keys.ContainsKey(catekey))
+                    keys.Remove(catekey);
+            }
         }
 
         internal static void remove(string category)
@@ -67,18 +76,21 @@ namespace DorvoRix.Comm
             if (string.IsNullOrEmpty(cacheswitch) || cacheswitch.ToLower().Equals("off"))
                 return;
             List<string> lkeys = new List<string>();
-            foreach (object okey in keys.Keys)
+            lock (keys)
             {
-                string skey = okey.ToString();
-                if (skey.StartsWith(category))
+                foreach (object okey in keys.Keys)
                 {
-                    cacheManager.Remove(keys[okey].ToString());
-                    lkeys.Add(skey);
+                    string skey = okey.ToString();
+                    if (skey.StartsWith(category))
+                    {
+                        cacheManager.Remove(keys[okey].ToString());
+                        lkeys.Add(skey);
+                    }
                 }
-            }
-            foreach (string removekey in lkeys)
-            {
-                keys.Remove(removekey);
+                foreach (string removekey in lkeys)
+                {
+                    keys.Remove(removekey);
+                }
             }
         }
     }

@@ -1482,6 +1482,8 @@ namespace DorvoRix.Comm
             }
             reqMsg += dataagent.WriteEndElement();
             this.lastEventCode = this.sendAndReceiveAck(TaldeDor.RSMessageDef.eMessage.EVENT_V_AGENT_ORACONTENT_CHECK, reqMsg);
+            if (lastEventCode != TaldeDor.RSMessageDef.eEvent.EVENT_E_SUCCESS)
+                return this.lastEventCode;
            
             string dbresult = receiveResponse();
 
@@ -1512,6 +1514,8 @@ namespace DorvoRix.Comm
             }
             reqMsg += dataagent.WriteEndElement();
             this.lastEventCode = this.sendAndReceiveAck(TaldeDor.RSMessageDef.eMessage.EVENT_V_AGENT_MYCONTENT_CHECK, reqMsg);
+            if (lastEventCode != TaldeDor.RSMessageDef.eEvent.EVENT_E_SUCCESS)
+                return this.lastEventCode;
             
             string dbresult = receiveResponse();
 

@@ -240,7 +240,8 @@ namespace DorvoRix.Comm
             String response = receiveResponse();
 
             RX_ack ackResp = new RX_ack(response);
-            lastEventCode = Int32.Parse(ackResp.GetAttribute(RX_ack.AttributeKey.event_code.ToString()));
+            if (ackResp.GetAttribute(RX_ack.AttributeKey.event_code.ToString()) != null)
+                lastEventCode = Int32.Parse(ackResp.GetAttribute(RX_ack.AttributeKey.event_code.ToString()));
             if (lastEventCode != 0)
                 return null;
 

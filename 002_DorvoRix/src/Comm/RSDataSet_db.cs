@@ -58,7 +58,7 @@ namespace DorvoRix.Comm
             // 캐시서버에 있는 내용을 지우기 위해 
             if (ret == 0)
             {
-                string key = RX_dataset.NodeName + ";dt=" + dataset.GetAttribute(RX_dataset.AttributeKey.dataset_time.ToString());
+                string key = RX_dataset.NodeName + ";dt=" + dataset.GetAttribute(RX_dataset.AttributeKey.dataset_id.ToString());
                 RSCaching.remove(RSCaching.CacheKey_Header_DataSet, key);
             }
 

@@ -171,7 +171,7 @@ namespace DorvoRix.Comm
 
             if (eventCode == (int)BelriVan.RSC_errorcode.success)
             {
-                string key = RX_dataset.NodeName + ";dt=" + dataset.GetAttribute(RX_dataset.AttributeKey.SysDtLastMod.ToString());
+                string key = RX_dataset.NodeName + ";dt=" + dataset.GetAttribute(RX_dataset.AttributeKey.dataset_id.ToString());
                 RSCaching.remove(RSCaching.CacheKey_Header_DataSet, key);
             }
 

@@ -49,7 +49,8 @@ namespace DorvoRix.Comm
                 rxcr.P_outputformat = 2;
                 rxcr.P_reportname = "on demand";
                 datasetxmlStr = getDataSetProtectionReport(rxcr);
-                dataSetProtectionXml.Add(DataAgentID, datasetxmlStr);
+                if (datasetxmlStr != null)
+                    dataSetProtectionXml.Add(DataAgentID, datasetxmlStr);
                 deleteReport(rxcr.P_id);
             }
             if (!string.IsNullOrEmpty(datasetxmlStr))
@@ -91,7 +92,8 @@ namespace DorvoRix.Comm
                 rxcr.P_outputformat = 2;
                 rxcr.P_reportname = "on demand";
                 datasetxmlStr = getDataSetProtectionReport(rxcr);
-                dataSetProtectionXml.Add(DataAgentID, datasetxmlStr);
+                if (datasetxmlStr != null)
+                    dataSetProtectionXml.Add(DataAgentID, datasetxmlStr);
                 deleteReport(rxcr.P_id);
             }
             if (!string.IsNullOrEmpty(datasetxmlStr))
@@ -134,7 +136,8 @@ namespace DorvoRix.Comm
                 rxcr.P_outputformat = 2;
                 rxcr.P_reportname = "on demand";
                 datasetxmlStr = getDataSetProtectionReport(rxcr);
-                dataSetProtectionXml.Add(DataAgentID, datasetxmlStr);
+                if (datasetxmlStr != null)
+                    dataSetProtectionXml.Add(DataAgentID, datasetxmlStr);
                 deleteReport(rxcr.P_id);
             }
             if (!string.IsNullOrEmpty(datasetxmlStr))
@@ -177,7 +180,8 @@ namespace DorvoRix.Comm
                 rxcr.P_outputformat = 2;
                 rxcr.P_reportname = "on demand";
                 datasetxmlStr = getDataSetProtectionReport(rxcr);
-                dataSetProtectionXml.Add(DataAgentID, datasetxmlStr);
+                if (datasetxmlStr != null)
+                    dataSetProtectionXml.Add(DataAgentID, datasetxmlStr);
                 deleteReport(rxcr.P_id);
             }
             if (!string.IsNullOrEmpty(datasetxmlStr))
@@ -220,7 +224,8 @@ namespace DorvoRix.Comm
                 rxcr.P_outputformat = 2;
                 rxcr.P_reportname = "on demand";
                 datasetxmlStr = getDataSetProtectionReport(rxcr);
-                dataSetProtectionXml.Add(DataAgentID, datasetxmlStr);
+                if (datasetxmlStr != null)
+                    dataSetProtectionXml.Add(DataAgentID, datasetxmlStr);
                 deleteReport(rxcr.P_id);
             }
             if (!string.IsNullOrEmpty(datasetxmlStr))

@@ -146,7 +146,8 @@ namespace DorvoRix.Comm
             )
         {
             // Caching
-            string cacheKey = RX_console_task_history_list_get.NodeName;
+            string cacheKey = RX_console_task_history_list_get.NodeName + ";st=" + startTime + ";et=" + endTime + ";ts=" + (int)taskstate_id + ";da=" + dataagent_id + ";ds=" + dataserver_id
+                + ";t=" + task_id + ";u=" + user_id + ";d=" + dataset_id + ";s=" + sched_id + ";mp=" + mountpathpool_id;
             string resXml = null;
             resXml = RSCaching.get(RSCaching.CacheKey_Header_TaskHistory, cacheKey);
             if (resXml != null)

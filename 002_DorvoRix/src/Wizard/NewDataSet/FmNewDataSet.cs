@@ -268,6 +268,7 @@ namespace DorvoRix.Wizard.NewDataSet
                         ? new Comm.RSDataAgent().getMySQLDatabases(wizard.DataAgent, cbinstance.Text, txuser.Text, txpassword.Text)
                         : new Comm.RSDataAgent().getSQLDatabases(wizard.DataAgent, cbinstance.Text, txuser.Text, txpassword.Text);
                     if (databases != null) foreach (string database in databases) lbdatabases.Items.Add(database);
+                    _btnsControl(true, lbdatabases.CheckedItems.Count > 0, true);
                 };
                 lbdatabases.ItemCheck += (s, e) => BeginInvoke(new MethodInvoker(() => _btnsControl(true, lbdatabases.CheckedItems.Count > 0, true)));
                 var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
@@ -330,7 +331,7 @@ namespace DorvoRix.Wizard.NewDataSet
                 if (RSC_agenttype.IsExchangeMailbox(agentType))
                 {
                     var probe = new Button { Text = BradaFen.GetText("Browse"), AutoSize = true };
-                    probe.Click += (s, e) => Probe();
+                    probe.Click += (s, e) => { Probe(); _btnsControl(true, lbcomponents.CheckedItems.Count > 0, true); };
                     flow.Controls.AddRange(new Control[] { new Label { Text = BradaFen.GetText("Exchange Server"), AutoSize = true }, txserver,
                         new Label { Text = BradaFen.GetText("Username"), AutoSize = true }, txprofile,
                         new Label { Text = BradaFen.GetText("Password"), AutoSize = true }, txpassword, probe });
