@@ -353,7 +353,7 @@ namespace DorvoRix
 
                 catch
                 {
-
+                    Thread.Sleep(10000);
                 }
             }
         }
