@@ -82,6 +82,7 @@ namespace DorvoRix
             folder.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), RX_base.FormatXml(Program.originallocalbackupfolder));
             form.SchedParams = new List<RX_sched_param> { folder };
             form.ShowDialog(this);
+            form.Dispose();
             LoadSchedules();
         }
 
