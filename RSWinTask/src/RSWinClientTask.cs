@@ -53,7 +53,7 @@ namespace RSWinTask
                                    int errorcode)
         {
             RSCommandMessage cmdMsg = new RSCommandMessage();
-            cmdMsg.setMessageID((UInt16)1);
+            cmdMsg.setMessageID(RSMessageID.cmd_generic_ack);
 
             // Have to fill the Ack - for the error code
             RX_ack ack = new RX_ack();
