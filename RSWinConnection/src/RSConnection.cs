@@ -25,7 +25,7 @@ namespace RSWinConnection
         public bool sendMessage(RSMessage msg)
         {
             int length = msg.getBody() == null ? 0 : msg.getLength();
-            byte[] packet = new byte[RSMessage.HEADLER_LENGTH + length];
+            byte[] packet = new byte[RSMessage.HEADER_LENGTH + length];
             PutInt16(packet, 0, (ushort)msg.getVendorID());
             PutInt16(packet, 2, (ushort)msg.getVersionNumber());
             packet[4] = msg.getMessageFlag();
@@ -33,7 +33,7 @@ namespace RSWinConnection
             PutInt16(packet, 6, msg.getMessageID());
             PutInt16(packet, 8, (ushort)(length >> 16));
             PutInt16(packet, 10, (ushort)length);
-            if (length > 0) Array.Copy(msg.getBody(), 0, packet, RSMessage.HEADLER_LENGTH, length);
+            if (length > 0) Array.Copy(msg.getBody(), 0, packet, RSMessage.HEADER_LENGTH, length);
             try
             {
                 stream.Write(packet, 0, packet.Length);
@@ -51,7 +51,7 @@ namespace RSWinConnection
         {
             msg.setMessageID(RSMessageDef.eMessage.NULL_MESSAGE);
             msg.Clear();
-            byte[] header = ReadFully(RSMessage.HEADLER_LENGTH);
+            byte[] header = ReadFully(RSMessage.HEADER_LENGTH);
             if (header == null) return;
             int length = (header[8] << 24) | (header[9] << 16) | (header[10] << 8) | header[11];
             if (length < 0) throw new IOException("Negative message length " + length);

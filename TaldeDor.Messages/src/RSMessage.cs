@@ -3,7 +3,7 @@ using System.Text;
 
 namespace TaldeDor {
     public partial class RSMessage {
-        public const int HEADLER_LENGTH = 16;
+        public const int HEADER_LENGTH = 16;
 
         public const int MESSAGE_BODY_MAX_LENGTH = 2147483647;
 
@@ -128,11 +128,11 @@ namespace TaldeDor {
         }
 
         public Boolean isCmdMessage(int id) {
-            return id >= 1 && id <= 19999;
+            return id >= RSMessageID.cmd_start_id && id <= RSMessageID.cmd_end_id;
         }
 
         public Boolean isDataMessage(int id) {
-            return id >= 20000 && id <= 20999;
+            return id >= RSMessageID.data_start_id && id <= RSMessageID.data_end_id;
         }
 
         public void Clear() {
