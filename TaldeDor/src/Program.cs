@@ -1,4 +1,5 @@
 using Alphaleonis.Win32.Vss;
+using BelriVan;
 using RSWinXml;
 using System;
 using System.Collections.Generic;
@@ -118,8 +119,8 @@ namespace TaldeDor
                             components.Add(excontent);
                         }
 
-                        IVssImplementation vssimplem1 = VssUtils.LoadImplementation();
-                        using (vssbackupComponents = vssimplem1.CreateVssBackupComponents())
+                        IVssImplementation vssImplementation = VssUtils.LoadImplementation();
+                        using (vssbackupComponents = vssImplementation.CreateVssBackupComponents())
                         {
                             vssbackupComponents.InitializeForBackup(null);
                             vssbackupComponents.SetContext(VssSnapshotContext.Backup);
@@ -132,7 +133,7 @@ namespace TaldeDor
 
                             List<ShadowCopyFile> shadowCopyFiles = new List<ShadowCopyFile>();
                             List<ShadowCopyID> shadowCopyIDs = new List<ShadowCopyID>();
-                            List<string> drivers = new List<string>();
+                            List<string> drives = new List<string>();
 
                             foreach (IVssExamineWriterMetadata writerMetaData in vssbackupComponents.WriterMetadata)
                             {
@@ -173,10 +174,10 @@ namespace TaldeDor
                                                         shadowCopyFile.filepath = item.Path + @"\" + item.FileSpecification;
                                                         shadowCopyFile.content_id = contentid;
                                                         shadowCopyFiles.Add(shadowCopyFile);
-                                                        string driver = item.Path.Substring(0, 3);
-                                                        if (driver.Contains(":") && driver.Contains(@"\") && !drivers.Contains(driver.ToUpper()))
+                                                        string drive = item.Path.Substring(0, 3);
+                                                        if (drive.Contains(":") && drive.Contains(@"\") && !drives.Contains(drive.ToUpper()))
                                                         {
-                                                            drivers.Add(driver.ToUpper());
+                                                            drives.Add(drive.ToUpper());
                                                         }
                                                     }
                                                 }
@@ -190,11 +191,11 @@ namespace TaldeDor
                             _snapshotSetId = vssbackupComponents.StartSnapshotSet();
                             snapshotSetStarted = true;
 
-                            foreach (var driver in drivers)
+                            foreach (var drive in drives)
                             {
-                                Guid gSnapshotID = vssbackupComponents.AddToSnapshotSet(driver);
+                                Guid gSnapshotID = vssbackupComponents.AddToSnapshotSet(drive);
                                 ShadowCopyID shadowCopyID = new ShadowCopyID();
-                                shadowCopyID.DriveID = driver;
+                                shadowCopyID.DriveID = drive;
                                 shadowCopyID.SnapshotID = gSnapshotID;
                                 shadowCopyIDs.Add(shadowCopyID);
                             }
@@ -253,8 +254,8 @@ namespace TaldeDor
                                 string snapshotPath = properties.SnapshotDeviceObject;
                                 foreach (var shadowFile in shadowCopyFiles)
                                 {
-                                    string shadowFileDriver = shadowFile.filepath.Substring(0, 3);
-                                    if (shadowID.DriveID.ToLower().Equals(shadowFileDriver.ToLower()))
+                                    string shadowFileDrive = shadowFile.filepath.Substring(0, 3);
+                                    if (shadowID.DriveID.ToLower().Equals(shadowFileDrive.ToLower()))
                                     {
                                         string shadowFilePath = snapshotPath + @"\" + shadowFile.filepath.Substring(3);
                                         shadowFilePath = shadowFilePath.Substring(0, shadowFilePath.LastIndexOf(@"\"));
@@ -265,7 +266,7 @@ namespace TaldeDor
                                         {
                                             RX_fspath fspath = new RX_fspath();
                                             fspath.SetAttribute(RX_fspath.AttributeKey.path.ToString(), RX_base.FormatXml(item));
-                                            fspath.SetAttribute(RX_fspath.AttributeKey.hometarget.ToString(), RX_base.FormatXml(item.Replace(@snapshotPath + @"\", shadowFileDriver)));
+                                            fspath.SetAttribute(RX_fspath.AttributeKey.hometarget.ToString(), RX_base.FormatXml(item.Replace(snapshotPath + @"\", shadowFileDrive)));
                                             fspath.SetAttribute(RX_fspath.AttributeKey.hashnumber.ToString(), shadowFile.content_id);
                                             termFS += fspath.ToXml();
                                         }
@@ -297,10 +298,10 @@ namespace TaldeDor
                                 while (true)
                                 {
                                     Thread.Sleep(15000);      
-                                    FileInfo file1 = new FileInfo(location + @"\task\" + taskid + ".done");
-                                    FileInfo file2 = new FileInfo(location + @"\task\" + taskid + ".fail");
+                                    FileInfo doneFile = new FileInfo(location + @"\task\" + taskid + ".done");
+                                    FileInfo failFile = new FileInfo(location + @"\task\" + taskid + ".fail");
 
-                                    if (file1.Exists)
+                                    if (doneFile.Exists)
                                     {
                                         try
                                         {
@@ -317,10 +318,10 @@ namespace TaldeDor
                                         catch (Exception) { }
                                         vssbackupComponents.BackupComplete();
                                         vssbackupComponents.DeleteSnapshotSet(_snapshotSetId, true);
-                                        file1.Delete();
+                                        doneFile.Delete();
                                         break;
                                     }
-                                    else if (file2.Exists)
+                                    else if (failFile.Exists)
                                     {
                                         try
                                         {
@@ -328,7 +329,7 @@ namespace TaldeDor
                                             vssbackupComponents.DeleteSnapshotSet(_snapshotSetId, true);
                                         }
                                         catch (Exception) { }
-                                        file2.Delete();
+                                        failFile.Delete();
                                         break;
                                     }
                                 }
@@ -418,8 +419,8 @@ namespace TaldeDor
                             components.Add(excontent);
                         }
 
-                        IVssImplementation vssimplem1 = VssUtils.LoadImplementation();
-                        using (vssbackupComponents = vssimplem1.CreateVssBackupComponents())
+                        IVssImplementation vssImplementation = VssUtils.LoadImplementation();
+                        using (vssbackupComponents = vssImplementation.CreateVssBackupComponents())
                         {                          
                             vssbackupComponents.InitializeForBackup(null);
                             vssbackupComponents.SetContext(VssSnapshotContext.Backup);
@@ -432,7 +433,7 @@ namespace TaldeDor
 
                             List<ShadowCopyFile> shadowCopyFiles = new List<ShadowCopyFile>();
                             List<ShadowCopyID> shadowCopyIDs = new List<ShadowCopyID>();
-                            List<string> drivers = new List<string>();
+                            List<string> drives = new List<string>();
 
                             foreach (IVssExamineWriterMetadata writerMetaData in vssbackupComponents.WriterMetadata)
                             {
@@ -473,10 +474,10 @@ namespace TaldeDor
                                                         shadowCopyFile.filepath = item.Path + @"\" + item.FileSpecification;
                                                         shadowCopyFile.content_id = contentid;
                                                         shadowCopyFiles.Add(shadowCopyFile);                                                       
-                                                        string driver = item.Path.Substring(0, 3);
-                                                        if (driver.Contains(":") && driver.Contains(@"\") && !drivers.Contains(driver.ToUpper()))
+                                                        string drive = item.Path.Substring(0, 3);
+                                                        if (drive.Contains(":") && drive.Contains(@"\") && !drives.Contains(drive.ToUpper()))
                                                         {
-                                                            drivers.Add(driver.ToUpper());
+                                                            drives.Add(drive.ToUpper());
                                                         }
                                                      }
                                                 }
@@ -490,11 +491,11 @@ namespace TaldeDor
                             _snapshotSetId = vssbackupComponents.StartSnapshotSet();
                             snapshotSetStarted = true;
 
-                            foreach (var driver in drivers)
+                            foreach (var drive in drives)
                             {
-                                Guid gSnapshotID = vssbackupComponents.AddToSnapshotSet(driver);
+                                Guid gSnapshotID = vssbackupComponents.AddToSnapshotSet(drive);
                                 ShadowCopyID shadowCopyID = new ShadowCopyID();
-                                shadowCopyID.DriveID = driver;
+                                shadowCopyID.DriveID = drive;
                                 shadowCopyID.SnapshotID = gSnapshotID;
                                 shadowCopyIDs.Add(shadowCopyID);
                             }
@@ -553,8 +554,8 @@ namespace TaldeDor
                                 string snapshotPath = properties.SnapshotDeviceObject;
                                 foreach (var shadowFile in shadowCopyFiles)
                                 {
-                                    string shadowFileDriver = shadowFile.filepath.Substring(0, 3);
-                                    if (shadowID.DriveID.ToLower().Equals(shadowFileDriver.ToLower()))
+                                    string shadowFileDrive = shadowFile.filepath.Substring(0, 3);
+                                    if (shadowID.DriveID.ToLower().Equals(shadowFileDrive.ToLower()))
                                     {
                                         string shadowFilePath = snapshotPath + @"\" + shadowFile.filepath.Substring(3);
                                         shadowFilePath = shadowFilePath.Substring(0, shadowFilePath.LastIndexOf(@"\"));
@@ -565,7 +566,7 @@ namespace TaldeDor
                                         {
                                             RX_fspath fspath = new RX_fspath();
                                             fspath.SetAttribute(RX_fspath.AttributeKey.path.ToString(), RX_base.FormatXml(item));
-                                            fspath.SetAttribute(RX_fspath.AttributeKey.hometarget.ToString(), RX_base.FormatXml(item.Replace(snapshotPath + @"\", shadowFileDriver)));
+                                            fspath.SetAttribute(RX_fspath.AttributeKey.hometarget.ToString(), RX_base.FormatXml(item.Replace(snapshotPath + @"\", shadowFileDrive)));
                                             fspath.SetAttribute(RX_fspath.AttributeKey.hashnumber.ToString(), shadowFile.content_id);
                                             termFS += fspath.ToXml();
                                         }
@@ -597,10 +598,10 @@ namespace TaldeDor
                                 while (true)
                                 {
                                     Thread.Sleep(15000);
-                                    FileInfo file1 = new FileInfo(location + @"\task\" + taskid + ".done");
-                                    FileInfo file2 = new FileInfo(location + @"\task\" + taskid + ".fail");
+                                    FileInfo doneFile = new FileInfo(location + @"\task\" + taskid + ".done");
+                                    FileInfo failFile = new FileInfo(location + @"\task\" + taskid + ".fail");
 
-                                    if (file1.Exists)
+                                    if (doneFile.Exists)
                                     {
                                         try
                                         {
@@ -617,10 +618,10 @@ namespace TaldeDor
                                         catch (Exception) { }
                                         vssbackupComponents.BackupComplete();
                                         vssbackupComponents.DeleteSnapshotSet(_snapshotSetId, true);
-                                        file1.Delete();
+                                        doneFile.Delete();
                                         break;
                                     }
-                                    else if (file2.Exists)
+                                    else if (failFile.Exists)
                                     {
                                         try
                                         {
@@ -628,7 +629,7 @@ namespace TaldeDor
                                             vssbackupComponents.DeleteSnapshotSet(_snapshotSetId, true);
                                         }
                                         catch (Exception) { }
-                                        file2.Delete();
+                                        failFile.Delete();
                                         break;
                                     }
                                 }
@@ -701,7 +702,7 @@ namespace TaldeDor
                         }
                         catch (Exception e)
                         {
-                            vssAdmin.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 1004.ToString());
+                            vssAdmin.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.vss_fail_to_delete_shadow_copy.ToString());
                             vssAdmin.SetAttribute(RX_vssadmin.AttributeKey.errormessage.ToString(), RX_base.FormatXml(e.Message));
                         }
                     }
