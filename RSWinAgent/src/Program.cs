@@ -11,6 +11,7 @@ using System.Threading;
 using System.DirectoryServices;
 using System.Data.SqlClient;
 using RSWinXml;
+using BelriVan;
 
 namespace RSWinAgent
 {
@@ -19,7 +20,7 @@ namespace RSWinAgent
         private static Process pvswriter = new Process();
         private static string installfolder;
         private static string stagingFolder;
-        private static string writeId = "5affb034-969f-4919-8875-88f830d0ef89";
+        private static string writerId = "5affb034-969f-4919-8875-88f830d0ef89";
         private static StringBuilder standardErrorText;
         private static StringBuilder standardOutputText;
 
@@ -82,7 +83,7 @@ namespace RSWinAgent
         public static void ProcessVSSSnapshot(string[] args)
         {
             RX_vssadmin retval = new RX_vssadmin();
-            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 1002.ToString());
+            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.vss_wrong_command.ToString());
 
             Guid snapshotSetId = new Guid();
             try
@@ -95,37 +96,37 @@ namespace RSWinAgent
 
                 try
                 {
-                    Process process3 = new Process();
-                    process3.StartInfo.FileName = "cmd";
-                    process3.StartInfo.RedirectStandardOutput = true;
-                    process3.StartInfo.RedirectStandardError = true;
-                    process3.StartInfo.Arguments = "/C net start vss";
-                    process3.StartInfo.UseShellExecute = false;
+                    Process netStartVss = new Process();
+                    netStartVss.StartInfo.FileName = "cmd";
+                    netStartVss.StartInfo.RedirectStandardOutput = true;
+                    netStartVss.StartInfo.RedirectStandardError = true;
+                    netStartVss.StartInfo.Arguments = "/C net start vss";
+                    netStartVss.StartInfo.UseShellExecute = false;
                     standardOutputText = new StringBuilder();
                     standardErrorText = new StringBuilder();
-                    process3.OutputDataReceived += OutputTextHandler;
-                    process3.ErrorDataReceived += ErrorTextHandler;
-                    process3.Start();
-                    process3.BeginOutputReadLine();
-                    process3.BeginErrorReadLine();
-                    process3.WaitForExit();
+                    netStartVss.OutputDataReceived += OutputTextHandler;
+                    netStartVss.ErrorDataReceived += ErrorTextHandler;
+                    netStartVss.Start();
+                    netStartVss.BeginOutputReadLine();
+                    netStartVss.BeginErrorReadLine();
+                    netStartVss.WaitForExit();
                 }
                 catch { }
 
                 try
                 {
-                    Process process4 = new Process();
-                    process4.StartInfo.FileName = "cmd";
-                    process4.StartInfo.RedirectStandardOutput = true;
-                    process4.StartInfo.RedirectStandardError = true;
-                    process4.StartInfo.Arguments = "/C net start swprv";
-                    process4.StartInfo.UseShellExecute = false;
-                    process4.OutputDataReceived += OutputTextHandler;
-                    process4.ErrorDataReceived += ErrorTextHandler;
-                    process4.Start();
-                    process4.BeginOutputReadLine();
-                    process4.BeginErrorReadLine();
-                    process4.WaitForExit();
+                    Process netStartSwprv = new Process();
+                    netStartSwprv.StartInfo.FileName = "cmd";
+                    netStartSwprv.StartInfo.RedirectStandardOutput = true;
+                    netStartSwprv.StartInfo.RedirectStandardError = true;
+                    netStartSwprv.StartInfo.Arguments = "/C net start swprv";
+                    netStartSwprv.StartInfo.UseShellExecute = false;
+                    netStartSwprv.OutputDataReceived += OutputTextHandler;
+                    netStartSwprv.ErrorDataReceived += ErrorTextHandler;
+                    netStartSwprv.Start();
+                    netStartSwprv.BeginOutputReadLine();
+                    netStartSwprv.BeginErrorReadLine();
+                    netStartSwprv.WaitForExit();
                 }
                 catch { }
 
@@ -173,7 +174,7 @@ namespace RSWinAgent
 
                         retval.SetAttribute(RX_vssadmin.AttributeKey.source.ToString(), sourceDrive);
                         retval.SetAttribute(RX_vssadmin.AttributeKey.shadowid.ToString(), snapshotProperties.SnapshotId.ToString());
-                        retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 0.ToString());
+                        retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.success.ToString());
                         retval.SetAttribute(RX_vssadmin.AttributeKey.snapshotsetid.ToString(), snapshotSetId.ToString());
                         break;
                     }
@@ -223,7 +224,7 @@ namespace RSWinAgent
         private static void ProcessListDrives(string[] args)
         {
             RX_ack retval = new RX_ack();
-            int result = 534;
+            int result = RSC_errorcode.device_fail_detect_child_folder;
             string error_desc = "";
             string drivesxml = "";
 
@@ -252,7 +253,7 @@ namespace RSWinAgent
                     }
                 }
 
-                result = 0;
+                result = RSC_errorcode.success;
             }
             catch(Exception ex)
             {
@@ -272,7 +273,7 @@ namespace RSWinAgent
         private static void ProbeActiveDirectoryUser(string[] args)
         {
             RX_ack retval = new RX_ack();
-            int result = 642;
+            int result = RSC_errorcode.dataserver_fail_to_access_active_directory;
             string error_desc = null;
             string domain = "";
             string orgunit = "User";
@@ -322,8 +323,8 @@ namespace RSWinAgent
                     search.Filter = "(&(objectClass=computer)(|(cn=" + filtername + ")(dn=" + filtername + ")))";
                 }
 
-                SearchResultCollection af = search.FindAll();
-                foreach (SearchResult result1 in af)
+                SearchResultCollection searchResults = search.FindAll();
+                foreach (SearchResult searchResult in searchResults)
                 {
                     RX_users user = new RX_users();
                     user.P_id = System.Guid.NewGuid().ToString();
@@ -331,22 +332,22 @@ namespace RSWinAgent
                     user.P_expire = DateTime.MinValue;
                     user.P_username = domain + "\\" + objname;
                     user.P_notes = "";
-                    if (result1.Properties["displayName"].Count > 0)
+                    if (searchResult.Properties["displayName"].Count > 0)
                     {
-                        user.P_notes = result1.Properties["displayName"][0].ToString();
+                        user.P_notes = searchResult.Properties["displayName"][0].ToString();
                     }
-                    if (result1.Properties["title"].Count > 0)
+                    if (searchResult.Properties["title"].Count > 0)
                     {
-                        user.P_notes += ", " + result1.Properties["title"][0].ToString();
+                        user.P_notes += ", " + searchResult.Properties["title"][0].ToString();
                     }
-                    if (result1.Properties["mail"].Count > 0)
+                    if (searchResult.Properties["mail"].Count > 0)
                     {
-                        user.P_email = result1.Properties["mail"][0].ToString();
+                        user.P_email = searchResult.Properties["mail"][0].ToString();
                     }
-                    if (result1.Properties["maxpwdage"].Count > 0)
+                    if (searchResult.Properties["maxpwdage"].Count > 0)
                     {
                         DateTime expire = DateTime.MinValue;
-                        DateTime.TryParse(result1.Properties["maxpwdage"][0].ToString(), out expire);
+                        DateTime.TryParse(searchResult.Properties["maxpwdage"][0].ToString(), out expire);
                         user.P_expire = expire;
                     }
                     if (!string.IsNullOrEmpty(user.P_username))
@@ -354,10 +355,10 @@ namespace RSWinAgent
                         userxml += user.ToXml();
                     }
                 }
-                af.Dispose();
+                searchResults.Dispose();
                 search.SearchRoot.Dispose();
                 search.Dispose();
-                result = 0;
+                result = RSC_errorcode.success;
             }
             catch (DirectoryServicesCOMException eError)
             {
@@ -379,7 +380,7 @@ namespace RSWinAgent
         private static void ProcessActiveDirectoryUsers(string[] args)
         {
             RX_ack retval = new RX_ack();
-            int result = 642;
+            int result = RSC_errorcode.dataserver_fail_to_access_active_directory;
             string error_desc = null;
             string community = "";
             string email = "0";
@@ -451,15 +452,15 @@ namespace RSWinAgent
                     reader.Close();
 
                     cmd.CommandText = "select top 1 * from community_domain where community_id = @community";
-                    SqlDataReader reader2 = cmd.ExecuteReader();
-                    if (reader2.Read())
+                    SqlDataReader domainReader = cmd.ExecuteReader();
+                    if (domainReader.Read())
                     {
-                        adUsername = reader2["username"].ToString();
-                        adPwd = reader2["pwd"].ToString();
-                        orgunit = reader2["orgunit"].ToString();
-                        domain = reader2["domain"].ToString();
+                        adUsername = domainReader["username"].ToString();
+                        adPwd = domainReader["pwd"].ToString();
+                        orgunit = domainReader["orgunit"].ToString();
+                        domain = domainReader["domain"].ToString();
                     }
-                    reader2.Close();
+                    domainReader.Close();
                 }
 
                 DirectorySearcher search = new DirectorySearcher(new DirectoryEntry("LDAP://" + domain, adUsername, adPwd));
@@ -478,52 +479,52 @@ namespace RSWinAgent
                     {
                         search.Filter = "(&(objectClass=computer)(|(cn=" + objname + ")(dn=" + objname + ")))";
                     }
-                    SearchResultCollection af = search.FindAll();
-                    foreach (SearchResult result1 in af)
+                    SearchResultCollection searchResults = search.FindAll();
+                    foreach (SearchResult searchResult in searchResults)
                     {
-                        if (result1.Properties["displayName"].Count > 0)
+                        if (searchResult.Properties["displayName"].Count > 0)
                         {
-                            user.P_notes = result1.Properties["displayName"][0].ToString();
+                            user.P_notes = searchResult.Properties["displayName"][0].ToString();
                         }
-                        if (result1.Properties["title"].Count > 0)
+                        if (searchResult.Properties["title"].Count > 0)
                         {
-                            user.P_notes += ", " + result1.Properties["title"][0].ToString();
+                            user.P_notes += ", " + searchResult.Properties["title"][0].ToString();
                         }
-                        if (result1.Properties["mail"].Count > 0 && email == "1")
+                        if (searchResult.Properties["mail"].Count > 0 && email == "1")
                         {
-                            user.P_email = result1.Properties["mail"][0].ToString();
+                            user.P_email = searchResult.Properties["mail"][0].ToString();
                         }
-                        if (result1.Properties["maxpwdage"].Count > 0 && expiration == "1")
+                        if (searchResult.Properties["maxpwdage"].Count > 0 && expiration == "1")
                         {
                             DateTime expire = DateTime.MinValue;
-                            DateTime.TryParse(result1.Properties["maxpwdage"][0].ToString(), out expire);
+                            DateTime.TryParse(searchResult.Properties["maxpwdage"][0].ToString(), out expire);
                             user.P_expire = expire;
                         }
                     }
-                    af.Dispose();
+                    searchResults.Dispose();
                 }
                 search.SearchRoot.Dispose();
                 search.Dispose();
 
                 if (users.Count > 0)
                 {
-                    using (SqlConnection cn2 = new SqlConnection(conn))
+                    using (SqlConnection updateConnection = new SqlConnection(conn))
                     {
-                        SqlCommand cmd2 = cn2.CreateCommand();
-                        cmd2.Connection.Open();
+                        SqlCommand updateCommand = updateConnection.CreateCommand();
+                        updateCommand.Connection.Open();
                         foreach (RX_users user in users)
                         {
-                            cmd2.CommandText = "update users set email=@email, expire=" + user.GetAttribute(RX_users.AttributeKey.expire.ToString()) + ", notes=@notes where id=@id";
-                            cmd2.Parameters.Clear();
-                            cmd2.Parameters.AddWithValue("@email", user.P_email ?? "");
-                            cmd2.Parameters.AddWithValue("@notes", user.P_notes);
-                            cmd2.Parameters.AddWithValue("@id", user.P_id);
-                            cmd2.ExecuteNonQuery();
+                            updateCommand.CommandText = "update users set email=@email, expire=" + user.GetAttribute(RX_users.AttributeKey.expire.ToString()) + ", notes=@notes where id=@id";
+                            updateCommand.Parameters.Clear();
+                            updateCommand.Parameters.AddWithValue("@email", user.P_email ?? "");
+                            updateCommand.Parameters.AddWithValue("@notes", user.P_notes);
+                            updateCommand.Parameters.AddWithValue("@id", user.P_id);
+                            updateCommand.ExecuteNonQuery();
                         }
                     }
                 }
 
-                result = 0;
+                result = RSC_errorcode.success;
             }
             catch (DirectoryServicesCOMException eError)
             {
@@ -536,7 +537,7 @@ namespace RSWinAgent
 
             if (!string.IsNullOrEmpty(error_desc))
             {
-                result = 642;
+                result = RSC_errorcode.dataserver_fail_to_access_active_directory;
                 retval.SetAttribute(RX_ack.AttributeKey.description.ToString(), error_desc);
             }
             retval.SetAttribute(RX_ack.AttributeKey.errorcode.ToString(), result.ToString());
@@ -546,7 +547,7 @@ namespace RSWinAgent
         private static void ProcessActiveDirectoryAuthenticate(string[] args)
         {
             RX_ack retval = new RX_ack();
-            int result = 643;
+            int result = RSC_errorcode.dataserver_fail_to_authenticate_active_directory;
             string error_desc = null;
             bool login = false;
 
@@ -571,7 +572,7 @@ namespace RSWinAgent
 
             if (login)
             {
-                result = 0;
+                result = RSC_errorcode.success;
             }
 
             if (!string.IsNullOrEmpty(error_desc))
@@ -585,7 +586,7 @@ namespace RSWinAgent
         private static void ProcessVSS(string[] args)
         {
             RX_vssadmin retval = new RX_vssadmin();
-            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 1002.ToString());
+            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.vss_wrong_command.ToString());
 
             string cmd = args[1];
             if (!string.IsNullOrEmpty(cmd))
@@ -611,9 +612,9 @@ namespace RSWinAgent
                         }
 
                         if (created)
-                            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 1000.ToString());
+                            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.vss_create_shadow_supported.ToString());
                         else
-                            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 1001.ToString());
+                            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.vss_create_shadow_not_supported.ToString());
                     }
                     else if (cmd.ToLower().Equals("-create") && args.Length >= 3)
                     {
@@ -624,7 +625,7 @@ namespace RSWinAgent
                         process.StartInfo.Arguments = "Create Shadow /For=" + args[2] + " /AutoRetry=2";
                         process.Start();
                         bool created = false;
-                        retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 1003.ToString());
+                        retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.vss_fail_to_create_shadow_copy.ToString());
                         retval.SetAttribute(RX_vssadmin.AttributeKey.drive.ToString(), args[2]);
                         while (!process.StandardOutput.EndOfStream)
                         {
@@ -642,7 +643,7 @@ namespace RSWinAgent
                         }
 
                         if (created)
-                            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 0.ToString());
+                            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.success.ToString());
 
                     }
                     else if (cmd.ToLower().Equals("-delete"))
@@ -659,13 +660,13 @@ namespace RSWinAgent
                         process.StartInfo.FileName = "vssadmin";
                         process.StartInfo.Arguments = "Delete Shadows /Shadow=" + shadowid + " /Quiet";
                         process.Start();
-                        retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 0.ToString());
+                        retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.success.ToString());
                         while (!process.StandardOutput.EndOfStream)
                         {
                             string line = process.StandardOutput.ReadLine();
                             if (line != null && line.ToLower().Contains("error"))
                             {
-                                retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 1004.ToString());
+                                retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.vss_fail_to_delete_shadow_copy.ToString());
                                 retval.SetAttribute(RX_vssadmin.AttributeKey.error_desc.ToString(), line);
                             }
                         }
@@ -712,7 +713,7 @@ namespace RSWinAgent
         private static void ProcessVSS2(string[] args)
         {
             RX_vssadmin retval = new RX_vssadmin();
-            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 1002.ToString());
+            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.vss_wrong_command.ToString());
 
             string cmd = args[1];
             if (!string.IsNullOrEmpty(cmd))
@@ -752,7 +753,7 @@ namespace RSWinAgent
                         }
 
                         XmlDocument xmlDoc = new XmlDocument();
-                        xmlDoc.LoadXml("<BETest><Writer writerid=\"" + writeId + "\"><Component componentName=\"" + suffix + "\"></Component></Writer></BETest>");
+                        xmlDoc.LoadXml("<BETest><Writer writerid=\"" + writerId + "\"><Component componentName=\"" + suffix + "\"></Component></Writer></BETest>");
                         xmlDoc.Save(backupfolder + "\\" + suffix + "\\vsreq_" + idr + ".xml");
 
                         XmlDocument wrtDoc = new XmlDocument();
@@ -763,37 +764,37 @@ namespace RSWinAgent
 
                         try
                         {
-                            Process process3 = new Process();
-                            process3.StartInfo.FileName = "cmd";
-                            process3.StartInfo.RedirectStandardOutput = true;
-                            process3.StartInfo.RedirectStandardError = true;
-                            process3.StartInfo.Arguments = "/C net start vss";
-                            process3.StartInfo.UseShellExecute = false;
+                            Process netStartVss = new Process();
+                            netStartVss.StartInfo.FileName = "cmd";
+                            netStartVss.StartInfo.RedirectStandardOutput = true;
+                            netStartVss.StartInfo.RedirectStandardError = true;
+                            netStartVss.StartInfo.Arguments = "/C net start vss";
+                            netStartVss.StartInfo.UseShellExecute = false;
                             standardOutputText = new StringBuilder();
                             standardErrorText = new StringBuilder();
-                            process3.OutputDataReceived += OutputTextHandler;
-                            process3.ErrorDataReceived += ErrorTextHandler;
-                            process3.Start();
-                            process3.BeginOutputReadLine();
-                            process3.BeginErrorReadLine();
-                            process3.WaitForExit();
+                            netStartVss.OutputDataReceived += OutputTextHandler;
+                            netStartVss.ErrorDataReceived += ErrorTextHandler;
+                            netStartVss.Start();
+                            netStartVss.BeginOutputReadLine();
+                            netStartVss.BeginErrorReadLine();
+                            netStartVss.WaitForExit();
                         }
                         catch { }
 
                         try
                         {
-                            Process process4 = new Process();
-                            process4.StartInfo.FileName = "cmd";
-                            process4.StartInfo.RedirectStandardOutput = true;
-                            process4.StartInfo.RedirectStandardError = true;
-                            process4.StartInfo.Arguments = "/C net start swprv";
-                            process4.StartInfo.UseShellExecute = false;
-                            process4.OutputDataReceived += OutputTextHandler;
-                            process4.ErrorDataReceived += ErrorTextHandler;
-                            process4.Start();
-                            process4.BeginOutputReadLine();
-                            process4.BeginErrorReadLine();
-                            process4.WaitForExit();
+                            Process netStartSwprv = new Process();
+                            netStartSwprv.StartInfo.FileName = "cmd";
+                            netStartSwprv.StartInfo.RedirectStandardOutput = true;
+                            netStartSwprv.StartInfo.RedirectStandardError = true;
+                            netStartSwprv.StartInfo.Arguments = "/C net start swprv";
+                            netStartSwprv.StartInfo.UseShellExecute = false;
+                            netStartSwprv.OutputDataReceived += OutputTextHandler;
+                            netStartSwprv.ErrorDataReceived += ErrorTextHandler;
+                            netStartSwprv.Start();
+                            netStartSwprv.BeginOutputReadLine();
+                            netStartSwprv.BeginErrorReadLine();
+                            netStartSwprv.WaitForExit();
                         }
                         catch { }
 
@@ -844,10 +845,10 @@ namespace RSWinAgent
                         // verify that the volume did get created
                         for (int i = 360; i > 0; i--)
                         {
-                            DirectoryInfo snapshotdir2 = new DirectoryInfo(stagingFolder + "\\" + suffix + "\\VOLUME" + args[2][0]);
-                            if (snapshotdir2.Exists)
+                            DirectoryInfo volumeDir = new DirectoryInfo(stagingFolder + "\\" + suffix + "\\VOLUME" + args[2][0]);
+                            if (volumeDir.Exists)
                             {
-                                retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 0.ToString());
+                                retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.success.ToString());
                                 retval.SetAttribute(RX_vssadmin.AttributeKey.source.ToString(), stagingFolder + "\\" + suffix + "\\VOLUME" + args[2][0]);
                                 break;
                             }
@@ -941,7 +942,7 @@ namespace RSWinAgent
         private static void ProcessVSS2003(string[] args)
         {
             RX_vssadmin retval = new RX_vssadmin();
-            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 1002.ToString());
+            retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.vss_wrong_command.ToString());
 
             string cmd = args[1];
             if (!string.IsNullOrEmpty(cmd))
@@ -983,7 +984,7 @@ namespace RSWinAgent
                         StreamWriter sw = new StreamWriter(backupfolder + "\\" + suffix + "\\vsreq_" + idr + ".xml");
                         try
                         {
-                            sw.Write("\"{" + writeId + "}\": \"" + suffix + "\";");
+                            sw.Write("\"{" + writerId + "}\": \"" + suffix + "\";");
                         }
                         finally
                         {
@@ -998,37 +999,37 @@ namespace RSWinAgent
 
                         try
                         {
-                            Process process3 = new Process();
-                            process3.StartInfo.FileName = "cmd";
-                            process3.StartInfo.RedirectStandardOutput = true;
-                            process3.StartInfo.RedirectStandardError = true;
-                            process3.StartInfo.Arguments = "/C net start vss";
-                            process3.StartInfo.UseShellExecute = false;
+                            Process netStartVss = new Process();
+                            netStartVss.StartInfo.FileName = "cmd";
+                            netStartVss.StartInfo.RedirectStandardOutput = true;
+                            netStartVss.StartInfo.RedirectStandardError = true;
+                            netStartVss.StartInfo.Arguments = "/C net start vss";
+                            netStartVss.StartInfo.UseShellExecute = false;
                             standardOutputText = new StringBuilder();
                             standardErrorText = new StringBuilder();
-                            process3.OutputDataReceived += OutputTextHandler;
-                            process3.ErrorDataReceived += ErrorTextHandler;
-                            process3.Start();
-                            process3.BeginOutputReadLine();
-                            process3.BeginErrorReadLine();
-                            process3.WaitForExit();
+                            netStartVss.OutputDataReceived += OutputTextHandler;
+                            netStartVss.ErrorDataReceived += ErrorTextHandler;
+                            netStartVss.Start();
+                            netStartVss.BeginOutputReadLine();
+                            netStartVss.BeginErrorReadLine();
+                            netStartVss.WaitForExit();
                         }
                         catch { }
 
                         try
                         {
-                            Process process4 = new Process();
-                            process4.StartInfo.FileName = "cmd";
-                            process4.StartInfo.RedirectStandardOutput = true;
-                            process4.StartInfo.RedirectStandardError = true;
-                            process4.StartInfo.Arguments = "/C net start swprv";
-                            process4.StartInfo.UseShellExecute = false;
-                            process4.OutputDataReceived += OutputTextHandler;
-                            process4.ErrorDataReceived += ErrorTextHandler;
-                            process4.Start();
-                            process4.BeginOutputReadLine();
-                            process4.BeginErrorReadLine();
-                            process4.WaitForExit();
+                            Process netStartSwprv = new Process();
+                            netStartSwprv.StartInfo.FileName = "cmd";
+                            netStartSwprv.StartInfo.RedirectStandardOutput = true;
+                            netStartSwprv.StartInfo.RedirectStandardError = true;
+                            netStartSwprv.StartInfo.Arguments = "/C net start swprv";
+                            netStartSwprv.StartInfo.UseShellExecute = false;
+                            netStartSwprv.OutputDataReceived += OutputTextHandler;
+                            netStartSwprv.ErrorDataReceived += ErrorTextHandler;
+                            netStartSwprv.Start();
+                            netStartSwprv.BeginOutputReadLine();
+                            netStartSwprv.BeginErrorReadLine();
+                            netStartSwprv.WaitForExit();
                         }
                         catch { }
 
@@ -1079,10 +1080,10 @@ namespace RSWinAgent
                         // verify that the volume did get created
                         for (int i = 360; i > 0; i--)
                         {
-                            DirectoryInfo snapshotdir2 = new DirectoryInfo(stagingFolder + "\\" + suffix + "\\VOLUME" + args[2][0]);
-                            if (snapshotdir2.Exists)
+                            DirectoryInfo volumeDir = new DirectoryInfo(stagingFolder + "\\" + suffix + "\\VOLUME" + args[2][0]);
+                            if (volumeDir.Exists)
                             {
-                                retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), 0.ToString());
+                                retval.SetAttribute(RX_vssadmin.AttributeKey.error.ToString(), RSC_errorcode.success.ToString());
                                 retval.SetAttribute(RX_vssadmin.AttributeKey.source.ToString(), stagingFolder + "\\" + suffix + "\\VOLUME" + args[2][0]);
                                 break;
                             }
