@@ -24,7 +24,7 @@ namespace DraneVel.Tests
                 c.Control<CheckBox>("cbdeletelocalbackup").Checked = true;
                 c.Call("button1_Click_1");
 
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
                 string request = c.Agent.Requests.Last(r => r.Key == TaldeDor.RSMessageID.cmd_systray_dataset_sched_create).Value;
                 Assert.Equal("DS-DOCS", new RX_sched(request).GetAttribute(RX_sched.AttributeKey.dataset_id.ToString()));
                 var parameters = RX_sched_param.fromXml2List(request).ToDictionary(p => p.GetAttribute("param_key"), p => p.GetAttribute("param_value"));
@@ -35,7 +35,7 @@ namespace DraneVel.Tests
 
                 c.Control<TextBox>("txdefaultlocal").Text = "";
                 c.Call("button1_Click_1");
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetText("A folder must be selected to continue")));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetText("A folder must be selected to continue")));
             });
         }
 
@@ -78,7 +78,7 @@ namespace DraneVel.Tests
                 tree.Nodes[0].Nodes[0].Checked = true;
                 c.Call("button4_Click");
 
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
                 string request = c.Agent.Requests.Last(r => r.Key == TaldeDor.RSMessageID.cmd_systray_dataset_restore_from_local).Value;
                 Assert.Equal("DS-SALES", RX_dataset.fromXml2List(request).Single().P_id);
                 Assert.Contains(RX_sched_param.fromXml2List(request), p => p.GetAttribute("value") != null && p.GetAttribute("value").Contains("202612051800"));
@@ -108,7 +108,7 @@ namespace DraneVel.Tests
                 Assert.Single(c.Control<TreeView>("tv").Nodes[0].Nodes);
                 c.Call("button4_Click");
 
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
                 string request = c.Agent.Requests.Last(r => r.Key == TaldeDor.RSMessageID.cmd_systray_dataset_restore_from_amazons3).Value;
                 Assert.Equal("DS-DOCS", RX_dataset.fromXml2List(request).Single().P_id);
                 Assert.Contains(RX_sched_param.fromXml2List(request), p => p.GetAttribute("value") == "202612020100");
@@ -122,7 +122,7 @@ namespace DraneVel.Tests
             {
                 Choose(c, 1, "FTP Server");
                 c.Call("button4_Click");
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
                 string request = c.Agent.Requests.Last(r => r.Key == TaldeDor.RSMessageID.cmd_systray_dataset_restore_from_ftpserver).Value;
                 Assert.Contains(RX_sched_param.fromXml2List(request), p => p.GetAttribute("P_value") == "202612030100");
             });
@@ -143,7 +143,7 @@ namespace DraneVel.Tests
 
                 c.Agent.Stop();
                 c.Call("btupdateretention_Click");
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.con_fail_send_msg)));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetErrorMessage(RSC_errorcode.con_fail_send_msg)));
             });
         }
     }

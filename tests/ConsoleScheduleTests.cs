@@ -54,7 +54,7 @@ namespace DraneVel.Tests
                 Assert.Equal(new[] { "Nightly", "Daily" }, listed[0].Take(2));
                 Assert.Equal(new[] { "Sundays", "Weekly" }, listed[1].Take(2));
                 Assert.All(listed, row => Assert.NotEqual("", row[2]));
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
                 Assert.Equal(new[] { "Sundays" }, c.Agent.State.Elements("sched").Select(s => (string)s.Attribute("s_name")));
             });
         }

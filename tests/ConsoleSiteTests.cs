@@ -39,7 +39,7 @@ namespace DraneVel.Tests
             {
                 c.OnDialog = f => ConsoleDriver.Press(f, "Cancel");
                 c.Control<ComboBox>("cbcloud").SelectedItem = "Windows Azure Storage";
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetText("windowsazureaccountarerequired")));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetText("windowsazureaccountarerequired")));
                 Assert.Equal(0, c.Control<ComboBox>("cbcloud").SelectedIndex);
                 Assert.Null(Stored(c, "windowsazure", "accountname"));
             });
@@ -72,7 +72,7 @@ namespace DraneVel.Tests
 
                 c.Agent.Stop();
                 c.Call("btupdatesite_Click");
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(BelriVan.RSC_errorcode.con_fail_send_msg)));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetErrorMessage(BelriVan.RSC_errorcode.con_fail_send_msg)));
             });
         }
 

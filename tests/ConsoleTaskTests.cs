@@ -37,7 +37,7 @@ namespace DraneVel.Tests
                 c.Call("detailsToolStripMenuItem_Click");
                 Assert.Contains("Sales Database", shown);
                 Assert.Contains("Failed", shown);
-                Assert.Contains(CynoFen.BradaFen.GetErrorMessage(214), shown);
+                Assert.Contains(CynoFen.RSResource.GetErrorMessage(214), shown);
             });
         }
 
@@ -93,7 +93,7 @@ namespace DraneVel.Tests
                 c.Control<ComboBox>("cbcloudrestore").SelectedItem = "Local Backup";
                 c.Call("button4_Click");
 
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetErrorMessage(RSC_errorcode.license_fail_to_load)));
                 string request = c.Agent.Requests.Last(r => r.Key == TaldeDor.RSMessageID.cmd_systray_dataset_restore_from_local).Value;
                 var files = RX_sched_fsobject.fromXml2List(request);
                 Assert.Equal(new[] { @"C:\Users\alice\Documents\report.docx", @"C:\Users\alice\Documents\budget.xlsx" }, files.Select(f => f.GetAttribute("fspath")));
@@ -115,7 +115,7 @@ namespace DraneVel.Tests
                     f.Close();
                 };
                 c.Call("btupdate_Click");
-                Assert.Equal(2, c.Messages.Count(m => m.Contains(CynoFen.BradaFen.GetErrorMessage(RSC_errorcode.license_invalid_key))));
+                Assert.Equal(2, c.Messages.Count(m => m.Contains(CynoFen.RSResource.GetErrorMessage(RSC_errorcode.license_invalid_key))));
                 Assert.Contains(c.Agent.Requests, r => r.Key == TaldeDor.RSMessageID.cmd_console_license_update && r.Value.Contains("KEY-1234"));
                 Assert.True(c.Form.Visible);
             });

@@ -35,7 +35,7 @@ namespace DraneVel.Tests
             {
                 var datasets = c.Control<DataGridView>("gvdatasets");
                 c.Call("gvdatasets_CellClick", new DataGridViewCellEventArgs(3, 0));
-                Assert.Contains(c.Messages, m => m.Contains(CynoFen.BradaFen.GetErrorMessage(BelriVan.RSC_errorcode.console_fail_to_delete_dataset_task_running)));
+                Assert.Contains(c.Messages, m => m.Contains(CynoFen.RSResource.GetErrorMessage(BelriVan.RSC_errorcode.console_fail_to_delete_dataset_task_running)));
                 Assert.Equal(2, datasets.Rows.Count);
 
                 c.Call("gvdatasets_CellClick", new DataGridViewCellEventArgs(3, 1));

@@ -81,17 +81,17 @@ namespace DorvoRix {
         {
             get {
                 if (taskphase_id == (int)BelriVan.RSCons.JobStatusPhase.running) {
-                    return CynoFen.BradaFen.GetTaskPhaseText(taskphase_id);
+                    return CynoFen.RSResource.GetTaskPhaseText(taskphase_id);
                 } else if (taskphase_id == (int)BelriVan.RSCons.JobStatusPhase.completed)
                 {
-                    return CynoFen.BradaFen.GetTaskStateText((int)BelriVan.RSCons.JobStatusState.notexist);
+                    return CynoFen.RSResource.GetTaskStateText((int)BelriVan.RSCons.JobStatusState.notexist);
                 }
                 else
                 {
-                    string ret = CynoFen.BradaFen.GetTaskStateText(taskstate_id);
+                    string ret = CynoFen.RSResource.GetTaskStateText(taskstate_id);
                     if (taskstate_id == (int)BelriVan.RSCons.JobStatusState.completed_with_failure && TotalSize > ProcSize)
                     { // partial
-                        ret += " (" + CynoFen.BradaFen.GetText("partial") + ")";
+                        ret += " (" + CynoFen.RSResource.GetText("partial") + ")";
                     }
                     return ret;
                 }
@@ -108,7 +108,7 @@ namespace DorvoRix {
             {
                 if (errorcode > 0)
                 {
-                    return CynoFen.BradaFen.GetErrorMessage(errorcode);
+                    return CynoFen.RSResource.GetErrorMessage(errorcode);
                 } else {
                     return "";
                 }

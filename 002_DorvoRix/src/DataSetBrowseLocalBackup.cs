@@ -39,7 +39,7 @@ namespace DorvoRix
             {
                 backups = config.getLocalBackups(DataAgent, DataSet) ?? new List<RX_fspath>();
                 foreach (RX_fspath backup in backups) cbbackups.Items.Add(backup.P_name ?? backup.P_path);
-                if (backups.Count == 0) cbbackups.Items.Add(BradaFen.GetText("No local backup is found"));
+                if (backups.Count == 0) cbbackups.Items.Add(RSResource.GetText("No local backup is found"));
             };
             cbbackups.SelectedIndexChanged += (s, e) => Browse();
             tvfiles.AfterSelect += (s, e) => Versions(e.Node);

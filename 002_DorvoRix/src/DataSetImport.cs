@@ -19,12 +19,12 @@ namespace DorvoRix
         public DataSetImport(RSDataAgentConsoleMain owner)
         {
             this.owner = owner;
-            Text = BradaFen.GetText("RecoverDataSetMetadata");
+            Text = RSResource.GetText("RecoverDataSetMetadata");
             StartPosition = FormStartPosition.CenterParent;
             AutoSize = true;
-            cbsites.Items.Add(BradaFen.GetText("Select a Replication Site"));
-            foreach (string site in new[] { "Amazon S3", "Windows Azure Storage", "FTP Server" }) cbsites.Items.Add(BradaFen.GetText(site));
-            if (Program.isAliYunenabled) cbsites.Items.Add(BradaFen.GetText("Ali Yun"));
+            cbsites.Items.Add(RSResource.GetText("Select a Replication Site"));
+            foreach (string site in new[] { "Amazon S3", "Windows Azure Storage", "FTP Server" }) cbsites.Items.Add(RSResource.GetText(site));
+            if (Program.isAliYunenabled) cbsites.Items.Add(RSResource.GetText("Ali Yun"));
             cbsites.SelectedIndex = 0;
             cbsites.SelectedIndexChanged += (s, e) => ListRemote();
             gvremote.Columns.Add(new DataGridViewCheckBoxColumn { Name = "Import", HeaderText = "", Width = 30 });
@@ -47,7 +47,7 @@ namespace DorvoRix
         {
             RX_dataagent da = Program.dataagent;
             List<RX_property> props;
-            if (Site == BradaFen.GetText("Amazon S3"))
+            if (Site == RSResource.GetText("Amazon S3"))
             {
                 if (config.getAmazonS3Property(da, out props) && props != null && props.Count > 0) return true;
                 var form = new RSDataAgentAmazonS3();
@@ -55,7 +55,7 @@ namespace DorvoRix
                 return !string.IsNullOrEmpty(form.getAccessKey()) && !string.IsNullOrEmpty(form.getSecretKey())
                     && config.updateAmazonS3Property(da, form.getAccessKey(), form.getSecretKey()) == 0;
             }
-            if (Site == BradaFen.GetText("Windows Azure Storage"))
+            if (Site == RSResource.GetText("Windows Azure Storage"))
             {
                 if (config.getWindowsAzureProperty(da, out props) && props != null && props.Count > 0) return true;
                 var form = new DataAgentWindowsAzure();
@@ -63,7 +63,7 @@ namespace DorvoRix
                 return !string.IsNullOrEmpty(form.getAccountName()) && !string.IsNullOrEmpty(form.getAccountKey())
                     && config.updateWindowsAzureProperty(da, form.getProtocol(), form.getAccountName(), form.getAccountKey()) == 0;
             }
-            if (Site == BradaFen.GetText("Ali Yun"))
+            if (Site == RSResource.GetText("Ali Yun"))
             {
                 if (config.getAliYunProperty(da, out props) && props != null && props.Count > 0) return true;
                 var form = new DataAgentAliYun();
@@ -83,9 +83,9 @@ namespace DorvoRix
             remote = new List<RX_fspath>();
             if (cbsites.SelectedIndex <= 0 || !Credentials()) return;
             RX_dataagent da = Program.dataagent;
-            if (Site == BradaFen.GetText("Amazon S3")) remote = config.getAmazonS3Backups(da, null);
-            else if (Site == BradaFen.GetText("Windows Azure Storage")) remote = config.getWindowsAzureBackups(da, null);
-            else if (Site == BradaFen.GetText("Ali Yun")) remote = config.getAliYunBackups(da, null);
+            if (Site == RSResource.GetText("Amazon S3")) remote = config.getAmazonS3Backups(da, null);
+            else if (Site == RSResource.GetText("Windows Azure Storage")) remote = config.getWindowsAzureBackups(da, null);
+            else if (Site == RSResource.GetText("Ali Yun")) remote = config.getAliYunBackups(da, null);
             else remote = config.getFTPServerBackups(da, null);
             remote = remote ?? new List<RX_fspath>();
             gvremote.DataSource = remote.ConvertAll(p => new RemoteDataSet(p));
@@ -99,11 +99,11 @@ namespace DorvoRix
             if (chosen.Count == 0) return;
             RX_dataagent da = Program.dataagent;
             int err;
-            if (Site == BradaFen.GetText("Amazon S3")) err = config.importAmazonS3DataSets(da, chosen);
-            else if (Site == BradaFen.GetText("Windows Azure Storage")) err = config.importWindowsAzureDataSets(da, chosen);
-            else if (Site == BradaFen.GetText("Ali Yun")) err = config.importAliYunDataSets(da, chosen);
+            if (Site == RSResource.GetText("Amazon S3")) err = config.importAmazonS3DataSets(da, chosen);
+            else if (Site == RSResource.GetText("Windows Azure Storage")) err = config.importWindowsAzureDataSets(da, chosen);
+            else if (Site == RSResource.GetText("Ali Yun")) err = config.importAliYunDataSets(da, chosen);
             else err = config.importFTPServerDataSets(da, chosen);
-            MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK,
+            MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK,
                 err == 0 ? MessageBoxIcon.Information : MessageBoxIcon.Error);
             owner.LoadDataAgentConfig();
             if (err == 0) Close();

@@ -91,7 +91,7 @@ namespace DorvoRix
             RX_sched sched = Selected();
             if (sched == null) return;
             int err = new Comm.RSSchedule().startSchedule(sched);
-            MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK,
+            MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK,
                 err == 0 ? MessageBoxIcon.Information : MessageBoxIcon.Error);
         }
 
@@ -99,11 +99,11 @@ namespace DorvoRix
         {
             RX_sched sched = Selected();
             if (sched == null) return;
-            if (MessageBox.Show(BradaFen.GetText("Areyousuretodeletethisschedule"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            if (MessageBox.Show(RSResource.GetText("Areyousuretodeletethisschedule"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
             int err = new Comm.RSSchedule().deleteSchedule(sched);
             if (err != 0)
-                MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             LoadSchedules();
         }
     }

@@ -114,8 +114,8 @@ namespace DorvoRix
 			}
 			catch(Exception)
 			{
-				MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(3055),
-					BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(3055),
+					RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
 
@@ -131,7 +131,7 @@ namespace DorvoRix
 				isAliYunenabled = false;
 			}
 #endregion
-			BradaFen.Culture = locale;
+			RSResource.Culture = locale;
 
 			dataagent = new RX_dataagent();
 			dataagent.P_hostname = dataagent_hostname;
@@ -158,15 +158,15 @@ namespace DorvoRix
 			}
 			catch(Exception)
 			{
-				MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(3055),
-					BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(3055),
+					RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
 			Application.Exit();
 		}
 		private static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
 		{
-			if (DialogResult.No == MessageBox.Show(e.Exception.Message, BradaFen.GetText("iDataStreams Backup"),
+			if (DialogResult.No == MessageBox.Show(e.Exception.Message, RSResource.GetText("iDataStreams Backup"),
 				MessageBoxButtons.YesNo, MessageBoxIcon.Question))
 			{
 				return;

@@ -27,7 +27,7 @@ namespace DorvoRix
             sched.SetAttribute(RX_sched.AttributeKey.uk_id.ToString(), uk_sid);
             sched.SetAttribute(RX_sched.AttributeKey.type_flag.ToString(), Convert.ToString((int)RSSchedConstants.RSC_SCHED_TYPE.SCHED_TYPE_BACKUP));
             sched.SetAttribute(RX_sched.AttributeKey.s_name.ToString(),
-                BradaFen.GetText("On Demand") + " - " + RX_base.FormatXml(dataset.P_name));
+                RSResource.GetText("On Demand") + " - " + RX_base.FormatXml(dataset.P_name));
             sched.SetAttribute(RX_sched.AttributeKey.agent_id.ToString(), agent.GetAttribute(RX_agent.AttributeKey.agent_id.ToString()));
             sched.SetAttribute(RX_sched.AttributeKey.dataset_id.ToString(), dataset.P_id);
             sched.SetAttribute(RX_sched.AttributeKey.origin_agent_id.ToString(), dataset.P_agent_id);
@@ -162,7 +162,7 @@ namespace DorvoRix
                 {
                     lst_selected_datasets.Clear();
                     cbDataSets.Items.Clear();
-                    cbDataSets.Items.Add(BradaFen.GetText("Select a DataSet"));
+                    cbDataSets.Items.Add(RSResource.GetText("Select a DataSet"));
                     for (int i = 0; i < lst_datasets.Count; i++)
                     {
                         if (lst_datasets[i].P_agent_id.Equals(agent_id))
@@ -283,7 +283,7 @@ namespace DorvoRix
             ret = string.IsNullOrEmpty(destdirectory) ? ret : rsdataagent.updateDataAgentProperty(dataagent, lst_property);
             if (ret != (int)RSC_errorcode.success)
             {
-                MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret), BradaFen.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             else
@@ -293,8 +293,8 @@ namespace DorvoRix
 
             if (string.IsNullOrEmpty(destdirectory))
             {
-                MessageBox.Show(BradaFen.GetText("A folder must be selected to continue"),
-                    BradaFen.GetText("Select Folder"),
+                MessageBox.Show(RSResource.GetText("A folder must be selected to continue"),
+                    RSResource.GetText("Select Folder"),
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             else
@@ -317,7 +317,7 @@ namespace DorvoRix
                 if (rdreplicate.Checked)
                 {
                     replica += (int)RSSchedConstants.RSC_REPLICATYPE.RTT_NETWORKSHARE;
-                    if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("Amazon S3")))
+                    if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Amazon S3")))
                     {
                         List<RX_property> properties = null;
                         if (!rsdataagent.getAmazonS3Property(dataagent, out properties))
@@ -327,8 +327,8 @@ namespace DorvoRix
 
                             if (string.IsNullOrEmpty(da_s3.getAccessKey()) || string.IsNullOrEmpty(da_s3.getSecretKey()))
                             {
-                                MessageBox.Show(BradaFen.GetText("amazon s3 keys are required"),
-                                    BradaFen.GetText("zenvoRa Backup"),
+                                MessageBox.Show(RSResource.GetText("amazon s3 keys are required"),
+                                    RSResource.GetText("zenvoRa Backup"),
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 return;
                             }
@@ -337,8 +337,8 @@ namespace DorvoRix
 
                             if (ret != (int)RSC_errorcode.success)
                             {
-                                MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret),
-                                     BradaFen.GetText("zenvoRa Backup"),
+                                MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret),
+                                     RSResource.GetText("zenvoRa Backup"),
                                      MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 return;
                             }
@@ -350,7 +350,7 @@ namespace DorvoRix
                         schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.param_value.ToString(), Convert.ToString((int)RSC_BACKUPFILTERS.CLOUD_TYPE_AMAZON));
                         lst_sched_params.Add(schedparam_cloud);
                     }
-                    else if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("Windows Azure Storage")))
+                    else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Windows Azure Storage")))
                     {
                         List<RX_property> properties = null;
                         if (!rsdataagent.getWindowsAzureProperty(dataagent, out properties))
@@ -360,8 +360,8 @@ namespace DorvoRix
 
                             if (string.IsNullOrEmpty(da_windowsazure.getProtocol()) || string.IsNullOrEmpty(da_windowsazure.getAccountName()) || string.IsNullOrEmpty(da_windowsazure.getAccountKey()))
                             {
-                                MessageBox.Show(BradaFen.GetText("windowsazureaccountarerequired"),
-                                    BradaFen.GetText("zenvoRa Backup"),
+                                MessageBox.Show(RSResource.GetText("windowsazureaccountarerequired"),
+                                    RSResource.GetText("zenvoRa Backup"),
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 return;
                             }
@@ -373,8 +373,8 @@ namespace DorvoRix
 
                             if (ret != (int)RSC_errorcode.success)
                             {
-                                MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret),
-                                     BradaFen.GetText("zenvoRa Backup"),
+                                MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret),
+                                     RSResource.GetText("zenvoRa Backup"),
                                      MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 return;
                             }
@@ -386,7 +386,7 @@ namespace DorvoRix
                         schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.param_value.ToString(), Convert.ToString((int)RSC_BACKUPFILTERS.CLOUD_TYPE_WINDOWSAZURE));
                         lst_sched_params.Add(schedparam_cloud);
                     }
-                    else if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("Ali Yun")))
+                    else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Ali Yun")))
                     {
                         List<RX_property> properties = null;
                         if (!rsdataagent.getAliYunProperty(dataagent, out properties))
@@ -396,8 +396,8 @@ namespace DorvoRix
 
                             if (string.IsNullOrEmpty(da_aliyun.getAccessKey()) || string.IsNullOrEmpty(da_aliyun.getAccessID()))
                             {
-                                MessageBox.Show(BradaFen.GetText("aliyun keys are required"),
-                                    BradaFen.GetText("zenvoRa Backup"),
+                                MessageBox.Show(RSResource.GetText("aliyun keys are required"),
+                                    RSResource.GetText("zenvoRa Backup"),
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 return;
                             }
@@ -406,8 +406,8 @@ namespace DorvoRix
 
                             if (ret != (int)RSC_errorcode.success)
                             {
-                                MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret),
-                                     BradaFen.GetText("zenvoRa Backup"),
+                                MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret),
+                                     RSResource.GetText("zenvoRa Backup"),
                                      MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 return;
                             }
@@ -419,7 +419,7 @@ namespace DorvoRix
                         schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.param_value.ToString(), Convert.ToString((int)RSC_BACKUPFILTERS.CLOUD_TYPE_ALIYUN));
                         lst_sched_params.Add(schedparam_cloud);
                     }
-                    else if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("FTP Server")))
+                    else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("FTP Server")))
                     {
                         List<RX_property> properties = null;
                         if (!rsdataagent.getFTPServerProperty(dataagent, out properties))
@@ -434,8 +434,8 @@ namespace DorvoRix
 
                             if (ret != (int)RSC_errorcode.success)
                             {
-                                MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret),
-                                     BradaFen.GetText("zenvoRa Backup"),
+                                MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret),
+                                     RSResource.GetText("zenvoRa Backup"),
                                      MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 return;
                             }
@@ -489,14 +489,14 @@ namespace DorvoRix
                 ret = BackupDataSets(true, lst_agents[cbAgents.SelectedIndex - 1], dataset, lst_sched_params);
                 if (ret != (int)RSC_errorcode.success)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(ret),
-                         BradaFen.GetText("zenvoRa Backup"),
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret),
+                         RSResource.GetText("zenvoRa Backup"),
                          MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else
                 {
-                    MessageBox.Show(BradaFen.GetErrorMessage(ret),
-                        BradaFen.GetText("zenvoRa Backup"),
+                    MessageBox.Show(RSResource.GetErrorMessage(ret),
+                        RSResource.GetText("zenvoRa Backup"),
                         MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }

@@ -26,13 +26,13 @@ namespace DorvoRix
 			int num = string.IsNullOrEmpty(text) ? 0 : rsdataagent.updateDataAgentProperty(dataagent, list);
 			if (num != 0)
 			{
-				MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(num), BradaFen.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(num), RSResource.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
 			originallocalbackupfolder = txdefaultlocal.Text;
 			if (string.IsNullOrEmpty(text))
 			{
-				MessageBox.Show(BradaFen.GetText("A folder must be selected to continue"), BradaFen.GetText("Select Folder"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(RSResource.GetText("A folder must be selected to continue"), RSResource.GetText("Select Folder"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
 			List<RX_sched_param> list2 = new List<RX_sched_param>();
@@ -51,7 +51,7 @@ namespace DorvoRix
 			if (rdreplicate.Checked)
 			{
 				num2++;
-				if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("Amazon S3")))
+				if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Amazon S3")))
 				{
 					List<RX_property> properties;
 					if (!rsdataagent.getAmazonS3Property(dataagent, out properties))
@@ -60,13 +60,13 @@ namespace DorvoRix
 						rSDataAgentAmazonS.ShowDialog();
 						if (string.IsNullOrEmpty(rSDataAgentAmazonS.getAccessKey()) || string.IsNullOrEmpty(rSDataAgentAmazonS.getSecretKey()))
 						{
-							MessageBox.Show(BradaFen.GetText("amazon s3 keys are required"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							MessageBox.Show(RSResource.GetText("amazon s3 keys are required"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
 						int num3 = rsdataagent.updateAmazonS3Property(dataagent, rSDataAgentAmazonS.getAccessKey(), rSDataAgentAmazonS.getSecretKey());
 						if (num3 != 0)
 						{
-							MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(num3), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(num3), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
 					}
@@ -76,7 +76,7 @@ namespace DorvoRix
 					rX_sched_param3.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString(1));
 					list2.Add(rX_sched_param3);
 				}
-				else if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("Windows Azure Storage")))
+				else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Windows Azure Storage")))
 				{
 					List<RX_property> properties2;
 					if (!rsdataagent.getWindowsAzureProperty(dataagent, out properties2))
@@ -85,13 +85,13 @@ namespace DorvoRix
 						dataAgentWindowsAzure.ShowDialog();
 						if (string.IsNullOrEmpty(dataAgentWindowsAzure.getProtocol()) || string.IsNullOrEmpty(dataAgentWindowsAzure.getAccountName()) || string.IsNullOrEmpty(dataAgentWindowsAzure.getAccountKey()))
 						{
-							MessageBox.Show(BradaFen.GetText("windowsazureaccountarerequired"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							MessageBox.Show(RSResource.GetText("windowsazureaccountarerequired"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
 						int num4 = rsdataagent.updateWindowsAzureProperty(dataagent, dataAgentWindowsAzure.getProtocol(), dataAgentWindowsAzure.getAccountName(), dataAgentWindowsAzure.getAccountKey());
 						if (num4 != 0)
 						{
-							MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(num4), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(num4), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
 					}
@@ -101,7 +101,7 @@ namespace DorvoRix
 					rX_sched_param4.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString(2));
 					list2.Add(rX_sched_param4);
 				}
-				else if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("Ali Yun")))
+				else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Ali Yun")))
 				{
 					List<RX_property> properties3;
 					if (!rsdataagent.getAliYunProperty(dataagent, out properties3))
@@ -110,13 +110,13 @@ namespace DorvoRix
 						dataAgentAliYun.ShowDialog();
 						if (string.IsNullOrEmpty(dataAgentAliYun.getAccessKey()) || string.IsNullOrEmpty(dataAgentAliYun.getAccessID()))
 						{
-							MessageBox.Show(BradaFen.GetText("aliyun keys are required"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							MessageBox.Show(RSResource.GetText("aliyun keys are required"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
 						int num5 = rsdataagent.updateAliYunProperty(dataagent, dataAgentAliYun.getAccessID(), dataAgentAliYun.getAccessKey());
 						if (num5 != 0)
 						{
-							MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(num5), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(num5), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
 					}
@@ -126,7 +126,7 @@ namespace DorvoRix
 					rX_sched_param5.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString(4));
 					list2.Add(rX_sched_param5);
 				}
-				else if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("FTP Server")))
+				else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("FTP Server")))
 				{
 					List<RX_property> properties4;
 					if (!rsdataagent.getFTPServerProperty(dataagent, out properties4))
@@ -138,7 +138,7 @@ namespace DorvoRix
 							int num6 = rsdataagent.updateFTPServerProperty(dataagent, dataAgentFTPServer.getProperties());
 							if (num6 != 0)
 							{
-								MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(num6), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+								MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(num6), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 								return;
 							}
 						}
@@ -196,11 +196,11 @@ namespace DorvoRix
 
 		private void cbAgentsRestore_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			rbfolder.Text = BradaFen.GetText("Restore to this folder");
-			rboriginal.Text = BradaFen.GetText("Restore to original location");
-			rbvhd.Text = BradaFen.GetText("Restore as a VHD at");
+			rbfolder.Text = RSResource.GetText("Restore to this folder");
+			rboriginal.Text = RSResource.GetText("Restore to original location");
+			rbvhd.Text = RSResource.GetText("Restore as a VHD at");
 			button5.Visible = true;
-			label5.Text = BradaFen.GetText("exfile1example");
+			label5.Text = RSResource.GetText("exfile1example");
 			if (cbAgentsRestore.SelectedIndex != 0)
 			{
 				RX_agent rX_agent = lst_agents[cbAgentsRestore.SelectedIndex - 1];
@@ -210,7 +210,7 @@ namespace DorvoRix
 				{
 					lst_selected_datasets_restore.Clear();
 					cbDataSetsRestore.Items.Clear();
-					cbDataSetsRestore.Items.Add(BradaFen.GetText("Select a DataSet"));
+					cbDataSetsRestore.Items.Add(RSResource.GetText("Select a DataSet"));
 					for (int i = 0; i < lst_datasets.Count; i++)
 					{
 						if (lst_datasets[i].P_agent_id.Equals(p_id))
@@ -223,18 +223,18 @@ namespace DorvoRix
 				}
 				if (BelriVan.RSC_agenttype.IsMSSQLBackup(p_agenttype_id) || BelriVan.RSC_agenttype.IsMYSQLBackup(p_agenttype_id))
 				{
-					rboriginal.Text = BradaFen.GetText("Restore to original database");
-					rbfolder.Text = BradaFen.GetText("Restore to new database");
+					rboriginal.Text = RSResource.GetText("Restore to original database");
+					rbfolder.Text = RSResource.GetText("Restore to new database");
 					button5.Visible = false;
-					label5.Text = BradaFen.GetText("Note Select a database to restore");
+					label5.Text = RSResource.GetText("Note Select a database to restore");
 				}
 				if (BelriVan.RSC_agenttype.IsExchange(p_agenttype_id))
 				{
-					label5.Text = BradaFen.GetText("Note Select a component to restore");
+					label5.Text = RSResource.GetText("Note Select a component to restore");
 				}
 				if (BelriVan.RSC_agenttype.IsExchangeMailbox(p_agenttype_id))
 				{
-					MessageBox.Show(BradaFen.GetText("Exchange Mailbox backup can only be installed online from cloud"), BradaFen.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					MessageBox.Show(RSResource.GetText("Exchange Mailbox backup can only be installed online from cloud"), RSResource.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
 			}
 		}

@@ -17,7 +17,7 @@ namespace DorvoRix
     {
         private void cblocalbackups_SelectedIndexChanged(object sender, EventArgs e)
         {
-            rboriginal.Text = BradaFen.GetText("Restore to original location"); 
+            rboriginal.Text = RSResource.GetText("Restore to original location"); 
             amazonS3_browse_id = null;
           
             if (cblocalbackups.SelectedIndex == 0)
@@ -51,7 +51,7 @@ namespace DorvoRix
                 txrestoretolocalfolder.Enabled = true;
                 label5.Enabled = true; //Restore snapshot files to folder
                 button4.Enabled = true;
-                if (cbcloudrestore.SelectedItem.ToString().Equals(BradaFen.GetText("Local Backup")))
+                if (cbcloudrestore.SelectedItem.ToString().Equals(RSResource.GetText("Local Backup")))
                 {
                     tv.Nodes.Clear();
 
@@ -93,18 +93,18 @@ namespace DorvoRix
                     {
                         if (RSC_agenttype.IsVHDSupported(agenttype_id))
                         {
-                            rbfolder.Text = BradaFen.GetText("Restore snapshot files to folder") + ": ";
-                            rbvhd.Text = BradaFen.GetText("Restore as a VHD at") + ": ";
-                            rboriginal.Text = BradaFen.GetText("Restore to original volume");
+                            rbfolder.Text = RSResource.GetText("Restore snapshot files to folder") + ": ";
+                            rbvhd.Text = RSResource.GetText("Restore as a VHD at") + ": ";
+                            rboriginal.Text = RSResource.GetText("Restore to original volume");
                             
                             rbvhd.Enabled = true;
                             rbfolder.Checked = true;
                         }
                         else
                         {
-                            rbfolder.Text = BradaFen.GetText("Restore snapshot files to folder") + ": ";
-                            rbvhd.Text = BradaFen.GetText("Restore as a VHD at") + ": ";
-                            rboriginal.Text = BradaFen.GetText("Restore to original volume");
+                            rbfolder.Text = RSResource.GetText("Restore snapshot files to folder") + ": ";
+                            rbvhd.Text = RSResource.GetText("Restore as a VHD at") + ": ";
+                            rboriginal.Text = RSResource.GetText("Restore to original volume");
                             rbvhd.Enabled = false;
                             rbvhd.Checked = false;
                             rbfolder.Checked = true;
@@ -176,11 +176,11 @@ namespace DorvoRix
                     tv.ExpandAll();
                 }
 
-                else if (cbcloudrestore.SelectedItem.ToString().Equals(BradaFen.GetText("Amazon S3")))
+                else if (cbcloudrestore.SelectedItem.ToString().Equals(RSResource.GetText("Amazon S3")))
                 {
                     rbfolder.Enabled = false;
                     rbvhd.Enabled = false;
-                    rboriginal.Text = BradaFen.GetText("Restore to local backup location");
+                    rboriginal.Text = RSResource.GetText("Restore to local backup location");
                     rdrestoreall.Enabled = true;
                     rdrestoreselected.Enabled = false;
                     rdrestoreall.Checked = true;
@@ -320,11 +320,11 @@ namespace DorvoRix
 
                     tv.ExpandAll();
                 }
-                else if (cbcloudrestore.SelectedItem.ToString().Equals(BradaFen.GetText("Windows Azure Storage")))
+                else if (cbcloudrestore.SelectedItem.ToString().Equals(RSResource.GetText("Windows Azure Storage")))
                 {
                     rbfolder.Enabled = false;
                     rbvhd.Enabled = false;
-                    rboriginal.Text = BradaFen.GetText("Restore to local backup location");
+                    rboriginal.Text = RSResource.GetText("Restore to local backup location");
                     rdrestoreall.Enabled = true;
                     rdrestoreselected.Enabled = false;
                     rdrestoreall.Checked = true;
@@ -461,11 +461,11 @@ namespace DorvoRix
                     tv.ExpandAll();
 
                 }
-                else if (cbcloudrestore.SelectedItem.ToString().Equals(BradaFen.GetText("Ali Yun")))
+                else if (cbcloudrestore.SelectedItem.ToString().Equals(RSResource.GetText("Ali Yun")))
                 {
                     rbfolder.Enabled = false;
                     rbvhd.Enabled = false;
-                    rboriginal.Text = BradaFen.GetText("Restore to local backup location");
+                    rboriginal.Text = RSResource.GetText("Restore to local backup location");
                     rdrestoreall.Enabled = true;
                     rdrestoreselected.Enabled = false;
                     rdrestoreall.Checked = true;
@@ -601,11 +601,11 @@ namespace DorvoRix
 
                     tv.ExpandAll();
                 }
-                else if (cbcloudrestore.SelectedItem.ToString().Equals(BradaFen.GetText("FTP Server")))
+                else if (cbcloudrestore.SelectedItem.ToString().Equals(RSResource.GetText("FTP Server")))
                 {
                     rbfolder.Enabled = false;
                     rbvhd.Enabled = false;
-                    rboriginal.Text = BradaFen.GetText("Restore to local backup location");
+                    rboriginal.Text = RSResource.GetText("Restore to local backup location");
                     rdrestoreall.Enabled = true;
                     rdrestoreselected.Enabled = false;
                     rdrestoreall.Checked = true;

@@ -11,7 +11,7 @@ namespace DorvoRix
         private void button4_Click(object sender, EventArgs e)
         {           
             int type = lst_agents[cbAgentsRestore.SelectedIndex - 1].P_agenttype_id;
-            if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.BradaFen.GetText("Local Backup")))
+            if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.RSResource.GetText("Local Backup")))
             {               
                 if (RSC_agenttype.IsFileSystem(type))
                 {
@@ -19,7 +19,7 @@ namespace DorvoRix
                     RX_agent agent = lst_agents[cbAgentsRestore.SelectedIndex - 1];                    
                     if (this.rbfolder.Checked && string.IsNullOrEmpty(txrestoretolocalfolder.Text))
                     {
-                        MessageBox.Show(CynoFen.BradaFen.GetText("Please provide a folder"), CynoFen.BradaFen.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBox.Show(CynoFen.RSResource.GetText("Please provide a folder"), CynoFen.RSResource.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
                     String taskID = System.Guid.NewGuid().ToString();
@@ -34,16 +34,16 @@ namespace DorvoRix
                     }
                     if (destFileLst.Count <= 0)
                     {
-                        MessageBox.Show(CynoFen.BradaFen.GetText("Select foldersfiles by checking the checkbox"), CynoFen.BradaFen.GetText("Browse"), MessageBoxButtons.OK);
+                        MessageBox.Show(CynoFen.RSResource.GetText("Select foldersfiles by checking the checkbox"), CynoFen.RSResource.GetText("Browse"), MessageBoxButtons.OK);
                         return;
                     }
                     int error_id = RestoreDataSet(taskID,agent, ds_restore, "0", destFileLst);
                     if (error_id != 0)
                     {                        
-                        MessageBox.Show(CynoFen.BradaFen.GetErrorText() + ": " + CynoFen.BradaFen.GetErrorMessage(error_id), CynoFen.BradaFen.GetText("DraneVel DataAgent Console"), MessageBoxButtons.OK, MessageBoxIcon.Error);                        
+                        MessageBox.Show(CynoFen.RSResource.GetErrorText() + ": " + CynoFen.RSResource.GetErrorMessage(error_id), CynoFen.RSResource.GetText("DraneVel DataAgent Console"), MessageBoxButtons.OK, MessageBoxIcon.Error);                        
                         return;
                     }                    
-                    MessageBox.Show(CynoFen.BradaFen.GetErrorMessage(error_id), CynoFen.BradaFen.GetText("DraneVel DataAgent Console"), MessageBoxButtons.OK, MessageBoxIcon.Information);                   
+                    MessageBox.Show(CynoFen.RSResource.GetErrorMessage(error_id), CynoFen.RSResource.GetText("DraneVel DataAgent Console"), MessageBoxButtons.OK, MessageBoxIcon.Information);                   
                     return;
                 }
                 else if (RSC_agenttype.IsMSSQLBackup(type) || RSC_agenttype.IsMYSQLBackup(type))
@@ -61,12 +61,12 @@ namespace DorvoRix
                     }
                     if (count != 1)
                     {
-                        MessageBox.Show(CynoFen.BradaFen.GetText("Please select one database to restore"), CynoFen.BradaFen.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBox.Show(CynoFen.RSResource.GetText("Please select one database to restore"), CynoFen.RSResource.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
                     if (this.rbfolder.Checked && string.IsNullOrEmpty(txrestoretolocalfolder.Text))
                     {
-                        MessageBox.Show(CynoFen.BradaFen.GetText("Please provide a database"), CynoFen.BradaFen.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBox.Show(CynoFen.RSResource.GetText("Please provide a database"), CynoFen.RSResource.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
                 }
@@ -74,7 +74,7 @@ namespace DorvoRix
                 {
                    if (this.rboriginal.Checked)
                     {
-                        if (MessageBox.Show(CynoFen.BradaFen.GetText("All data on original volumes will be overwritten"), CynoFen.BradaFen.GetText("zenvoRa Backup"),
+                        if (MessageBox.Show(CynoFen.RSResource.GetText("All data on original volumes will be overwritten"), CynoFen.RSResource.GetText("zenvoRa Backup"),
                             MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No)
                         {
                             return;
@@ -82,7 +82,7 @@ namespace DorvoRix
                     }
                     if (this.rbvhd.Enabled && this.rbvhd.Checked && string.IsNullOrEmpty(txvhd.Text))
                     {
-                        MessageBox.Show(CynoFen.BradaFen.GetText("Please provide a vhd location"), CynoFen.BradaFen.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBox.Show(CynoFen.RSResource.GetText("Please provide a vhd location"), CynoFen.RSResource.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
                 }
@@ -101,18 +101,18 @@ namespace DorvoRix
                     }
                     if (count != 1)
                     {
-                        MessageBox.Show(CynoFen.BradaFen.GetText("Please select a component to restore"), CynoFen.BradaFen.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBox.Show(CynoFen.RSResource.GetText("Please select a component to restore"), CynoFen.RSResource.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
                     if (this.rbfolder.Checked && string.IsNullOrEmpty(txrestoretolocalfolder.Text))
                     {
-                        MessageBox.Show(CynoFen.BradaFen.GetText("Please provide a folder"), CynoFen.BradaFen.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        MessageBox.Show(CynoFen.RSResource.GetText("Please provide a folder"), CynoFen.RSResource.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
                 }
                 else if (this.rbfolder.Checked && string.IsNullOrEmpty(txrestoretolocalfolder.Text))
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetText("Please provide a folder"), CynoFen.BradaFen.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(CynoFen.RSResource.GetText("Please provide a folder"), CynoFen.RSResource.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
                 }
                 String taskID1 = System.Guid.NewGuid().ToString();
@@ -128,20 +128,20 @@ namespace DorvoRix
                 {
                     if (destFileLst1.Count <= 0)
                     {
-                        MessageBox.Show(CynoFen.BradaFen.GetText("Select foldersfiles by checking the checkbox"), CynoFen.BradaFen.GetText("Browse"),MessageBoxButtons.OK);
+                        MessageBox.Show(CynoFen.RSResource.GetText("Select foldersfiles by checking the checkbox"), CynoFen.RSResource.GetText("Browse"),MessageBoxButtons.OK);
                         return;
                     }
                 }
                 int error_id1 = RestoreDataSet(taskID1, lst_agents[cbAgentsRestore.SelectedIndex - 1], lst_selected_datasets_restore[cbDataSetsRestore.SelectedIndex - 1], lst_localbackups[cblocalbackups.SelectedIndex - 1], destFileLst1);
                 if (error_id1 != 0)
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetErrorText() + ": " + CynoFen.BradaFen.GetErrorMessage(error_id1), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(CynoFen.RSResource.GetErrorText() + ": " + CynoFen.RSResource.GetErrorMessage(error_id1), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                MessageBox.Show(CynoFen.BradaFen.GetErrorMessage(error_id1), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(CynoFen.RSResource.GetErrorMessage(error_id1), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.BradaFen.GetText("Amazon S3")))
+            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.RSResource.GetText("Amazon S3")))
             {
                 String taskID = System.Guid.NewGuid().ToString();
                 List<RX_sched_fsobject> destFileLst = new List<RX_sched_fsobject>();
@@ -151,19 +151,19 @@ namespace DorvoRix
                 }
                 if (destFileLst.Count <= 0)
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetText("Select foldersfiles by checking the checkbox"), CynoFen.BradaFen.GetText("Browse"), MessageBoxButtons.OK);
+                    MessageBox.Show(CynoFen.RSResource.GetText("Select foldersfiles by checking the checkbox"), CynoFen.RSResource.GetText("Browse"), MessageBoxButtons.OK);
                     return;
                 }
                 int error_id = RestoreAmazonS3DataSet(taskID, lst_agents[cbAgentsRestore.SelectedIndex - 1], lst_selected_datasets_restore[cbDataSetsRestore.SelectedIndex - 1], lst_localbackups[cblocalbackups.SelectedIndex - 1], destFileLst);
                 if (error_id != 0)
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetErrorText() + ": " + CynoFen.BradaFen.GetErrorMessage(error_id), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(CynoFen.RSResource.GetErrorText() + ": " + CynoFen.RSResource.GetErrorMessage(error_id), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                MessageBox.Show(CynoFen.BradaFen.GetErrorMessage(error_id), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(CynoFen.RSResource.GetErrorMessage(error_id), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.BradaFen.GetText("Windows Azure Storage")))
+            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.RSResource.GetText("Windows Azure Storage")))
             {
                 String taskID = System.Guid.NewGuid().ToString();
                 List<RX_sched_fsobject> destFileLst = new List<RX_sched_fsobject>();
@@ -173,19 +173,19 @@ namespace DorvoRix
                 }
                 if (destFileLst.Count <= 0)
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetText("Select foldersfiles by checking the checkbox"), CynoFen.BradaFen.GetText("Browse"), MessageBoxButtons.OK);
+                    MessageBox.Show(CynoFen.RSResource.GetText("Select foldersfiles by checking the checkbox"), CynoFen.RSResource.GetText("Browse"), MessageBoxButtons.OK);
                     return;
                 }
                 int error_id = RestoreWindowsAzureDataSet(taskID, lst_agents[cbAgentsRestore.SelectedIndex - 1], lst_selected_datasets_restore[cbDataSetsRestore.SelectedIndex - 1], lst_localbackups[cblocalbackups.SelectedIndex - 1], destFileLst);
                 if (error_id != 0)
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetErrorText() + ": " + CynoFen.BradaFen.GetErrorMessage(error_id), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(CynoFen.RSResource.GetErrorText() + ": " + CynoFen.RSResource.GetErrorMessage(error_id), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                MessageBox.Show(CynoFen.BradaFen.GetErrorMessage(error_id), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(CynoFen.RSResource.GetErrorMessage(error_id), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.BradaFen.GetText("Ali Yun")))
+            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.RSResource.GetText("Ali Yun")))
             {
                 String taskID = System.Guid.NewGuid().ToString();
                 List<RX_sched_fsobject> destFileLst = new List<RX_sched_fsobject>();
@@ -195,19 +195,19 @@ namespace DorvoRix
                 }
                 if (destFileLst.Count <= 0)
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetText("Select foldersfiles by checking the checkbox"), CynoFen.BradaFen.GetText("Browse"), MessageBoxButtons.OK);
+                    MessageBox.Show(CynoFen.RSResource.GetText("Select foldersfiles by checking the checkbox"), CynoFen.RSResource.GetText("Browse"), MessageBoxButtons.OK);
                     return;
                 }
                 int error_id = RestoreAliYunDataSet(taskID, lst_agents[cbAgentsRestore.SelectedIndex - 1], lst_selected_datasets_restore[cbDataSetsRestore.SelectedIndex - 1], lst_localbackups[cblocalbackups.SelectedIndex - 1], destFileLst);
                 if (error_id != 0)
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetErrorText() + ": " + CynoFen.BradaFen.GetErrorMessage(error_id), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(CynoFen.RSResource.GetErrorText() + ": " + CynoFen.RSResource.GetErrorMessage(error_id), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                MessageBox.Show(CynoFen.BradaFen.GetErrorMessage(error_id), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(CynoFen.RSResource.GetErrorMessage(error_id), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.BradaFen.GetText("FTP Server")))
+            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.RSResource.GetText("FTP Server")))
             {
                 String taskID = System.Guid.NewGuid().ToString();
                 List<RX_sched_fsobject> destFileLst = new List<RX_sched_fsobject>();
@@ -217,16 +217,16 @@ namespace DorvoRix
                 }
                 if (destFileLst.Count <= 0)
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetText("Select foldersfiles by checking the checkbox"), CynoFen.BradaFen.GetText("Browse"), MessageBoxButtons.OK);
+                    MessageBox.Show(CynoFen.RSResource.GetText("Select foldersfiles by checking the checkbox"), CynoFen.RSResource.GetText("Browse"), MessageBoxButtons.OK);
                     return;
                 }
                 int error_id = RestoreFTPServerDataSet(taskID, lst_agents[cbAgentsRestore.SelectedIndex - 1], lst_selected_datasets_restore[cbDataSetsRestore.SelectedIndex - 1], lst_localbackups[cblocalbackups.SelectedIndex - 1], destFileLst);
                 if (error_id != 0)
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetErrorText() + ": " + CynoFen.BradaFen.GetErrorMessage(error_id), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(CynoFen.RSResource.GetErrorText() + ": " + CynoFen.RSResource.GetErrorMessage(error_id), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                MessageBox.Show(CynoFen.BradaFen.GetErrorMessage(error_id), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(CynoFen.RSResource.GetErrorMessage(error_id), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 

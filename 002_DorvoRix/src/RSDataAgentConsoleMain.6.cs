@@ -23,7 +23,7 @@ namespace DorvoRix
             RX_sched sched = new RX_sched();
             sched.SetAttribute("id", sched_id);
             sched.SetAttribute("sched_type", Convert.ToString(7));
-            sched.SetAttribute("name", BradaFen.GetText("On Demand") + " - " + RX_dataset.FormatXml(dataset.P_name));
+            sched.SetAttribute("name", RSResource.GetText("On Demand") + " - " + RX_dataset.FormatXml(dataset.P_name));
             sched.SetAttribute("name_scheme", agent.GetAttribute("hostname"));
             sched.SetAttribute("dataset_id", dataset.P_id);
             sched.SetAttribute("serial", dataset.P_agent_id);
@@ -299,7 +299,7 @@ namespace DorvoRix
             RX_sched sched = new RX_sched();
             sched.SetAttribute("id", sched_id);
             sched.SetAttribute("sched_type", Convert.ToString(7));
-            sched.SetAttribute("name", BradaFen.GetText("On Demand") + " - " + RX_dataset.FormatXml(dataset.P_name));
+            sched.SetAttribute("name", RSResource.GetText("On Demand") + " - " + RX_dataset.FormatXml(dataset.P_name));
             sched.SetAttribute("name_scheme", agent.GetAttribute("hostname"));
             sched.SetAttribute("dataset_id", dataset.P_id);
             sched.SetAttribute("serial", dataset.P_agent_id);

@@ -24,7 +24,7 @@ namespace DorvoRix {
             RX_sched sched = new RX_sched();
             sched.SetAttribute(RX_sched.AttributeKey.P_id.ToString(), sched_id);
             sched.SetAttribute(RX_sched.AttributeKey.P_scheduletype_id.ToString(), Convert.ToString((int)RX_sched.ScheduleType.OnDemand));
-            sched.SetAttribute(RX_sched.AttributeKey.P_name.ToString(), BradaFen.GetText("On Demand") + " - " + RX_base.FormatXml(dataset.P_name));
+            sched.SetAttribute(RX_sched.AttributeKey.P_name.ToString(), RSResource.GetText("On Demand") + " - " + RX_base.FormatXml(dataset.P_name));
             sched.SetAttribute(RX_sched.AttributeKey.P_agenttype_id.ToString(), agent.GetAttribute(RX_agent.AttributeKey.P_agenttype_id.ToString()));
             sched.SetAttribute(RX_sched.AttributeKey.P_dataset_id.ToString(), dataset.P_id);
             sched.SetAttribute(RX_sched.AttributeKey.P_sched_agent_id.ToString(), dataset.P_agent_id);
@@ -135,7 +135,7 @@ namespace DorvoRix {
             RX_sched sched = new RX_sched();
             sched.SetAttribute(RX_sched.AttributeKey.P_id.ToString(), sched_id);
             sched.SetAttribute(RX_sched.AttributeKey.P_scheduletype_id.ToString(), Convert.ToString((int)RX_sched.ScheduleType.OnDemand));
-            sched.SetAttribute(RX_sched.AttributeKey.P_name.ToString(), BradaFen.GetText("On Demand") + " - " + RX_base.FormatXml(dataset.P_name));
+            sched.SetAttribute(RX_sched.AttributeKey.P_name.ToString(), RSResource.GetText("On Demand") + " - " + RX_base.FormatXml(dataset.P_name));
             sched.SetAttribute(RX_sched.AttributeKey.P_agenttype_id.ToString(), agent.GetAttribute(RX_agent.AttributeKey.P_agenttype_id.ToString()));
             sched.SetAttribute(RX_sched.AttributeKey.P_dataset_id.ToString(), dataset.P_id);
             sched.SetAttribute(RX_sched.AttributeKey.P_sched_agent_id.ToString(), dataset.P_agent_id);
@@ -246,7 +246,7 @@ namespace DorvoRix {
             RX_sched sched = new RX_sched();
             sched.SetAttribute(RX_sched.AttributeKey.P_id.ToString(), sched_id);
             sched.SetAttribute(RX_sched.AttributeKey.P_scheduletype_id.ToString(), Convert.ToString((int)RX_sched.ScheduleType.OnDemand));
-            sched.SetAttribute(RX_sched.AttributeKey.P_name.ToString(), BradaFen.GetText("On Demand") + " - " + RX_base.FormatXml(dataset.P_name));
+            sched.SetAttribute(RX_sched.AttributeKey.P_name.ToString(), RSResource.GetText("On Demand") + " - " + RX_base.FormatXml(dataset.P_name));
             sched.SetAttribute(RX_sched.AttributeKey.P_agenttype_id.ToString(), agent.GetAttribute(RX_agent.AttributeKey.P_agenttype_id.ToString()));
             sched.SetAttribute(RX_sched.AttributeKey.P_dataset_id.ToString(), dataset.P_id);
             sched.SetAttribute(RX_sched.AttributeKey.P_sched_agent_id.ToString(), dataset.P_agent_id);

@@ -120,7 +120,7 @@ namespace DorvoRix
                 button4.Enabled = false;
                 return;
             }
-            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.BradaFen.GetText("Local Backup")))
+            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.RSResource.GetText("Local Backup")))
             {                
                 if (cbDataSetsRestore.SelectedIndex > 0)
                 {
@@ -192,13 +192,13 @@ namespace DorvoRix
                                 string hour = p.Substring(8, 2);
                                 string minute = p.Substring(10, 2);
                                 System.DateTime dt = System.DateTime.Parse(year + "-" + month + "-" + day + " " + hour + ":" + minute + ":00");                                
-                                cblocalbackups.Items.Add(BradaFen.GetText("Backup on") + " " + dt.ToString());                                
+                                cblocalbackups.Items.Add(RSResource.GetText("Backup on") + " " + dt.ToString());                                
                                 lst_localbackups.Add(p);
                             }
                         }
                         else
                         {
-                            MessageBox.Show(BradaFen.GetText("No local backup is found"), BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(RSResource.GetText("No local backup is found"), RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                         cblocalbackups.SelectedIndex = 0;
                     }
@@ -210,7 +210,7 @@ namespace DorvoRix
                     return;
                 }
             }
-            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.BradaFen.GetText("Amazon S3")))
+            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.RSResource.GetText("Amazon S3")))
             {
                 if (cbDataSetsRestore.SelectedIndex > 0)
                 {
@@ -233,13 +233,13 @@ namespace DorvoRix
                             string hour = p.Substring(8, 2);
                             string minute = p.Substring(10, 2);
                             System.DateTime dt = System.DateTime.Parse(year + "-" + month + "-" + day + " " + hour + ":" + minute + ":00");
-                            cblocalbackups.Items.Add(BradaFen.GetText("Backup on") + " " + dt.ToString());
+                            cblocalbackups.Items.Add(RSResource.GetText("Backup on") + " " + dt.ToString());
                             lst_localbackups.Add(p);
                         }
                     }
                     else
                     {
-                        MessageBox.Show(BradaFen.GetText("No backup in Amazon S3 is found"), BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(RSResource.GetText("No backup in Amazon S3 is found"), RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     cblocalbackups.SelectedIndex = 0;
                 }
@@ -249,7 +249,7 @@ namespace DorvoRix
                     return;
                 }
             }
-            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.BradaFen.GetText("Windows Azure Storage")))
+            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.RSResource.GetText("Windows Azure Storage")))
             {
                 if (cbDataSetsRestore.SelectedIndex > 0)
                 {
@@ -272,13 +272,13 @@ namespace DorvoRix
                             string hour = p.Substring(8, 2);
                             string minute = p.Substring(10, 2);
                             System.DateTime dt = System.DateTime.Parse(year + "-" + month + "-" + day + " " + hour + ":" + minute + ":00");
-                            cblocalbackups.Items.Add(BradaFen.GetText("Backup on") + " " + dt.ToString());
+                            cblocalbackups.Items.Add(RSResource.GetText("Backup on") + " " + dt.ToString());
                             lst_localbackups.Add(p);
                         }
                     }
                     else
                     {
-                        MessageBox.Show(BradaFen.GetText("NobackupinWindowsAzureStorageisfound"), BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(RSResource.GetText("NobackupinWindowsAzureStorageisfound"), RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     cblocalbackups.SelectedIndex = 0;
                 }
@@ -288,7 +288,7 @@ namespace DorvoRix
                     return;
                 }
             }
-            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.BradaFen.GetText("Ali Yun")))
+            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.RSResource.GetText("Ali Yun")))
             {
                 if (cbDataSetsRestore.SelectedIndex > 0)
                 {
@@ -311,13 +311,13 @@ namespace DorvoRix
                             string hour = p.Substring(8, 2);
                             string minute = p.Substring(10, 2);
                             System.DateTime dt = System.DateTime.Parse(year + "-" + month + "-" + day + " " + hour + ":" + minute + ":00");
-                            cblocalbackups.Items.Add(BradaFen.GetText("Backup on") + " " + dt.ToString());
+                            cblocalbackups.Items.Add(RSResource.GetText("Backup on") + " " + dt.ToString());
                             lst_localbackups.Add(p);
                         }
                     }
                     else
                     {
-                        MessageBox.Show(BradaFen.GetText("No backup in Ali Yun is found"), BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(RSResource.GetText("No backup in Ali Yun is found"), RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     cblocalbackups.SelectedIndex = 0;
                 }
@@ -327,7 +327,7 @@ namespace DorvoRix
                     return;
                 }
             }
-            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.BradaFen.GetText("FTP Server")))
+            else if (cbcloudrestore.SelectedItem.ToString().Equals(CynoFen.RSResource.GetText("FTP Server")))
             {
                 if (cbDataSetsRestore.SelectedIndex <= 0)
                 {
@@ -337,7 +337,7 @@ namespace DorvoRix
                 cblocalbackups.Enabled = true;
                 cblocalbackups.Items.Clear();
                 lst_localbackups.Clear();
-                cblocalbackups.Items.Add(CynoFen.BradaFen.GetText("Select a Backup"));
+                cblocalbackups.Items.Add(CynoFen.RSResource.GetText("Select a Backup"));
                 RX_dataset ds = lst_selected_datasets_restore[cbDataSetsRestore.SelectedIndex - 1];
 
                 List<RX_fspath> backupLst = rsdataagent.getFTPServerBackups(dataagent, ds);
@@ -352,13 +352,13 @@ namespace DorvoRix
                         string hour = p.Substring(8, 2);
                         string minute = p.Substring(10, 2);
                         System.DateTime dt = System.DateTime.Parse(year + "-" + month + "-" + day + " " + hour + ":" + minute + ":00");
-                        cblocalbackups.Items.Add(CynoFen.BradaFen.GetText("Backup on") + " " + dt.ToString());
+                        cblocalbackups.Items.Add(CynoFen.RSResource.GetText("Backup on") + " " + dt.ToString());
                         lst_localbackups.Add(p);
                     }
                 }
                 else
                 {
-                    MessageBox.Show(CynoFen.BradaFen.GetText("No backup in ftp server is found"), CynoFen.BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(CynoFen.RSResource.GetText("No backup in ftp server is found"), CynoFen.RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
                 cblocalbackups.SelectedIndex = 0;
             }
@@ -432,7 +432,7 @@ namespace DorvoRix
                 RX_agent agent = lst_agents[cbAgentsRestore.SelectedIndex - 1];
                 if (agent != null && RSC_agenttype.IsBareMetal(agent.P_agenttype_id) && rboriginal.Checked)
                 {
-                    MessageBox.Show(BradaFen.GetText("All data on original volumes will be overwritten"), BradaFen.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(RSResource.GetText("All data on original volumes will be overwritten"), RSResource.GetText("zenvoRa Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
         }
@@ -486,12 +486,12 @@ namespace DorvoRix
 
             if (e.ColumnIndex == 3)
             {
-                if (MessageBox.Show(BradaFen.GetText("Are you sure to delete the dataset"), ds_name, MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
+                if (MessageBox.Show(RSResource.GetText("Are you sure to delete the dataset"), ds_name, MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
                     DialogResult.No)
                 {
                     return;
                 }
-                if (MessageBox.Show(BradaFen.GetText("deletedatasetwarning"), ds_name, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) ==
+                if (MessageBox.Show(RSResource.GetText("deletedatasetwarning"), ds_name, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) ==
                     DialogResult.No)
                 {
                     return;
@@ -507,7 +507,7 @@ namespace DorvoRix
                 }
                 else
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(errorCode), ds_name, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(errorCode), ds_name, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             else if (e.ColumnIndex == 2)
@@ -595,7 +595,7 @@ namespace DorvoRix
                 return;
             }
 
-            if (MessageBox.Show(BradaFen.GetText("Are you sure to Suspend this task"), BradaFen.GetText("DraneVel Explorer"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
+            if (MessageBox.Show(RSResource.GetText("Are you sure to Suspend this task"), RSResource.GetText("DraneVel Explorer"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
                    DialogResult.No)
             {
                 return;
@@ -615,11 +615,11 @@ namespace DorvoRix
             int errorCode = new RSTask().suspendTask(rxt, Program.user_id);
             if (errorCode == 0)
             {
-                MessageBox.Show(BradaFen.GetText("Suspend message has been sent to the task"), BradaFen.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(RSResource.GetText("Suspend message has been sent to the task"), RSResource.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             else
             {
-                MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(errorCode), BradaFen.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(errorCode), RSResource.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -634,7 +634,7 @@ namespace DorvoRix
                 return;
             }
 
-            if (MessageBox.Show(BradaFen.GetText("Are you sure to Resume this task"), BradaFen.GetText("DraneVel Explorer"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
+            if (MessageBox.Show(RSResource.GetText("Are you sure to Resume this task"), RSResource.GetText("DraneVel Explorer"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
                    DialogResult.No)
             {
                 return;
@@ -654,11 +654,11 @@ namespace DorvoRix
             int errorCode = new RSTask().resumeTask(rxt, Program.user_id);
             if (errorCode == 0)
             {
-                MessageBox.Show(BradaFen.GetText("Resume message has been sent to the task"), BradaFen.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(RSResource.GetText("Resume message has been sent to the task"), RSResource.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             else
             {
-                MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(errorCode), BradaFen.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(errorCode), RSResource.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -673,7 +673,7 @@ namespace DorvoRix
                 return;
             }
 
-            if (MessageBox.Show(BradaFen.GetText("Are you sure to Kill this task"), BradaFen.GetText("DraneVel Explorer"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
+            if (MessageBox.Show(RSResource.GetText("Are you sure to Kill this task"), RSResource.GetText("DraneVel Explorer"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
                    DialogResult.No)
             {
                 return;
@@ -693,11 +693,11 @@ namespace DorvoRix
             int errorCode = new RSTask().killTask(rxt, Program.user_id);
             if (errorCode == 0)
             {
-                MessageBox.Show(BradaFen.GetText("Kill message has been sent to the task"), BradaFen.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(RSResource.GetText("Kill message has been sent to the task"), RSResource.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             else
             {
-                MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(errorCode), BradaFen.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(errorCode), RSResource.GetText("DraneVel Explorer"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }  
  

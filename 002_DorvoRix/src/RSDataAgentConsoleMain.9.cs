@@ -263,7 +263,7 @@ namespace DorvoRix
             try
             {
                 System.Diagnostics.Process proc = new System.Diagnostics.Process();
-                proc.StartInfo.FileName = BradaFen.GetText("idatastreambuyurl") + "/default.aspx?a=buy&id=" + Program.dataagent_id;
+                proc.StartInfo.FileName = RSResource.GetText("idatastreambuyurl") + "/default.aspx?a=buy&id=" + Program.dataagent_id;
                 proc.StartInfo.UseShellExecute = true;
                 proc.Start();
                 proc.Close();
@@ -295,7 +295,7 @@ namespace DorvoRix
             {
                 if (!int.TryParse(txlocalversions.Text, out localbversions) || (localbversions <= 0))
                 {
-                    MessageBox.Show(BradaFen.GetText("Invalid version number"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetText("Invalid version number"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
             }
@@ -313,7 +313,7 @@ namespace DorvoRix
             {
                 if (!int.TryParse(txremoteversions.Text, out remotebversions) || (remotebversions <= 0))
                 {
-                    MessageBox.Show(BradaFen.GetText("Invalid version number"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetText("Invalid version number"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
             }
@@ -330,11 +330,11 @@ namespace DorvoRix
             int err = this.rsdataagent.updateDataAgentProperty(Program.dataagent, oldPropertyList);
             if (err != 0)
             {
-                MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else
             {
-                MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 
@@ -365,13 +365,13 @@ namespace DorvoRix
         private void pbAddDataSet_MouseHover(object sender, EventArgs e)
         {
             ToolTip toolTip1 = new ToolTip();
-            toolTip1.SetToolTip(this.pbAddDataSet, BradaFen.GetText("Create New DataSet"));
+            toolTip1.SetToolTip(this.pbAddDataSet, RSResource.GetText("Create New DataSet"));
         }
 
         private void pbImportDataSets_MouseHover(object sender, EventArgs e)
         {
             ToolTip toolTip1 = new ToolTip();
-            toolTip1.SetToolTip(this.pbImportDataSets, BradaFen.GetText("RecoverDataSetMetadata"));
+            toolTip1.SetToolTip(this.pbImportDataSets, RSResource.GetText("RecoverDataSetMetadata"));
         }
 
         private void RSDataAgentConsoleMain_Load(object sender, EventArgs e)
@@ -379,7 +379,7 @@ namespace DorvoRix
             if (this.lst_datasets == null ||
                 this.lst_datasets.Count <= 0)
             {
-                DialogResult dlgResult = MessageBox.Show(BradaFen.GetText("nodatasetnote"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                DialogResult dlgResult = MessageBox.Show(RSResource.GetText("nodatasetnote"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (dlgResult == DialogResult.No)
                 {
                     return;
@@ -394,7 +394,7 @@ namespace DorvoRix
 
         private void cbcloud_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("Amazon S3")))
+            if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Amazon S3")))
             {
                 // check whether has set Amazon S3
                 List<RX_property> properties = null;
@@ -409,7 +409,7 @@ namespace DorvoRix
                 if (string.IsNullOrEmpty(formAmazonS3.getAccessKey())
                     || string.IsNullOrEmpty(formAmazonS3.getSecretKey()))
                 {
-                    MessageBox.Show(BradaFen.GetText("amazon s3 keys are required"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetText("amazon s3 keys are required"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     cbcloud.SelectedIndex = 0;
                     rdreplicate.Checked = false;
                     return;
@@ -418,13 +418,13 @@ namespace DorvoRix
                 int err = this.rsdataagent.updateAmazonS3Property(dataagent, formAmazonS3.getAccessKey(), formAmazonS3.getSecretKey());
                 if (err != 0)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     cbcloud.SelectedIndex = 0;
                     rdreplicate.Checked = false;
                     return;
                 }
             }
-            else if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("Windows Azure Storage")))
+            else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Windows Azure Storage")))
             {
                 // check whether has set Windows Azure
                 List<RX_property> properties = null;
@@ -440,7 +440,7 @@ namespace DorvoRix
                     || string.IsNullOrEmpty(dawindowsazure.getAccountName())
                     || string.IsNullOrEmpty(dawindowsazure.getAccountKey()))
                 {
-                    MessageBox.Show(BradaFen.GetText("windowsazureaccountarerequired"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetText("windowsazureaccountarerequired"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     cbcloud.SelectedIndex = 0;
                     rdreplicate.Checked = false;
                     return;
@@ -449,13 +449,13 @@ namespace DorvoRix
                 int err = this.rsdataagent.updateWindowsAzureProperty(dataagent, dawindowsazure.getProtocol(), dawindowsazure.getAccountName(), dawindowsazure.getAccountKey());
                 if (err != 0)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     cbcloud.SelectedIndex = 0;
                     rdreplicate.Checked = false;
                     return;
                 }
             }
-            else if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("Ali Yun")))
+            else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Ali Yun")))
             {
                 // check whether has set Ali Yun
                 List<RX_property> properties = null;
@@ -470,7 +470,7 @@ namespace DorvoRix
                 if (string.IsNullOrEmpty(dataAgentAliYun.getAccessKey())
                     || string.IsNullOrEmpty(dataAgentAliYun.getAccessID()))
                 {
-                    MessageBox.Show(BradaFen.GetText("aliyun keys are required"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetText("aliyun keys are required"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     cbcloud.SelectedIndex = 0;
                     rdreplicate.Checked = false;
                     return;
@@ -479,13 +479,13 @@ namespace DorvoRix
                 int err = this.rsdataagent.updateAliYunProperty(dataagent, dataAgentAliYun.getAccessID(), dataAgentAliYun.getAccessKey());
                 if (err != 0)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     cbcloud.SelectedIndex = 0;
                     rdreplicate.Checked = false;
                     return;
                 }
             }
-            else if (cbcloud.SelectedItem.ToString().Equals(BradaFen.GetText("FTP Server")))
+            else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("FTP Server")))
             {
                 // check whether has set FTP Server
                 List<RX_property> properties = null;
@@ -503,7 +503,7 @@ namespace DorvoRix
                     int err = this.rsdataagent.updateFTPServerProperty(dataagent, dataAgentFTPServer.getProperties());
                     if (err != 0)
                     {
-                        MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         cbcloud.SelectedIndex = 0;
                         rdreplicate.Checked = false;
                         return;
@@ -519,7 +519,7 @@ namespace DorvoRix
 
         private void btupdatesite_Click(object sender, EventArgs e)
         {
-            if (cbcloudsettings.SelectedItem.ToString().Equals(BradaFen.GetText("Amazon S3")))
+            if (cbcloudsettings.SelectedItem.ToString().Equals(RSResource.GetText("Amazon S3")))
             {
                 List<RX_property> properties = null;
                 this.rsdataagent.getAmazonS3Property(dataagent, out properties);
@@ -530,22 +530,22 @@ namespace DorvoRix
                 if (string.IsNullOrEmpty(formAmazonS3.getAccessKey())
                     || string.IsNullOrEmpty(formAmazonS3.getSecretKey()))
                 {
-                    MessageBox.Show(BradaFen.GetText("amazon s3 keys are required"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetText("amazon s3 keys are required"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
                 int err = this.rsdataagent.updateAmazonS3Property(dataagent, formAmazonS3.getAccessKey(), formAmazonS3.getSecretKey());
                 if (err != 0)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 else
                 {
-                    MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
-            else if (cbcloudsettings.SelectedItem.ToString().Equals(BradaFen.GetText("Windows Azure Storage")))
+            else if (cbcloudsettings.SelectedItem.ToString().Equals(RSResource.GetText("Windows Azure Storage")))
             {
                 List<RX_property> properties = null;
                 this.rsdataagent.getWindowsAzureProperty(dataagent, out properties);
@@ -557,22 +557,22 @@ namespace DorvoRix
                     || string.IsNullOrEmpty(dawindowsazure.getAccountName())
                     || string.IsNullOrEmpty(dawindowsazure.getAccountKey()))
                 {
-                    MessageBox.Show(BradaFen.GetText("windowsazureaccountarerequired"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetText("windowsazureaccountarerequired"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
                 int err = this.rsdataagent.updateWindowsAzureProperty(dataagent, dawindowsazure.getProtocol(), dawindowsazure.getAccountName(), dawindowsazure.getAccountKey());
                 if (err != 0)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 else
                 {
-                    MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
-            else if (cbcloudsettings.SelectedItem.ToString().Equals(BradaFen.GetText("Ali Yun")))
+            else if (cbcloudsettings.SelectedItem.ToString().Equals(RSResource.GetText("Ali Yun")))
             {
                 List<RX_property> properties = null;
                 this.rsdataagent.getAliYunProperty(dataagent, out properties);
@@ -583,22 +583,22 @@ namespace DorvoRix
                 if (string.IsNullOrEmpty(dataAgentAliYun.getAccessKey())
                     || string.IsNullOrEmpty(dataAgentAliYun.getAccessID()))
                 {
-                    MessageBox.Show(BradaFen.GetText("aliyun keys are required"), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetText("aliyun keys are required"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
                 int err = this.rsdataagent.updateAliYunProperty(dataagent, dataAgentAliYun.getAccessID(), dataAgentAliYun.getAccessKey());
                 if (err != 0)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 else
                 {
-                    MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
-            else if (cbcloudsettings.SelectedItem.ToString().Equals(BradaFen.GetText("FTP Server")))
+            else if (cbcloudsettings.SelectedItem.ToString().Equals(RSResource.GetText("FTP Server")))
             {
                 List<RX_property> properties = null;
                 this.rsdataagent.getFTPServerProperty(dataagent, out properties);
@@ -612,12 +612,12 @@ namespace DorvoRix
                     int err = this.rsdataagent.updateFTPServerProperty(dataagent, daFTPServer.getProperties());
                     if (err != 0)
                     {
-                        MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
                     else
                     {
-                        MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }
             }
@@ -625,59 +625,59 @@ namespace DorvoRix
 
         private void btremovesite_Click(object sender, EventArgs e)
         {
-            if (cbcloudsettings.SelectedItem.ToString().Equals(BradaFen.GetText("Amazon S3")))
+            if (cbcloudsettings.SelectedItem.ToString().Equals(RSResource.GetText("Amazon S3")))
             {
                 int err = this.rsdataagent.removeAmazonS3Property(dataagent);
                 if (err != 0)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 else
                 {
-                    MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
             }
-            else if (cbcloudsettings.SelectedItem.ToString().Equals(BradaFen.GetText("Windows Azure Storage")))
+            else if (cbcloudsettings.SelectedItem.ToString().Equals(RSResource.GetText("Windows Azure Storage")))
             {
                 int err = this.rsdataagent.removeWindowsAzureProperty(dataagent);
                 if (err != 0)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 else
                 {
-                    MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
             }
-            else if (cbcloudsettings.SelectedItem.ToString().Equals(BradaFen.GetText("Ali Yun")))
+            else if (cbcloudsettings.SelectedItem.ToString().Equals(RSResource.GetText("Ali Yun")))
             {
                 int err = this.rsdataagent.removeAliYunProperty(dataagent);
                 if (err != 0)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 else
                 {
-                    MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
             }
-            else if (cbcloudsettings.SelectedItem.ToString().Equals(BradaFen.GetText("FTP Server")))
+            else if (cbcloudsettings.SelectedItem.ToString().Equals(RSResource.GetText("FTP Server")))
             {
                 int err = this.rsdataagent.removeFTPServerProperty(dataagent);
                 if (err != 0)
                 {
-                    MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 else
                 {
-                    MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
         }
@@ -734,7 +734,7 @@ namespace DorvoRix
             // terms
             try
             {
-                string url = BradaFen.GetText("idatastreambuyurl") + "/terms.aspx";
+                string url = RSResource.GetText("idatastreambuyurl") + "/terms.aspx";
                 System.Diagnostics.Process proc = new System.Diagnostics.Process();
                 proc.StartInfo.FileName = url;
                 proc.StartInfo.UseShellExecute = true;
@@ -749,7 +749,7 @@ namespace DorvoRix
             // docs
             try
             {
-                string url = BradaFen.GetText("idatastreambuyurl") + "/usermanual.html";
+                string url = RSResource.GetText("idatastreambuyurl") + "/usermanual.html";
                 System.Diagnostics.Process proc = new System.Diagnostics.Process();
                 proc.StartInfo.FileName = url;
                 proc.StartInfo.UseShellExecute = true;

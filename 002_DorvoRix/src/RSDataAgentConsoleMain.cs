@@ -56,83 +56,83 @@ namespace DorvoRix
         private void SetLocales()
         {
 
-            this.Text = BradaFen.GetText("iDataStreams Backup");
+            this.Text = RSResource.GetText("iDataStreams Backup");
 
-            tasklist_TaskListSuspendMenuItem.Text = BradaFen.GetText("Suspend");
-            tasklist_TaskListResumeMenuItem.Text = BradaFen.GetText("Resume");
-            tasklist_TaskListKillMenuItem.Text = BradaFen.GetText("Kill");
-            tasklist_TaskListDetailMenuItem.Text = BradaFen.GetText("Details");
-
-
-            tabData.Text = BradaFen.GetText("Data");
-
-            txdatanotes.Text = BradaFen.GetText("datanote");
-
-            gbdatafile.Text = BradaFen.GetText("DataSets");
+            tasklist_TaskListSuspendMenuItem.Text = RSResource.GetText("Suspend");
+            tasklist_TaskListResumeMenuItem.Text = RSResource.GetText("Resume");
+            tasklist_TaskListKillMenuItem.Text = RSResource.GetText("Kill");
+            tasklist_TaskListDetailMenuItem.Text = RSResource.GetText("Details");
 
 
+            tabData.Text = RSResource.GetText("Data");
 
-            gvdatasets.Columns["DataSetName"].HeaderText = BradaFen.GetText("Name");
-            gvdatasets.Columns["Agent"].HeaderText = BradaFen.GetText("Agent");
-            gvdatasets.Columns["Size"].HeaderText = BradaFen.GetText("Size");
-            gvdatasets.Columns["CreateTime"].HeaderText = BradaFen.GetText("CreateTime");
-            gvdatasets.Columns["Agent"].HeaderText = BradaFen.GetText("Agent");
+            txdatanotes.Text = RSResource.GetText("datanote");
 
-            lbTotalDataSets.Text = BradaFen.GetText("TotalDataSets") + ": 0";
-            lbTotalSize.Text = BradaFen.GetText("Total Size") + ": 0";
-
-            button8.Text = BradaFen.GetText("Close");
+            gbdatafile.Text = RSResource.GetText("DataSets");
 
 
-            Schedule.ToolTipText = BradaFen.GetText("Schedule");
-            Delete.ToolTipText = BradaFen.GetText("Delete");
-            Backup.ToolTipText = BradaFen.GetText("Backup");
+
+            gvdatasets.Columns["DataSetName"].HeaderText = RSResource.GetText("Name");
+            gvdatasets.Columns["Agent"].HeaderText = RSResource.GetText("Agent");
+            gvdatasets.Columns["Size"].HeaderText = RSResource.GetText("Size");
+            gvdatasets.Columns["CreateTime"].HeaderText = RSResource.GetText("CreateTime");
+            gvdatasets.Columns["Agent"].HeaderText = RSResource.GetText("Agent");
+
+            lbTotalDataSets.Text = RSResource.GetText("TotalDataSets") + ": 0";
+            lbTotalSize.Text = RSResource.GetText("Total Size") + ": 0";
+
+            button8.Text = RSResource.GetText("Close");
 
 
-            button2.Text = BradaFen.GetText("Close");
+            Schedule.ToolTipText = RSResource.GetText("Schedule");
+            Delete.ToolTipText = RSResource.GetText("Delete");
+            Backup.ToolTipText = RSResource.GetText("Backup");
 
 
-            tabBackup.Text = BradaFen.GetText("Backup");
-            gbDataSet.Text = BradaFen.GetText("DataSet");
-            lbAgent.Text = BradaFen.GetText("Agent");
-            lbDataSet.Text = BradaFen.GetText("DataSet");
+            button2.Text = RSResource.GetText("Close");
 
 
-            groupBox2.Text = BradaFen.GetText("Provide Folder for Backup Data");
-            button1.Text = BradaFen.GetText("Run It Now");
+            tabBackup.Text = RSResource.GetText("Backup");
+            gbDataSet.Text = RSResource.GetText("DataSet");
+            lbAgent.Text = RSResource.GetText("Agent");
+            lbDataSet.Text = RSResource.GetText("DataSet");
 
 
-            lbexfolder.Text = BradaFen.GetText("folderexample");
-            label5.Text = BradaFen.GetText("exfile1example");
+            groupBox2.Text = RSResource.GetText("Provide Folder for Backup Data");
+            button1.Text = RSResource.GetText("Run It Now");
 
 
-            gbreplication.Text = BradaFen.GetText("Replication");
+            lbexfolder.Text = RSResource.GetText("folderexample");
+            label5.Text = RSResource.GetText("exfile1example");
 
-            rdreplicate.Text = BradaFen.GetText("Replicate backup to") + ":";
-            cbdeletelocalbackup.Text = BradaFen.GetText("Delete local backup after replication is completed");
-            lbrestore.Text = BradaFen.GetText("if checked data can only be restored from cloud");
 
-            gbbackuptype.Text = BradaFen.GetText("Backup Types");
+            gbreplication.Text = RSResource.GetText("Replication");
 
-            rbincrbackup.Text = BradaFen.GetText("Incremental");
-            rdfullbackup.Text = BradaFen.GetText("Full");
-            rbdiffbackup.Text = BradaFen.GetText("Differential");
-            rbfilelevel.Text = BradaFen.GetText("File Level VSS");
+            rdreplicate.Text = RSResource.GetText("Replicate backup to") + ":";
+            cbdeletelocalbackup.Text = RSResource.GetText("Delete local backup after replication is completed");
+            lbrestore.Text = RSResource.GetText("if checked data can only be restored from cloud");
 
-            btsched.Text = BradaFen.GetText("Schedule");
+            gbbackuptype.Text = RSResource.GetText("Backup Types");
+
+            rbincrbackup.Text = RSResource.GetText("Incremental");
+            rdfullbackup.Text = RSResource.GetText("Full");
+            rbdiffbackup.Text = RSResource.GetText("Differential");
+            rbfilelevel.Text = RSResource.GetText("File Level VSS");
+
+            btsched.Text = RSResource.GetText("Schedule");
 
             button1.Enabled = false;
             btsched.Enabled = false;
 
 
-            gbtask.Text = BradaFen.GetText("Task History");
+            gbtask.Text = RSResource.GetText("Task History");
 
-            gvtaskhistory.Columns["BackupTaskType"].HeaderText = BradaFen.GetText("Task Type");
-            gvtaskhistory.Columns["BackupTaskState"].HeaderText = BradaFen.GetText("Task State");
-            gvtaskhistory.Columns["BackupProgress"].HeaderText = BradaFen.GetText("Progress");
-            gvtaskhistory.Columns["BackupProcessed"].HeaderText = BradaFen.GetText("Processed");
-            gvtaskhistory.Columns["BackupStartTime"].HeaderText = BradaFen.GetText("Start Time");
-            gvtaskhistory.Columns["BackupEndTime"].HeaderText = BradaFen.GetText("End Time");
+            gvtaskhistory.Columns["BackupTaskType"].HeaderText = RSResource.GetText("Task Type");
+            gvtaskhistory.Columns["BackupTaskState"].HeaderText = RSResource.GetText("Task State");
+            gvtaskhistory.Columns["BackupProgress"].HeaderText = RSResource.GetText("Progress");
+            gvtaskhistory.Columns["BackupProcessed"].HeaderText = RSResource.GetText("Processed");
+            gvtaskhistory.Columns["BackupStartTime"].HeaderText = RSResource.GetText("Start Time");
+            gvtaskhistory.Columns["BackupEndTime"].HeaderText = RSResource.GetText("End Time");
 
             groupBox2.Enabled = true;
 
@@ -144,29 +144,29 @@ namespace DorvoRix
             cbdeletelocalbackup.Enabled = true;
             lbrestore.Enabled = true;
 
-            tabRestore.Text = BradaFen.GetText("Recovery");
-            groupBox1.Text = BradaFen.GetText("DataSet");
-            label4.Text = BradaFen.GetText("Agent");
+            tabRestore.Text = RSResource.GetText("Recovery");
+            groupBox1.Text = RSResource.GetText("DataSet");
+            label4.Text = RSResource.GetText("Agent");
 
-            label3.Text = BradaFen.GetText("DataSet");
+            label3.Text = RSResource.GetText("DataSet");
 
-            groupBox5.Text = BradaFen.GetText("Select a Local Backup for Restore");
+            groupBox5.Text = RSResource.GetText("Select a Local Backup for Restore");
 
-            button4.Text = BradaFen.GetText("Start Restore");
-            button3.Text = BradaFen.GetText("Close");
+            button4.Text = RSResource.GetText("Start Restore");
+            button3.Text = RSResource.GetText("Close");
 
-            rbfolder.Text = BradaFen.GetText("Restore to this folder");
-            rboriginal.Text = BradaFen.GetText("Restore to original location");
+            rbfolder.Text = RSResource.GetText("Restore to this folder");
+            rboriginal.Text = RSResource.GetText("Restore to original location");
 
-            rbvhd.Text = BradaFen.GetText("Restore as a VHD at");
+            rbvhd.Text = RSResource.GetText("Restore as a VHD at");
 
-            groupBox3.Text = BradaFen.GetText("Destination");
+            groupBox3.Text = RSResource.GetText("Destination");
 
-            groupBox6.Text = BradaFen.GetText("Browse and Restore");
-            label6.Text = BradaFen.GetText("Browse backups from") + ":";
+            groupBox6.Text = RSResource.GetText("Browse and Restore");
+            label6.Text = RSResource.GetText("Browse backups from") + ":";
 
 
-            label7.Text = BradaFen.GetText("Select a backup to restore") + ":";
+            label7.Text = RSResource.GetText("Select a backup to restore") + ":";
 
             rboriginal.Checked = true;
 
@@ -187,55 +187,55 @@ namespace DorvoRix
 
             tv.CheckBoxes = true;
 
-            cbcloudrestore.Items.Add(BradaFen.GetText("Select a Backup Location"));
-            cbcloudrestore.Items.Add(BradaFen.GetText("Local Backup"));
+            cbcloudrestore.Items.Add(RSResource.GetText("Select a Backup Location"));
+            cbcloudrestore.Items.Add(RSResource.GetText("Local Backup"));
             cbcloudrestore.SelectedIndex = 0;
 
             groupBox6.Enabled = false;
             groupBox3.Enabled = false;
             button4.Enabled = false;
 
-            rdrestoreall.Text = BradaFen.GetText("Restore All");
-            rdrestoreselected.Text = BradaFen.GetText("Restore Selected");
+            rdrestoreall.Text = RSResource.GetText("Restore All");
+            rdrestoreselected.Text = RSResource.GetText("Restore Selected");
 
-            groupBox4.Text = BradaFen.GetText("RecentJobs");
+            groupBox4.Text = RSResource.GetText("RecentJobs");
 
-            tabJobManager.Text = BradaFen.GetText("Job Manager");
+            tabJobManager.Text = RSResource.GetText("Job Manager");
 
-            txbackupjobnote.Text = BradaFen.GetText("backupjobnote");
-
-
-            groupBox4.Text = BradaFen.GetText("Recent Jobs");
-
-            gvtasks.Columns["DataSet"].HeaderText = BradaFen.GetText("DataSet");
-
-            gvtasks.Columns["TaskState"].HeaderText = BradaFen.GetText("Task State");
-            gvtasks.Columns["TaskType"].HeaderText = BradaFen.GetText("Task Type");
-            gvtasks.Columns["Progress"].HeaderText = BradaFen.GetText("Progress");
-            gvtasks.Columns["Processed"].HeaderText = BradaFen.GetText("Processed");
-            gvtasks.Columns["StartTime"].HeaderText = BradaFen.GetText("Start Time");
-            gvtasks.Columns["EndTime"].HeaderText = BradaFen.GetText("End Time");
-
-            button9.Text = BradaFen.GetText("Close");
-
-            lbTaskTotal.Text = BradaFen.GetText("Total") + ": 0";
-
-            gbsites.Text = BradaFen.GetText("Replication Sites");
-
-            btupdatesite.Text = BradaFen.GetText("Modify");
-            btremovesite.Text = BradaFen.GetText("Remove Credentials");
-
-            tabSettings.Text = BradaFen.GetText("Settings");
-            gbretention.Text = BradaFen.GetText("Backup Retention");
-
-            txlocalnote.Text = BradaFen.GetText("retentionlocalnote");
-            txoffsite.Text = BradaFen.GetText("retentionoffsitenote");
-
-            txretentionnote.Text = BradaFen.GetText("retentionnote");
+            txbackupjobnote.Text = RSResource.GetText("backupjobnote");
 
 
-            btupdateretention.Text = BradaFen.GetText("Update Retention");
-            button7.Text = BradaFen.GetText("Close");
+            groupBox4.Text = RSResource.GetText("Recent Jobs");
+
+            gvtasks.Columns["DataSet"].HeaderText = RSResource.GetText("DataSet");
+
+            gvtasks.Columns["TaskState"].HeaderText = RSResource.GetText("Task State");
+            gvtasks.Columns["TaskType"].HeaderText = RSResource.GetText("Task Type");
+            gvtasks.Columns["Progress"].HeaderText = RSResource.GetText("Progress");
+            gvtasks.Columns["Processed"].HeaderText = RSResource.GetText("Processed");
+            gvtasks.Columns["StartTime"].HeaderText = RSResource.GetText("Start Time");
+            gvtasks.Columns["EndTime"].HeaderText = RSResource.GetText("End Time");
+
+            button9.Text = RSResource.GetText("Close");
+
+            lbTaskTotal.Text = RSResource.GetText("Total") + ": 0";
+
+            gbsites.Text = RSResource.GetText("Replication Sites");
+
+            btupdatesite.Text = RSResource.GetText("Modify");
+            btremovesite.Text = RSResource.GetText("Remove Credentials");
+
+            tabSettings.Text = RSResource.GetText("Settings");
+            gbretention.Text = RSResource.GetText("Backup Retention");
+
+            txlocalnote.Text = RSResource.GetText("retentionlocalnote");
+            txoffsite.Text = RSResource.GetText("retentionoffsitenote");
+
+            txretentionnote.Text = RSResource.GetText("retentionnote");
+
+
+            btupdateretention.Text = RSResource.GetText("Update Retention");
+            button7.Text = RSResource.GetText("Close");
 
 
 
@@ -265,43 +265,43 @@ namespace DorvoRix
 
 
 
-            tabHelp.Text = BradaFen.GetText("Help");
-            gblicense.Text = BradaFen.GetText("License");
-            btbuy.Text = BradaFen.GetText("Purchase License");
-            btupdate.Text = BradaFen.GetText("Update License");
+            tabHelp.Text = RSResource.GetText("Help");
+            gblicense.Text = RSResource.GetText("License");
+            btbuy.Text = RSResource.GetText("Purchase License");
+            btupdate.Text = RSResource.GetText("Update License");
 
-            label13.Text = BradaFen.GetText("iDataStreams Backup");
-            label12.Text = BradaFen.GetText("VersionNumber");
+            label13.Text = RSResource.GetText("iDataStreams Backup");
+            label12.Text = RSResource.GetText("VersionNumber");
 
             if (!String.IsNullOrEmpty(Program.dataagent_version))
             {
 
-                label12.Text = BradaFen.GetText("Version") + ": " + Program.dataagent_version;
+                label12.Text = RSResource.GetText("Version") + ": " + Program.dataagent_version;
             }
 
 
 
-            label11.Text = BradaFen.GetText("shortcopyright");
+            label11.Text = RSResource.GetText("shortcopyright");
 
-            label8.Text = BradaFen.GetText("DraneVelInc");
-            label10.Text = BradaFen.GetText("All rights reserved");
-            label9.Text = BradaFen.GetText("buylicensenote");
-            button10.Text = BradaFen.GetText("Close");
+            label8.Text = RSResource.GetText("DraneVelInc");
+            label10.Text = RSResource.GetText("All rights reserved");
+            label9.Text = RSResource.GetText("buylicensenote");
+            button10.Text = RSResource.GetText("Close");
 
-            groupBox7.Text = BradaFen.GetText("Help Resources");
+            groupBox7.Text = RSResource.GetText("Help Resources");
 
-            groupBox8.Text = BradaFen.GetText("End User License Agreement");
+            groupBox8.Text = RSResource.GetText("End User License Agreement");
 
 
-            linkLabel1.Text = BradaFen.GetText("Follow Quick Start Guide on how to use iDataStreams");
+            linkLabel1.Text = RSResource.GetText("Follow Quick Start Guide on how to use iDataStreams");
 
-            linkLabel2.Text = BradaFen.GetText("Submit a support request online");
+            linkLabel2.Text = RSResource.GetText("Submit a support request online");
 
-            linkLabel3.Text = BradaFen.GetText("Post a question to iDataStreams Google Group");
+            linkLabel3.Text = RSResource.GetText("Post a question to iDataStreams Google Group");
 
-            linkLabel4.Text = BradaFen.GetText("Click to Review Terms and Conditions");
+            linkLabel4.Text = RSResource.GetText("Click to Review Terms and Conditions");
 
-            linkLabel5.Text = BradaFen.GetText("Check online user manual");
+            linkLabel5.Text = RSResource.GetText("Check online user manual");
 
             linkLabel3.Visible = false;
 
@@ -387,11 +387,11 @@ namespace DorvoRix
 
                     if (lst_tasks == null)
                     {
-                        lbTaskTotal.Text = BradaFen.GetText("Total") + ": 0";
+                        lbTaskTotal.Text = RSResource.GetText("Total") + ": 0";
                     }
                     else
                     {
-                        lbTaskTotal.Text = BradaFen.GetText("Total") + ": " + lst_tasks.Count;
+                        lbTaskTotal.Text = RSResource.GetText("Total") + ": " + lst_tasks.Count;
                     }
                 }
             }
@@ -421,57 +421,57 @@ namespace DorvoRix
             isFTPServerenabled = Program.isFTPServerenabled;
 
             cbcloudsettings.Items.Clear();
-            cbcloudsettings.Items.Add(BradaFen.GetText("Select a Replication Site"));
+            cbcloudsettings.Items.Add(RSResource.GetText("Select a Replication Site"));
             cbcloudsettings.SelectedIndex = 0;
 
             cbcloud.Items.Clear();
-            cbcloud.Items.Add(BradaFen.GetText("Select a Replication Site"));
+            cbcloud.Items.Add(RSResource.GetText("Select a Replication Site"));
             cbcloud.SelectedIndex = 0;
 
             cbcloudrestore.Items.Clear();
-            cbcloudrestore.Items.Add(BradaFen.GetText("Select a Backup Location"));
-            cbcloudrestore.Items.Add(BradaFen.GetText("Local Backup"));
+            cbcloudrestore.Items.Add(RSResource.GetText("Select a Backup Location"));
+            cbcloudrestore.Items.Add(RSResource.GetText("Local Backup"));
             cbcloudrestore.SelectedIndex = 0;
 
             if (isAliYunenabled)
             {
-                cbcloud.Items.Add(BradaFen.GetText("Ali Yun"));
-                cbcloudsettings.Items.Add(BradaFen.GetText("Ali Yun"));
+                cbcloud.Items.Add(RSResource.GetText("Ali Yun"));
+                cbcloudsettings.Items.Add(RSResource.GetText("Ali Yun"));
             }
 
             if (isAmazonS3enabled)
             {
-                cbcloud.Items.Add(BradaFen.GetText("Amazon S3"));
-                cbcloudsettings.Items.Add(BradaFen.GetText("Amazon S3"));
+                cbcloud.Items.Add(RSResource.GetText("Amazon S3"));
+                cbcloudsettings.Items.Add(RSResource.GetText("Amazon S3"));
             }
             if (isFTPServerenabled)
             {
-                cbcloud.Items.Add(BradaFen.GetText("FTP Server"));
-                cbcloudsettings.Items.Add(BradaFen.GetText("FTP Server"));
+                cbcloud.Items.Add(RSResource.GetText("FTP Server"));
+                cbcloudsettings.Items.Add(RSResource.GetText("FTP Server"));
             }
 
             if (isWindowsAzureenabled)
             {
-                cbcloud.Items.Add(BradaFen.GetText("Windows Azure Storage"));
-                cbcloudsettings.Items.Add(BradaFen.GetText("Windows Azure Storage"));
+                cbcloud.Items.Add(RSResource.GetText("Windows Azure Storage"));
+                cbcloudsettings.Items.Add(RSResource.GetText("Windows Azure Storage"));
             }
 
             if (isAliYunenabled)
             {
-                cbcloudrestore.Items.Add(BradaFen.GetText("Ali Yun"));
+                cbcloudrestore.Items.Add(RSResource.GetText("Ali Yun"));
             }
 
             if (isAmazonS3enabled)
             {
-                cbcloudrestore.Items.Add(BradaFen.GetText("Amazon S3"));
+                cbcloudrestore.Items.Add(RSResource.GetText("Amazon S3"));
             }
             if (isFTPServerenabled)
             {
-                cbcloudrestore.Items.Add(BradaFen.GetText("FTP Server"));
+                cbcloudrestore.Items.Add(RSResource.GetText("FTP Server"));
             }
             if (isWindowsAzureenabled)
             {
-                cbcloudrestore.Items.Add(BradaFen.GetText("Windows Azure Storage"));
+                cbcloudrestore.Items.Add(RSResource.GetText("Windows Azure Storage"));
             }
 
 
@@ -490,31 +490,31 @@ namespace DorvoRix
                     cbAgents.Items.Clear();
                     cbAgentsRestore.Items.Clear();
 
-                    cbAgents.Items.Add(BradaFen.GetText("Select An Agent"));
-                    cbAgentsRestore.Items.Add(BradaFen.GetText("Select An Agent"));
+                    cbAgents.Items.Add(RSResource.GetText("Select An Agent"));
+                    cbAgentsRestore.Items.Add(RSResource.GetText("Select An Agent"));
 
                     for (int i = 0; i < lst_agents.Count; i++)
                     {
-                        cbAgents.Items.Add(BradaFen.GetText(lst_agents[i].P_name));
-                        cbAgentsRestore.Items.Add(BradaFen.GetText(lst_agents[i].P_name));
+                        cbAgents.Items.Add(RSResource.GetText(lst_agents[i].P_name));
+                        cbAgentsRestore.Items.Add(RSResource.GetText(lst_agents[i].P_name));
                     }
                     cbAgents.SelectedIndex = 0;
                     cbAgentsRestore.SelectedIndex = 0;
                 }
                 else
-                    throw new Exception(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(3055));
+                    throw new Exception(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(3055));
 
                 lst_datasets = RX_dataset.fromXml2List(strXml);
 
                 if (lst_datasets != null && lst_datasets.Count > 0)
                 {
-                    lbTotalDataSets.Text = BradaFen.GetText("Total DataSets") + ": " + lst_datasets.Count;
+                    lbTotalDataSets.Text = RSResource.GetText("Total DataSets") + ": " + lst_datasets.Count;
                     Int64 sizeT = 0;
                     for (int i = 0; i < lst_datasets.Count; i++)
                     {
                         sizeT += lst_datasets[i].P_sizeinbytes;
                     }
-                    lbTotalSize.Text = BradaFen.GetText("Total Size") + ": " + dataagent.FormatBytes(sizeT);
+                    lbTotalSize.Text = RSResource.GetText("Total Size") + ": " + dataagent.FormatBytes(sizeT);
 
                 }
                 else
@@ -543,11 +543,11 @@ namespace DorvoRix
 
                 if (licenseErrorCode != 0)
                 {
-                    lblicensetype.Text = BradaFen.GetText("Critical") + ": " + BradaFen.GetErrorMessage(licenseErrorCode);
+                    lblicensetype.Text = RSResource.GetText("Critical") + ": " + RSResource.GetErrorMessage(licenseErrorCode);
 
                     lblicensetype.BackColor = Color.Red;
 
-                    lbexpire.Text = BradaFen.GetText("Backup and restore are disabled");
+                    lbexpire.Text = RSResource.GetText("Backup and restore are disabled");
 
                     int maxgb = 0;
                     string strmaxgb = _licenseInfo.GetAttribute(RX_license.AttributeKey.LICENSE_MAX_GB.ToString());
@@ -555,33 +555,33 @@ namespace DorvoRix
                     int.TryParse(strmaxgb, out maxgb);
                     if (maxgb == 100)
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Home or Personal Edition") + " - " + BradaFen.GetText("protect up to") + " 100 GB";
+                        lbmaxgb.Text = RSResource.GetText("Home or Personal Edition") + " - " + RSResource.GetText("protect up to") + " 100 GB";
                     }
                     else if (maxgb == 500)
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Small Business Edition") + " - " + BradaFen.GetText("protect up to") + " 500 GB";
+                        lbmaxgb.Text = RSResource.GetText("Small Business Edition") + " - " + RSResource.GetText("protect up to") + " 500 GB";
                     }
                     else if (maxgb == 1024)
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Midsize Business Edition") + " - " + BradaFen.GetText("protect up to") + " 1 TB";
+                        lbmaxgb.Text = RSResource.GetText("Midsize Business Edition") + " - " + RSResource.GetText("protect up to") + " 1 TB";
                     }
                     else if (maxgb == 10240)
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Enterprise Business Edition") + " - " + BradaFen.GetText("protect up to") + " 10 TB";
+                        lbmaxgb.Text = RSResource.GetText("Enterprise Business Edition") + " - " + RSResource.GetText("protect up to") + " 10 TB";
                     }
                     else if (maxgb == 0)
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Data Center Edition") + " - " + BradaFen.GetText("Unlimited");
+                        lbmaxgb.Text = RSResource.GetText("Data Center Edition") + " - " + RSResource.GetText("Unlimited");
                     }
                     else
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Commercial Edition") + " - " + BradaFen.GetText("protect up to") + " " + maxgb + " GB";
+                        lbmaxgb.Text = RSResource.GetText("Commercial Edition") + " - " + RSResource.GetText("protect up to") + " " + maxgb + " GB";
                     }
 
                     if (!licenseWarningShown)
                     {
-                        MessageBox.Show(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(licenseErrorCode),
-                            BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(licenseErrorCode),
+                            RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         licenseWarningShown = true;
                     }
                 }
@@ -591,35 +591,35 @@ namespace DorvoRix
 
                     int editioncode = Convert.ToInt32(_licenseInfo.GetAttribute(RX_license.AttributeKey.LICENSE_EDITIONCODE.ToString()));
 
-                    string strEdition = BradaFen.GetText("GeneralEdition");
+                    string strEdition = RSResource.GetText("GeneralEdition");
 
                     if (editioncode == 1)
                     {
-                        strEdition = BradaFen.GetText("HomeEdition");
+                        strEdition = RSResource.GetText("HomeEdition");
                     }
                     else if (editioncode == 2)
                     {
-                        strEdition = BradaFen.GetText("SMBEdition");
+                        strEdition = RSResource.GetText("SMBEdition");
                     }
                     else if (editioncode == 3)
                     {
-                        strEdition = BradaFen.GetText("EnterpriseEdition");
+                        strEdition = RSResource.GetText("EnterpriseEdition");
                     }
                     else if (editioncode == 5)
                     {
-                        strEdition = BradaFen.GetText("ArchiveEdition");
+                        strEdition = RSResource.GetText("ArchiveEdition");
                     }
                     else if (editioncode == 6)
                     {
-                        strEdition = BradaFen.GetText("GeneralEnterpriseEdition");
+                        strEdition = RSResource.GetText("GeneralEnterpriseEdition");
                     }
                     else if (editioncode == 7)
                     {
-                        strEdition = BradaFen.GetText("GeneralLimitedEdition");
+                        strEdition = RSResource.GetText("GeneralLimitedEdition");
                     }
                     else if (editioncode == 8)
                     {
-                        strEdition = BradaFen.GetText("GeneralStandardEdition");
+                        strEdition = RSResource.GetText("GeneralStandardEdition");
                     }
                     int licensetype = Convert.ToInt32(_licenseInfo.GetAttribute(RX_license.AttributeKey.LICENSE_TYPE.ToString()));
 
@@ -629,50 +629,50 @@ namespace DorvoRix
                     int.TryParse(strmaxgb, out maxgb);
                     if (maxgb == 100)
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Home or Personal Edition") + " - " + BradaFen.GetText("protect up to") + " 100 GB";
+                        lbmaxgb.Text = RSResource.GetText("Home or Personal Edition") + " - " + RSResource.GetText("protect up to") + " 100 GB";
                     }
                     else if (maxgb == 500)
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Small Business Edition") + " - " + BradaFen.GetText("protect up to") + " 500 GB";
+                        lbmaxgb.Text = RSResource.GetText("Small Business Edition") + " - " + RSResource.GetText("protect up to") + " 500 GB";
                     }
                     else if (maxgb == 1024)
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Midsize Business Edition") + " - " + BradaFen.GetText("protect up to") + " 1 TB";
+                        lbmaxgb.Text = RSResource.GetText("Midsize Business Edition") + " - " + RSResource.GetText("protect up to") + " 1 TB";
                     }
                     else if (maxgb == 10240)
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Enterprise Business Edition") + " - " + BradaFen.GetText("protect up to") + " 10 TB";
+                        lbmaxgb.Text = RSResource.GetText("Enterprise Business Edition") + " - " + RSResource.GetText("protect up to") + " 10 TB";
                     }
                     else if (maxgb == 0)
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Data Center Edition") + " - " + BradaFen.GetText("Unlimited");
+                        lbmaxgb.Text = RSResource.GetText("Data Center Edition") + " - " + RSResource.GetText("Unlimited");
                     }
 
                     else
                     {
-                        lbmaxgb.Text = BradaFen.GetText("Commercial Edition") + " - " + BradaFen.GetText("protect up to") + " " + maxgb + " GB";
+                        lbmaxgb.Text = RSResource.GetText("Commercial Edition") + " - " + RSResource.GetText("protect up to") + " " + maxgb + " GB";
                     }
 
                     if (licensetype == 1)
                     {
-                        lblicensetype.Text = BradaFen.GetText("Evaluation License");
+                        lblicensetype.Text = RSResource.GetText("Evaluation License");
                     }
                     else if (licensetype == 4)
                     {
-                        lblicensetype.Text = BradaFen.GetText("Full License");
+                        lblicensetype.Text = RSResource.GetText("Full License");
                         lblicensetype.Text += ", " + _licenseInfo.GetAttribute(RX_license.AttributeKey.COMPUTERNAME.ToString());
 
                     }
                     else if (licensetype == 2)
                     {
-                        lblicensetype.Text = BradaFen.GetText("Full License");
+                        lblicensetype.Text = RSResource.GetText("Full License");
                         lblicensetype.Text += ", " + _licenseInfo.GetAttribute(RX_license.AttributeKey.COMPUTERNAME.ToString());
 
                     }
 
                     else
                     {
-                        lblicensetype.Text = BradaFen.GetText("Unknown");
+                        lblicensetype.Text = RSResource.GetText("Unknown");
                     }
                     lblicensetype.BackColor = Color.Transparent;
 
@@ -680,7 +680,7 @@ namespace DorvoRix
 
                     if (expire > 0)
                     {
-                        lbexpire.Text = BradaFen.GetText("Expire On") + ": " + UnixTimeStampConvert.Parse(expire).ToLongDateString();
+                        lbexpire.Text = RSResource.GetText("Expire On") + ": " + UnixTimeStampConvert.Parse(expire).ToLongDateString();
 
 
 
@@ -696,10 +696,10 @@ namespace DorvoRix
 
                                 if (ts.TotalDays <= 15)
                                 {
-                                    MessageBox.Show(BradaFen.GetText("License will expire in") + " " +
+                                    MessageBox.Show(RSResource.GetText("License will expire in") + " " +
 
-                                    (int)(UnixTimeStampConvert.Parse(expire) - DateTime.Now).TotalDays + " " + BradaFen.GetText("days"),
-                                  BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                    (int)(UnixTimeStampConvert.Parse(expire) - DateTime.Now).TotalDays + " " + RSResource.GetText("days"),
+                                  RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                                     licenseWarningShown = true;
                                 }
@@ -707,8 +707,8 @@ namespace DorvoRix
 
                             if (UnixTimeStampConvert.Parse(expire) < DateTime.Now)
                             {
-                                MessageBox.Show(BradaFen.GetErrorMessage(403),
-                                BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show(RSResource.GetErrorMessage(403),
+                                RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                                 licenseWarningShown = true;
                             }
@@ -717,7 +717,7 @@ namespace DorvoRix
                     }
                     else
                     {
-                        lbexpire.Text = BradaFen.GetText("Never expire");
+                        lbexpire.Text = RSResource.GetText("Never expire");
                         btbuy.Enabled = true;
                     }
 
@@ -725,7 +725,7 @@ namespace DorvoRix
             }
             catch (Exception)
             {
-                throw new Exception(BradaFen.GetErrorText() + ": " + BradaFen.GetErrorMessage(3055));
+                throw new Exception(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(3055));
             }
 
             return iReturnValue;

@@ -49,7 +49,7 @@ namespace DorvoRix
         {
             if (string.IsNullOrEmpty(txname.Text.Trim()))
             {
-                MessageBox.Show(SiteCredentialsForm.Localized("Schedule Name") + "?", BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(SiteCredentialsForm.Localized("Schedule Name") + "?", RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
@@ -71,7 +71,7 @@ namespace DorvoRix
 
             Comm.RSBase.setCloudEndPoint(CloudHostname, CloudPort);
             int err = new Comm.RSSchedule().createSchedule(sched, SchedParams, null);
-            MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK,
+            MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK,
                 err == 0 ? MessageBoxIcon.Information : MessageBoxIcon.Error);
             if (err == 0) Close();
         }

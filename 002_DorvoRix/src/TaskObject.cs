@@ -138,7 +138,7 @@ namespace DorvoRix
                 }
                 else
                 {
-                    return BradaFen.GetText("n/a");
+                    return RSResource.GetText("n/a");
                 }
             }
         }
@@ -179,7 +179,7 @@ namespace DorvoRix
                 catch
                 {
 
-                    return BradaFen.GetText("na");
+                    return RSResource.GetText("na");
                 }
                 return dtString;
             }
@@ -232,23 +232,23 @@ namespace DorvoRix
             {
                 if (BackupTypeValue == 4)
                 {
-                    return BradaFen.GetText("Differential");
+                    return RSResource.GetText("Differential");
                 }
                 else if (BackupTypeValue == 16)
                 {
-                    return BradaFen.GetText("File Level");
+                    return RSResource.GetText("File Level");
                 }
                 else if (BackupTypeValue == 1)
                 {
-                    return BradaFen.GetText("Full");
+                    return RSResource.GetText("Full");
                 }
                 else if (BackupTypeValue == 8)
                 {
-                    return BradaFen.GetText("Log");
+                    return RSResource.GetText("Log");
                 }
                 else if (BackupTypeValue == 2)
                 {
-                    return BradaFen.GetText("Incremental");
+                    return RSResource.GetText("Incremental");
                 }
 
                 return "";
@@ -273,11 +273,11 @@ namespace DorvoRix
                 if (!string.IsNullOrEmpty(BackupType))
 			    {
                     if (type == 1 || type == 2)
-                        return BradaFen.GetTaskTypeText(type) + " (" + BackupType + ")";
+                        return RSResource.GetTaskTypeText(type) + " (" + BackupType + ")";
 			    }
               
 
-                return BradaFen.GetTaskTypeText(type);
+                return RSResource.GetTaskTypeText(type);
             }
         }
 
@@ -306,7 +306,7 @@ namespace DorvoRix
                 int at;
                 if (int.TryParse(agentType, out at))
                 {
-                    return BradaFen.GetAgentTypeText(at);
+                    return RSResource.GetAgentTypeText(at);
                 }
 
                 return "";
@@ -326,7 +326,7 @@ namespace DorvoRix
             get
             {
                 int type = Int32.Parse(_task.GetAttribute(RX_task.AttributeKey.PriorityCode.ToString()));
-                return BradaFen.GetPriorityText(type);
+                return RSResource.GetPriorityText(type);
             }
         }
 
@@ -355,19 +355,19 @@ namespace DorvoRix
 
                 if (EndTimeInt64 <= 0 && phase == (int)RX_task.TaskPhase.RUNNING)
                 {
-                    return BradaFen.GetTaskPhaseText(phase);
+                    return RSResource.GetTaskPhaseText(phase);
                 }
                 else if (EndTimeInt64 <= 0 && phase == (int)RX_task.TaskPhase.PREPARE)
                 {
-                    return BradaFen.GetTaskStateText((int)RX_task.TaskState.PENDING);
+                    return RSResource.GetTaskStateText((int)RX_task.TaskState.PENDING);
                 }
 
                 //Now display task state
 				int typeState = System.Convert.ToInt32(_task.GetAttribute(RX_task.AttributeKey.TaskState.ToString()));
-                string strWarning = BradaFen.GetTaskStateText(typeState);
+                string strWarning = RSResource.GetTaskStateText(typeState);
 
                 if (typeState == (int)RX_task.TaskState.WARNING && _task.P_totalSize > _task.P_procSize)
-                    strWarning = strWarning + " (" + BradaFen.GetText("partial") + ")";
+                    strWarning = strWarning + " (" + RSResource.GetText("partial") + ")";
 
                 return strWarning;
 			}
@@ -378,7 +378,7 @@ namespace DorvoRix
             get
             {
                 int phase = System.Convert.ToInt32(_task.GetAttribute(RX_task.AttributeKey.TaskPhase.ToString()));
-                return BradaFen.GetTaskPhaseText(phase);
+                return RSResource.GetTaskPhaseText(phase);
             }
         }
 
@@ -392,7 +392,7 @@ namespace DorvoRix
 
                 if (failureCode > 0)
                 {
-                    return BradaFen.GetErrorMessage(failureCode);
+                    return RSResource.GetErrorMessage(failureCode);
                 }
                 return "";
             }

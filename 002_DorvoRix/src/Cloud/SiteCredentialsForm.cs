@@ -56,7 +56,7 @@ namespace DorvoRix
 
         internal static string Localized(string text)
         {
-            return BradaFen.GetText(text) ?? text;
+            return RSResource.GetText(text) ?? text;
         }
 
         /// <summary>Prefills the fields from the site's stored properties.</summary>

@@ -38,12 +38,12 @@ namespace DorvoRix.LicenseForm
         {
             if (string.IsNullOrEmpty(txkey.Text.Trim()) || !File.Exists(txfile.Text))
             {
-                MessageBox.Show(BradaFen.GetErrorMessage(BelriVan.RSC_errorcode.license_invalid_key), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(RSResource.GetErrorMessage(BelriVan.RSC_errorcode.license_invalid_key), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             int err = new Comm.RSLicense().applyLicense(txkey.Text.Trim(), File.ReadAllBytes(txfile.Text));
             LicenseUpdateSuccess = err == 0;
-            MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK,
+            MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK,
                 LicenseUpdateSuccess ? MessageBoxIcon.Information : MessageBoxIcon.Error);
             if (LicenseUpdateSuccess) Close();
         }

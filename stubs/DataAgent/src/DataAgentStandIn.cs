@@ -169,7 +169,7 @@ namespace DataAgent
             var ack = new XElement("ack");
             foreach (string name in new[] { "code", "errorcode", "errcode", "P_errorcode", "event_code", "EventCode", "EvtCode", "ERROR_CODE" })
                 ack.SetAttributeValue(name, code);
-            if (code != 0) ack.SetAttributeValue("message", CynoFen.BradaFen.GetErrorMessage(code));
+            if (code != 0) ack.SetAttributeValue("message", CynoFen.RSResource.GetErrorMessage(code));
             ack.Add(children);
             return ack.ToString(SaveOptions.DisableFormatting);
         }

@@ -25,13 +25,13 @@ namespace DorvoRix.Wizard.NewDataSet
 
         public FmNewDataSet()
         {
-            Text = BradaFen.GetText("Create New DataSet");
+            Text = RSResource.GetText("Create New DataSet");
             StartPosition = FormStartPosition.CenterParent;
             AutoSize = true;
-            btback.Text = BradaFen.GetText("Back");
-            btnext.Text = BradaFen.GetText("Next");
-            btcancel.Text = BradaFen.GetText("Cancel");
-            btfinish.Text = BradaFen.GetText("Finish");
+            btback.Text = RSResource.GetText("Back");
+            btnext.Text = RSResource.GetText("Next");
+            btcancel.Text = RSResource.GetText("Cancel");
+            btfinish.Text = RSResource.GetText("Finish");
             btback.Click += (s, e) => Show(done.Pop());
             btnext.Click += (s, e) => { done.Push(current); Show(current.NextStep); };
             btcancel.Click += (s, e) => Close();
@@ -78,7 +78,7 @@ namespace DorvoRix.Wizard.NewDataSet
             dataset.SetAttribute(RX_dataset.AttributeKey.dataset_name.ToString(), dataset.P_name);
             dataset.SetAttribute("dataagent_id", DataAgent.P_id);
             int err = ((StepContents)current).Create(dataset);
-            MessageBox.Show(BradaFen.GetErrorMessage(err), BradaFen.GetText("iDataStreams Backup"), MessageBoxButtons.OK,
+            MessageBox.Show(RSResource.GetErrorMessage(err), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK,
                 err == 0 ? MessageBoxIcon.Information : MessageBoxIcon.Error);
             if (err == 0) Close();
         }
@@ -94,7 +94,7 @@ namespace DorvoRix.Wizard.NewDataSet
             {
                 this.wizard = wizard;
                 Size = new Size(600, 360);
-                var note = new Label { Text = BradaFen.GetText("SelectDataAgentandAgenttocontinue"), AutoSize = true, Location = new Point(0, 0) };
+                var note = new Label { Text = RSResource.GetText("SelectDataAgentandAgenttocontinue"), AutoSize = true, Location = new Point(0, 0) };
                 lvagents.Location = new Point(0, 30);
                 Controls.AddRange(new Control[] { note, lvagents });
                 lvagents.SelectedIndexChanged += (s, e) => _btnsControl(false, Agent != null, true);
@@ -110,7 +110,7 @@ namespace DorvoRix.Wizard.NewDataSet
                 base.ShowStep(parent);
                 if (lvagents.Items.Count > 0) { _btnsControl(false, Agent != null, true); return; }
                 AgentLoader.Load(wizard.DataAgent.P_id, out agents);
-                foreach (RX_agent agent in agents) lvagents.Items.Add(BradaFen.GetText(agent.P_name) ?? agent.P_name);
+                foreach (RX_agent agent in agents) lvagents.Items.Add(RSResource.GetText(agent.P_name) ?? agent.P_name);
             }
 
             public override UcNewDataSetStepBase NextStep
@@ -132,9 +132,9 @@ namespace DorvoRix.Wizard.NewDataSet
                 this.wizard = wizard;
                 Size = new Size(600, 360);
                 var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
-                flow.Controls.AddRange(new Control[] { new Label { Text = BradaFen.GetText("NametheDataSetandprovideoptionaldescription"), AutoSize = true },
-                    new Label { Text = BradaFen.GetText("Name"), AutoSize = true }, txname,
-                    new Label { Text = BradaFen.GetText("Description"), AutoSize = true }, txdescription });
+                flow.Controls.AddRange(new Control[] { new Label { Text = RSResource.GetText("NametheDataSetandprovideoptionaldescription"), AutoSize = true },
+                    new Label { Text = RSResource.GetText("Name"), AutoSize = true }, txname,
+                    new Label { Text = RSResource.GetText("Description"), AutoSize = true }, txdescription });
                 Controls.Add(flow);
                 txname.TextChanged += (s, e) => _btnsControl(true, DataSetName.Length > 0, true);
             }
@@ -190,7 +190,7 @@ namespace DorvoRix.Wizard.NewDataSet
             internal StepFileSystem(FmNewDataSet wizard, int agentType) : base(wizard, agentType)
             {
                 var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
-                flow.Controls.AddRange(new Control[] { tvfiles, new Label { Text = BradaFen.GetText("Include") ?? "Include", AutoSize = true }, txinclude });
+                flow.Controls.AddRange(new Control[] { tvfiles, new Label { Text = RSResource.GetText("Include") ?? "Include", AutoSize = true }, txinclude });
                 Controls.Add(flow);
                 tvfiles.BeforeExpand += (s, e) => Fill(e.Node.Nodes, (string)e.Node.Tag);
                 tvfiles.AfterCheck += (s, e) => _btnsControl(true, Checked(tvfiles.Nodes).Count > 0, true);
@@ -260,7 +260,7 @@ namespace DorvoRix.Wizard.NewDataSet
 
             internal StepSQLServer(FmNewDataSet wizard, int agentType) : base(wizard, agentType)
             {
-                var list = new Button { Text = BradaFen.GetText("SelectDatabase") ?? "Select Database", AutoSize = true };
+                var list = new Button { Text = RSResource.GetText("SelectDatabase") ?? "Select Database", AutoSize = true };
                 list.Click += (s, e) =>
                 {
                     lbdatabases.Items.Clear();
@@ -272,9 +272,9 @@ namespace DorvoRix.Wizard.NewDataSet
                 };
                 lbdatabases.ItemCheck += (s, e) => BeginInvoke(new MethodInvoker(() => _btnsControl(true, lbdatabases.CheckedItems.Count > 0, true)));
                 var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
-                flow.Controls.AddRange(new Control[] { new Label { Text = BradaFen.GetText(MySql ? "ProvideMySQLServersettingsandselectdatabaseforthisDataSet" : "ProvideSQLServersettingsandselectdatabaseforthisDataSet"), AutoSize = true },
-                    cbinstance, new Label { Text = BradaFen.GetText("Username"), AutoSize = true }, txuser,
-                    new Label { Text = BradaFen.GetText("Password"), AutoSize = true }, txpassword, list, lbdatabases });
+                flow.Controls.AddRange(new Control[] { new Label { Text = RSResource.GetText(MySql ? "ProvideMySQLServersettingsandselectdatabaseforthisDataSet" : "ProvideSQLServersettingsandselectdatabaseforthisDataSet"), AutoSize = true },
+                    cbinstance, new Label { Text = RSResource.GetText("Username"), AutoSize = true }, txuser,
+                    new Label { Text = RSResource.GetText("Password"), AutoSize = true }, txpassword, list, lbdatabases });
                 Controls.Add(flow);
                 var instances = new List<RX_dbcontent>();
                 if (!MySql) new Comm.RSDataAgent().getSQLInstance(wizard.DataAgent, new RX_dbcontent(), ref instances);
@@ -330,11 +330,11 @@ namespace DorvoRix.Wizard.NewDataSet
                 var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
                 if (RSC_agenttype.IsExchangeMailbox(agentType))
                 {
-                    var probe = new Button { Text = BradaFen.GetText("Browse"), AutoSize = true };
+                    var probe = new Button { Text = RSResource.GetText("Browse"), AutoSize = true };
                     probe.Click += (s, e) => { Probe(); _btnsControl(true, lbcomponents.CheckedItems.Count > 0, true); };
-                    flow.Controls.AddRange(new Control[] { new Label { Text = BradaFen.GetText("Exchange Server"), AutoSize = true }, txserver,
-                        new Label { Text = BradaFen.GetText("Username"), AutoSize = true }, txprofile,
-                        new Label { Text = BradaFen.GetText("Password"), AutoSize = true }, txpassword, probe });
+                    flow.Controls.AddRange(new Control[] { new Label { Text = RSResource.GetText("Exchange Server"), AutoSize = true }, txserver,
+                        new Label { Text = RSResource.GetText("Username"), AutoSize = true }, txprofile,
+                        new Label { Text = RSResource.GetText("Password"), AutoSize = true }, txpassword, probe });
                 }
                 flow.Controls.Add(lbcomponents);
                 Controls.Add(flow);

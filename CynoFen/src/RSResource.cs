@@ -8,9 +8,9 @@ using System.Resources;
 
 namespace CynoFen
 {
-    public class BradaFen
+    public class RSResource
     {
-        static BradaFen()
+        static RSResource()
         {
             culture = ConfigurationManager.AppSettings["culture"];
             if (string.IsNullOrEmpty(culture))
