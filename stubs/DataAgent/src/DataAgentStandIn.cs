@@ -1,4 +1,4 @@
-// Stand-in for the DraneVel data agent service, the backup engine that the console (002_DorvoRix) is the
+// Stand-in for the DraneVel data agent service, the backup engine that the console (DorvoRix) is the
 // front end of and that is not part of this repository. It listens on 127.0.0.1, speaks the console's
 // messages through RSWinConnection, and answers each from the state it keeps, which starts from a seed
 // file (XML): the data agent, its agents and agent types, datasets with their contents and local backups,

@@ -3,7 +3,7 @@ using BelriVan;
 namespace DorvoRix
 {
     /// <summary>
-    /// Values that a backup schedule and its task carry, valued as RSDataAgentConsoleMain.3.cs writes them.
+    /// Values that a backup schedule and its task carry, valued as RSDataAgentConsoleMain.BackupSchedule.cs writes them.
     /// </summary>
     public class RSSchedConstants
     {
