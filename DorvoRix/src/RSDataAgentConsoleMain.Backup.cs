@@ -504,7 +504,7 @@ namespace DorvoRix
 
         private void btsched_Click(object sender, EventArgs e)
         {
-            SchedueLocalBackup();
+            ScheduleLocalBackup();
         }
 
         int createSchedule(RX_sched sched, List<RX_sched_param> paramList, List<RX_sched_fsobject> fsobjectList)

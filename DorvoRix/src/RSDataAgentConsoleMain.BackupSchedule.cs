@@ -13,73 +13,72 @@ namespace DorvoRix
 {
 	public partial class RSDataAgentConsoleMain : Form
 	{
-		private void SchedueLocalBackup()
+		private void ScheduleLocalBackup()
 		{
-			string text = txdefaultlocal.Text;
-			string arg = txdefaultlocal.Text;
-			List<RX_property> list = new List<RX_property>();
-			RX_property rX_property = new RX_property();
-			rX_property.P_name = RX_base.FormatXml(RSC_dataagent_properties.localbackupfolder);
-			rX_property.P_value = RX_base.FormatXml(arg);
-			list.Add(rX_property);
-			_ = dataagent.P_id;
-			int num = string.IsNullOrEmpty(text) ? 0 : rsdataagent.updateDataAgentProperty(dataagent, list);
-			if (num != 0)
+			string destdirectory = txdefaultlocal.Text;
+			string localbackupfolder = txdefaultlocal.Text;
+			List<RX_property> lst_property = new List<RX_property>();
+			RX_property property = new RX_property();
+			property.P_name = RX_base.FormatXml(RSC_dataagent_properties.localbackupfolder);
+			property.P_value = RX_base.FormatXml(localbackupfolder);
+			lst_property.Add(property);
+			int ret = string.IsNullOrEmpty(destdirectory) ? (int)RSC_errorcode.success : rsdataagent.updateDataAgentProperty(dataagent, lst_property);
+			if (ret != (int)RSC_errorcode.success)
 			{
-				MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(num), RSResource.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
 			}
 			originallocalbackupfolder = txdefaultlocal.Text;
-			if (string.IsNullOrEmpty(text))
+			if (string.IsNullOrEmpty(destdirectory))
 			{
 				MessageBox.Show(RSResource.GetText("A folder must be selected to continue"), RSResource.GetText("Select Folder"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
-			List<RX_sched_param> list2 = new List<RX_sched_param>();
-			RX_sched_param rX_sched_param = new RX_sched_param();
-			rX_sched_param.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.localbackupfolder.ToString());
-			rX_sched_param.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString(2));
-			rX_sched_param.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), RX_base.FormatXml(text));
-			list2.Add(rX_sched_param);
-			RX_sched_param rX_sched_param2 = new RX_sched_param();
-			rX_sched_param2.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.localbackup.ToString());
-			rX_sched_param2.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString(1));
-			rX_sched_param2.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), "1");
-			list2.Add(rX_sched_param2);
-			int num2 = 0;
+			List<RX_sched_param> lst_sched_params = new List<RX_sched_param>();
+			RX_sched_param schedparam0 = new RX_sched_param();
+			schedparam0.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.localbackupfolder.ToString());
+			schedparam0.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString((int)RSSchedConstants.RSC_PARAM_TYPE.STRING_TYPE));
+			schedparam0.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), RX_base.FormatXml(destdirectory));
+			lst_sched_params.Add(schedparam0);
+			RX_sched_param schedparam1 = new RX_sched_param();
+			schedparam1.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.localbackup.ToString());
+			schedparam1.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString((int)RSSchedConstants.RSC_PARAM_TYPE.INT_TYPE));
+			schedparam1.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), "1");
+			lst_sched_params.Add(schedparam1);
+			int replica = 0;
 			
 			if (rdreplicate.Checked)
 			{
-				num2++;
+				replica += (int)RSSchedConstants.RSC_REPLICATYPE.RTT_NETWORKSHARE;
 				if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Amazon S3")))
 				{
 					List<RX_property> properties;
 					if (!rsdataagent.getAmazonS3Property(dataagent, out properties))
 					{
-						RSDataAgentAmazonS3 rSDataAgentAmazonS = new RSDataAgentAmazonS3();
-						rSDataAgentAmazonS.ShowDialog();
-						if (string.IsNullOrEmpty(rSDataAgentAmazonS.getAccessKey()) || string.IsNullOrEmpty(rSDataAgentAmazonS.getSecretKey()))
+						RSDataAgentAmazonS3 da_s3 = new RSDataAgentAmazonS3();
+						da_s3.ShowDialog();
+						if (string.IsNullOrEmpty(da_s3.getAccessKey()) || string.IsNullOrEmpty(da_s3.getSecretKey()))
 						{
 							MessageBox.Show(RSResource.GetText("amazon s3 keys are required"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
-						int num3 = rsdataagent.updateAmazonS3Property(dataagent, rSDataAgentAmazonS.getAccessKey(), rSDataAgentAmazonS.getSecretKey());
-						if (num3 != 0)
+						ret = rsdataagent.updateAmazonS3Property(dataagent, da_s3.getAccessKey(), da_s3.getSecretKey());
+						if (ret != (int)RSC_errorcode.success)
 						{
-							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(num3), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
 					}
-					RX_sched_param rX_sched_param3 = new RX_sched_param();
-					rX_sched_param3.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.cloudtype.ToString());
-					rX_sched_param3.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString(1));
-					rX_sched_param3.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString(1));
-					list2.Add(rX_sched_param3);
+					RX_sched_param schedparam_cloud = new RX_sched_param();
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.cloudtype.ToString());
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString((int)RSSchedConstants.RSC_PARAM_TYPE.INT_TYPE));
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString((int)RSC_BACKUPFILTERS.CLOUD_TYPE_AMAZON));
+					lst_sched_params.Add(schedparam_cloud);
 				}
 				else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Windows Azure Storage")))
 				{
-					List<RX_property> properties2;
-					if (!rsdataagent.getWindowsAzureProperty(dataagent, out properties2))
+					List<RX_property> properties;
+					if (!rsdataagent.getWindowsAzureProperty(dataagent, out properties))
 					{
 						DataAgentWindowsAzure dataAgentWindowsAzure = new DataAgentWindowsAzure();
 						dataAgentWindowsAzure.ShowDialog();
@@ -88,23 +87,23 @@ namespace DorvoRix
 							MessageBox.Show(RSResource.GetText("windowsazureaccountarerequired"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
-						int num4 = rsdataagent.updateWindowsAzureProperty(dataagent, dataAgentWindowsAzure.getProtocol(), dataAgentWindowsAzure.getAccountName(), dataAgentWindowsAzure.getAccountKey());
-						if (num4 != 0)
+						ret = rsdataagent.updateWindowsAzureProperty(dataagent, dataAgentWindowsAzure.getProtocol(), dataAgentWindowsAzure.getAccountName(), dataAgentWindowsAzure.getAccountKey());
+						if (ret != (int)RSC_errorcode.success)
 						{
-							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(num4), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
 					}
-					RX_sched_param rX_sched_param4 = new RX_sched_param();
-					rX_sched_param4.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.cloudtype.ToString());
-					rX_sched_param4.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString(1));
-					rX_sched_param4.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString(2));
-					list2.Add(rX_sched_param4);
+					RX_sched_param schedparam_cloud = new RX_sched_param();
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.cloudtype.ToString());
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString((int)RSSchedConstants.RSC_PARAM_TYPE.INT_TYPE));
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString((int)RSC_BACKUPFILTERS.CLOUD_TYPE_WINDOWSAZURE));
+					lst_sched_params.Add(schedparam_cloud);
 				}
 				else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("Ali Yun")))
 				{
-					List<RX_property> properties3;
-					if (!rsdataagent.getAliYunProperty(dataagent, out properties3))
+					List<RX_property> properties;
+					if (!rsdataagent.getAliYunProperty(dataagent, out properties))
 					{
 						DataAgentAliYun dataAgentAliYun = new DataAgentAliYun();
 						dataAgentAliYun.ShowDialog();
@@ -113,32 +112,32 @@ namespace DorvoRix
 							MessageBox.Show(RSResource.GetText("aliyun keys are required"), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
-						int num5 = rsdataagent.updateAliYunProperty(dataagent, dataAgentAliYun.getAccessID(), dataAgentAliYun.getAccessKey());
-						if (num5 != 0)
+						ret = rsdataagent.updateAliYunProperty(dataagent, dataAgentAliYun.getAccessID(), dataAgentAliYun.getAccessKey());
+						if (ret != (int)RSC_errorcode.success)
 						{
-							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(num5), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
 						}
 					}
-					RX_sched_param rX_sched_param5 = new RX_sched_param();
-					rX_sched_param5.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.cloudtype.ToString());
-					rX_sched_param5.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString(1));
-					rX_sched_param5.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString(4));
-					list2.Add(rX_sched_param5);
+					RX_sched_param schedparam_cloud = new RX_sched_param();
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.cloudtype.ToString());
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString((int)RSSchedConstants.RSC_PARAM_TYPE.INT_TYPE));
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString((int)RSC_BACKUPFILTERS.CLOUD_TYPE_ALIYUN));
+					lst_sched_params.Add(schedparam_cloud);
 				}
 				else if (cbcloud.SelectedItem.ToString().Equals(RSResource.GetText("FTP Server")))
 				{
-					List<RX_property> properties4;
-					if (!rsdataagent.getFTPServerProperty(dataagent, out properties4))
+					List<RX_property> properties;
+					if (!rsdataagent.getFTPServerProperty(dataagent, out properties))
 					{
 						DataAgentFTPServer dataAgentFTPServer = new DataAgentFTPServer();
 						dataAgentFTPServer.ShowDialog();
 						if (dataAgentFTPServer.getProperties() != null && dataAgentFTPServer.getProperties().Count > 0)
 						{
-							int num6 = rsdataagent.updateFTPServerProperty(dataagent, dataAgentFTPServer.getProperties());
-							if (num6 != 0)
+							ret = rsdataagent.updateFTPServerProperty(dataagent, dataAgentFTPServer.getProperties());
+							if (ret != (int)RSC_errorcode.success)
 							{
-								MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(num6), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+								MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 								return;
 							}
 						}
@@ -147,47 +146,47 @@ namespace DorvoRix
 							return;
 						}
 					}
-					RX_sched_param rX_sched_param6 = new RX_sched_param();
-					rX_sched_param6.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.cloudtype.ToString());
-					rX_sched_param6.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString(1));
-					rX_sched_param6.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString(8));
-					list2.Add(rX_sched_param6);
+					RX_sched_param schedparam_cloud = new RX_sched_param();
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.cloudtype.ToString());
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString((int)RSSchedConstants.RSC_PARAM_TYPE.INT_TYPE));
+					schedparam_cloud.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), Convert.ToString((int)RSC_BACKUPFILTERS.CLOUD_SERVER_FTP));
+					lst_sched_params.Add(schedparam_cloud);
 				}
 			}
 			if (cbdeletelocalbackup.Checked)
 			{
-				num2 += 2;
+				replica += (int)RSSchedConstants.RSC_REPLICATYPE.RTT_DELETE_ORIGINALDISK;
 			}
-			if (num2 > 0)
+			if (replica > 0)
 			{
-				RX_sched_param rX_sched_param7 = new RX_sched_param();
-				rX_sched_param7.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.postbackupaction.ToString());
-				rX_sched_param7.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString(1));
-				rX_sched_param7.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), num2.ToString());
-				list2.Add(rX_sched_param7);
+				RX_sched_param schedparam2 = new RX_sched_param();
+				schedparam2.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.postbackupaction.ToString());
+				schedparam2.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString((int)RSSchedConstants.RSC_PARAM_TYPE.INT_TYPE));
+				schedparam2.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), replica.ToString());
+				lst_sched_params.Add(schedparam2);
 			}
-			int num7 = 1;
+			int backup_type = (int)RSSchedConstants.RSC_TASK_BACKUP_FLAG.TASK_FLAG_FULL;
 			if (rbincrbackup.Checked)
 			{
-				num7 = 2;
+				backup_type = (int)RSSchedConstants.RSC_TASK_BACKUP_FLAG.TASK_FLAG_INCR;
 			}
 			if (rbdiffbackup.Checked)
 			{
-				num7 = 4;
+				backup_type = (int)RSSchedConstants.RSC_TASK_BACKUP_FLAG.TASK_FLAG_DIFF;
 			}
 			if (rbfilelevel.Checked)
 			{
-				num7 = 16;
+				backup_type = (int)RSSchedConstants.RSC_TASK_BACKUP_FLAG.TASK_FLAG_FILE_LEVEL;
 			}
-			RX_sched_param rX_sched_param8 = new RX_sched_param();
-			rX_sched_param8.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.backuptype.ToString());
-			rX_sched_param8.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString(1));
-			rX_sched_param8.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), num7.ToString());
-			list2.Add(rX_sched_param8);
+			RX_sched_param schedparam3 = new RX_sched_param();
+			schedparam3.SetAttribute(RX_sched_param.AttributeKey.name.ToString(), RX_sched_param.PARAM_NAME.backuptype.ToString());
+			schedparam3.SetAttribute(RX_sched_param.AttributeKey.type.ToString(), Convert.ToString((int)RSSchedConstants.RSC_PARAM_TYPE.INT_TYPE));
+			schedparam3.SetAttribute(RX_sched_param.AttributeKey.value.ToString(), backup_type.ToString());
+			lst_sched_params.Add(schedparam3);
 			SchedulePropertiesForm schedulePropertiesForm = new SchedulePropertiesForm();
 			schedulePropertiesForm.CloudHostname = dataagent_hostname;
 			schedulePropertiesForm.CloudPort = port;
-			schedulePropertiesForm.SchedParams = list2;
+			schedulePropertiesForm.SchedParams = lst_sched_params;
 			schedulePropertiesForm.DataAgent = dataagent;
 			schedulePropertiesForm.DataSet = lst_selected_datasets[cbDataSets.SelectedIndex - 1];
 			schedulePropertiesForm.Agent = lst_agents[cbAgents.SelectedIndex - 1];
@@ -203,9 +202,9 @@ namespace DorvoRix
 			label5.Text = RSResource.GetText("exfile1example");
 			if (cbAgentsRestore.SelectedIndex != 0)
 			{
-				RX_agent rX_agent = lst_agents[cbAgentsRestore.SelectedIndex - 1];
-				string p_id = rX_agent.P_id;
-				int p_agenttype_id = rX_agent.P_agenttype_id;
+				RX_agent agent = lst_agents[cbAgentsRestore.SelectedIndex - 1];
+				string agent_id = agent.P_id;
+				int agenttype_id = agent.P_agenttype_id;
 				if (lst_datasets != null)
 				{
 					lst_selected_datasets_restore.Clear();
@@ -213,7 +212,7 @@ namespace DorvoRix
 					cbDataSetsRestore.Items.Add(RSResource.GetText("Select a DataSet"));
 					for (int i = 0; i < lst_datasets.Count; i++)
 					{
-						if (lst_datasets[i].P_agent_id.Equals(p_id))
+						if (lst_datasets[i].P_agent_id.Equals(agent_id))
 						{
 							lst_selected_datasets_restore.Add(lst_datasets[i]);
 							cbDataSetsRestore.Items.Add(lst_datasets[i].P_name);
@@ -221,18 +220,18 @@ namespace DorvoRix
 					}
 					cbDataSetsRestore.SelectedIndex = 0;
 				}
-				if (BelriVan.RSC_agenttype.IsMSSQLBackup(p_agenttype_id) || BelriVan.RSC_agenttype.IsMYSQLBackup(p_agenttype_id))
+				if (BelriVan.RSC_agenttype.IsMSSQLBackup(agenttype_id) || BelriVan.RSC_agenttype.IsMYSQLBackup(agenttype_id))
 				{
 					rboriginal.Text = RSResource.GetText("Restore to original database");
 					rbfolder.Text = RSResource.GetText("Restore to new database");
 					button5.Visible = false;
 					label5.Text = RSResource.GetText("Note Select a database to restore");
 				}
-				if (BelriVan.RSC_agenttype.IsExchange(p_agenttype_id))
+				if (BelriVan.RSC_agenttype.IsExchange(agenttype_id))
 				{
 					label5.Text = RSResource.GetText("Note Select a component to restore");
 				}
-				if (BelriVan.RSC_agenttype.IsExchangeMailbox(p_agenttype_id))
+				if (BelriVan.RSC_agenttype.IsExchangeMailbox(agenttype_id))
 				{
 					MessageBox.Show(RSResource.GetText("Exchange Mailbox backup can only be installed online from cloud"), RSResource.GetText("Restore"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
