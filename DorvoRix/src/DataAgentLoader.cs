@@ -58,19 +58,19 @@ namespace DorvoRix
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(dataAgentList);
                 XPathNavigator docNav = doc.CreateNavigator();
-                XPathExpression dayPath =
+                XPathExpression dataAgentPath =
                             docNav.Compile("//" + RX_dataagent.NodeName);
-                dayPath.AddSort("@" + RX_dataagent.AttributeKey.dataagent_name.ToString(), XmlSortOrder.Ascending, XmlCaseOrder.None, "", XmlDataType.Text);
-                XPathNodeIterator dayIterator = docNav.Select(dayPath);
-                int dayCount = dayIterator.Count;
-                if (dayCount <= 0)
+                dataAgentPath.AddSort("@" + RX_dataagent.AttributeKey.dataagent_name.ToString(), XmlSortOrder.Ascending, XmlCaseOrder.None, "", XmlDataType.Text);
+                XPathNodeIterator dataAgentIterator = docNav.Select(dataAgentPath);
+                int dataAgentCount = dataAgentIterator.Count;
+                if (dataAgentCount <= 0)
                 {
                     RSLogger.WriteLog(LogSeverity.warn, "no dataagent is found");
                     return null;
                 }
-                if (dayIterator.MoveNext())
+                if (dataAgentIterator.MoveNext())
                 {
-                    return new RX_dataagent(dayIterator.Current.Clone());
+                    return new RX_dataagent(dataAgentIterator.Current.Clone());
                 }
             }
             catch { }
@@ -88,22 +88,22 @@ namespace DorvoRix
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(dataAgentList);
                 XPathNavigator docNav = doc.CreateNavigator();
-                XPathExpression dayPath =
+                XPathExpression dataAgentPath =
                             docNav.Compile("//" + RX_dataagent.NodeName);
-                dayPath.AddSort("@" + RX_dataagent.AttributeKey.dataagent_name.ToString(), XmlSortOrder.Ascending, XmlCaseOrder.None, "", XmlDataType.Text);
-                XPathNodeIterator dayIterator = docNav.Select(dayPath);
-                int dayCount = dayIterator.Count;
-                if (dayCount <= 0)
+                dataAgentPath.AddSort("@" + RX_dataagent.AttributeKey.dataagent_name.ToString(), XmlSortOrder.Ascending, XmlCaseOrder.None, "", XmlDataType.Text);
+                XPathNodeIterator dataAgentIterator = docNav.Select(dataAgentPath);
+                int dataAgentCount = dataAgentIterator.Count;
+                if (dataAgentCount <= 0)
                 {
                     RSLogger.WriteLog(LogSeverity.warn, "no dataagent is found");
                 }
-                dataagents = new RX_dataagent[dayCount];
-                agents = new RX_agent[dayCount][];
-                datasets = new RX_dataset[dayCount][][];
+                dataagents = new RX_dataagent[dataAgentCount];
+                agents = new RX_agent[dataAgentCount][];
+                datasets = new RX_dataset[dataAgentCount][][];
                 int j = 0;
-                while (dayIterator.MoveNext())
+                while (dataAgentIterator.MoveNext())
                 {
-                    dataagents[j++] = new RX_dataagent(dayIterator.Current.Clone());
+                    dataagents[j++] = new RX_dataagent(dataAgentIterator.Current.Clone());
                 }
 
                 XPathExpression agPath =
@@ -129,15 +129,15 @@ namespace DorvoRix
                 for (j = 0; j < dataagents.Length; j++)
                 {
                     string dataagentID = dataagents[j].GetAttribute(RX_dataagent.AttributeKey.dataagent_id.ToString());
-                    List<RX_agent> dayAgents = new List<RX_agent>();
+                    List<RX_agent> agentsOfDataAgent = new List<RX_agent>();
                     for (int k = 0; k < allAgents.Count; k++)
                     {
                         if (dataagentID.Equals(allAgents[k].GetAttribute(RX_agent.AttributeKey.dataagent_id.ToString())))
                         {
-                            dayAgents.Add(allAgents[k]);
+                            agentsOfDataAgent.Add(allAgents[k]);
                         }
                     }
-                    agents[j] = dayAgents.ToArray();
+                    agents[j] = agentsOfDataAgent.ToArray();
                     datasets[j] = new RX_dataset[agents[j].Length][];
                     for (int k = 0; k < agents[j].Length; k++)
                     {
@@ -169,21 +169,21 @@ namespace DorvoRix
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(dataAgentList);
                 XPathNavigator docNav = doc.CreateNavigator();
-                XPathExpression dayPath =
+                XPathExpression dataAgentPath =
                             docNav.Compile("//" + RX_dataagent.NodeName);
-                dayPath.AddSort("@" + RX_dataagent.AttributeKey.dataagent_name.ToString(), XmlSortOrder.Ascending, XmlCaseOrder.None, "", XmlDataType.Text);
-                XPathNodeIterator dayIterator = docNav.Select(dayPath);
-                int dayCount = dayIterator.Count;
-                if (dayCount <= 0)
+                dataAgentPath.AddSort("@" + RX_dataagent.AttributeKey.dataagent_name.ToString(), XmlSortOrder.Ascending, XmlCaseOrder.None, "", XmlDataType.Text);
+                XPathNodeIterator dataAgentIterator = docNav.Select(dataAgentPath);
+                int dataAgentCount = dataAgentIterator.Count;
+                if (dataAgentCount <= 0)
                 {
                     RSLogger.WriteLog(LogSeverity.warn, "no dataagent is found");
                 }
-                dataagents = new RX_dataagent[dayCount];
-                agents = new RX_agent[dayCount][];
+                dataagents = new RX_dataagent[dataAgentCount];
+                agents = new RX_agent[dataAgentCount][];
                 int j = 0;
-                while (dayIterator.MoveNext())
+                while (dataAgentIterator.MoveNext())
                 {
-                    dataagents[j++] = new RX_dataagent(dayIterator.Current.Clone());
+                    dataagents[j++] = new RX_dataagent(dataAgentIterator.Current.Clone());
                 }
 
                 XPathExpression agPath =
@@ -198,15 +198,15 @@ namespace DorvoRix
                 for (j = 0; j < dataagents.Length; j++)
                 {
                     string dataagentID = dataagents[j].GetAttribute(RX_dataagent.AttributeKey.dataagent_id.ToString());
-                    List<RX_agent> dayAgents = new List<RX_agent>();
+                    List<RX_agent> agentsOfDataAgent = new List<RX_agent>();
                     for (int k = 0; k < allAgents.Count; k++)
                     {
                         if (dataagentID.Equals(allAgents[k].GetAttribute(RX_agent.AttributeKey.dataagent_id.ToString())))
                         {
-                            dayAgents.Add(allAgents[k]);
+                            agentsOfDataAgent.Add(allAgents[k]);
                         }                       
                     }
-                    agents[j] = dayAgents.ToArray();
+                    agents[j] = agentsOfDataAgent.ToArray();
                 }
             }
             catch { }
@@ -223,20 +223,20 @@ namespace DorvoRix
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(dataAgentList);
                 XPathNavigator docNav = doc.CreateNavigator();
-                XPathExpression dayPath =
+                XPathExpression dataAgentPath =
                             docNav.Compile("//" + RX_dataagent.NodeName);
-                dayPath.AddSort("@" + RX_dataagent.AttributeKey.dataagent_name.ToString(), XmlSortOrder.Ascending, XmlCaseOrder.None, "", XmlDataType.Text);
-                XPathNodeIterator dayIterator = docNav.Select(dayPath);
-                int dayCount = dayIterator.Count;
-                if (dayCount <= 0)
+                dataAgentPath.AddSort("@" + RX_dataagent.AttributeKey.dataagent_name.ToString(), XmlSortOrder.Ascending, XmlCaseOrder.None, "", XmlDataType.Text);
+                XPathNodeIterator dataAgentIterator = docNav.Select(dataAgentPath);
+                int dataAgentCount = dataAgentIterator.Count;
+                if (dataAgentCount <= 0)
                 {
                     RSLogger.WriteLog(LogSeverity.warn, "no dataagent is found");
                 }
-                dataagents = new RX_dataagent[dayCount];
+                dataagents = new RX_dataagent[dataAgentCount];
                 int j = 0;
-                while (dayIterator.MoveNext())
+                while (dataAgentIterator.MoveNext())
                 {
-                    dataagents[j] = new RX_dataagent(dayIterator.Current.Clone());
+                    dataagents[j] = new RX_dataagent(dataAgentIterator.Current.Clone());
                     j++;
                 }
             }

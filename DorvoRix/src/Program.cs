@@ -114,7 +114,7 @@ namespace DorvoRix
 			}
 			catch(Exception)
 			{
-				MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(3055),
+				MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(BelriVan.RSC_errorcode.dataagent_fail_to_load_client_config),
 					RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
@@ -150,15 +150,15 @@ namespace DorvoRix
 			Application.SetCompatibleTextRenderingDefault(false);
 			LoadDataAgentProperty();
 			Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
-			RSDataAgentConsoleMain _RX_consoleform = new RSDataAgentConsoleMain();
+			RSDataAgentConsoleMain consoleform = new RSDataAgentConsoleMain();
 			try
 			{
-				_RX_consoleform.LoadDataAgentConfig();
-				Application.Run(_RX_consoleform);
+				consoleform.LoadDataAgentConfig();
+				Application.Run(consoleform);
 			}
 			catch(Exception)
 			{
-				MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(3055),
+				MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(BelriVan.RSC_errorcode.dataagent_fail_to_load_client_config),
 					RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}

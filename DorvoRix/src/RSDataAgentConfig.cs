@@ -116,7 +116,7 @@ namespace DorvoRix
             }
             catch (Exception ex)
             {              
-                code = 301;
+                code = RSC_errorcode.con_fail_send_msg;
             }
             finally
             {
@@ -231,7 +231,7 @@ namespace DorvoRix
             }
             catch (Exception ex)
             {              
-                code = 301;
+                code = RSC_errorcode.con_fail_send_msg;
             }
             finally
             {
@@ -345,7 +345,7 @@ namespace DorvoRix
             }
             catch (Exception ex)
             {              
-                code = 301;
+                code = RSC_errorcode.con_fail_send_msg;
             }
             finally
             {
@@ -456,7 +456,7 @@ namespace DorvoRix
             }
             catch (Exception ex)
             {
-                code = 301;
+                code = RSC_errorcode.con_fail_send_msg;
             }
             finally
             {
@@ -622,7 +622,7 @@ namespace DorvoRix
 
             catch (Exception ex)
             {
-                code = 301;
+                code = RSC_errorcode.con_fail_send_msg;
             }
 
             finally
@@ -665,7 +665,7 @@ namespace DorvoRix
 
             catch (Exception ex)
             {
-                code = 301;
+                code = RSC_errorcode.con_fail_send_msg;
             }
 
             finally
@@ -708,7 +708,7 @@ namespace DorvoRix
 
             catch (Exception ex)
             {
-                code = 301;
+                code = RSC_errorcode.con_fail_send_msg;
             }
 
             finally
@@ -751,7 +751,7 @@ namespace DorvoRix
 
             catch (Exception ex)
             {
-                code = 301;
+                code = RSC_errorcode.con_fail_send_msg;
             }
 
             finally
@@ -1282,7 +1282,7 @@ namespace DorvoRix
             }
             catch (Exception ex)
             {
-                code = 301;
+                code = RSC_errorcode.con_fail_send_msg;
             }
             finally
             {

@@ -276,7 +276,7 @@ namespace DorvoRix
             catch (Exception ex)
             {
                 string s = ex.Message;
-                ret = 2189; // Cannot connect to the local dataagent
+                ret = RSC_errorcode.console_fail_to_connect_to_dataagent;
             }
             finally
             {
@@ -406,7 +406,7 @@ namespace DorvoRix
             catch (Exception ex)
             {
                 string s = ex.Message;
-                ret = 2189; // Cannot connect to the local dataagent
+                ret = RSC_errorcode.console_fail_to_connect_to_dataagent;
             }
             finally
             {

@@ -502,7 +502,7 @@ namespace DorvoRix
                     cbAgentsRestore.SelectedIndex = 0;
                 }
                 else
-                    throw new Exception(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(3055));
+                    throw new Exception(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(BelriVan.RSC_errorcode.dataagent_fail_to_load_client_config));
 
                 lst_datasets = RX_dataset.fromXml2List(strXml);
 
@@ -519,7 +519,7 @@ namespace DorvoRix
                 }
                 else
                 {
-                    iReturnValue = 2035;
+                    iReturnValue = BelriVan.RSC_errorcode.console_no_dataset_found;
                 }
 
 
