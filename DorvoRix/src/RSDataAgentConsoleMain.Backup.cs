@@ -268,7 +268,7 @@ namespace DorvoRix
 
         private void button1_Click_1(object sender, EventArgs e)
         {
-            int ret = (int)BelriVan.RSC_errorcode.success;
+            int ret = BelriVan.RSC_errorcode.success;
 
             string destdirectory = txdefaultlocal.Text;
             String localbackupfolder = txdefaultlocal.Text;
@@ -281,7 +281,7 @@ namespace DorvoRix
 
             String dataagentid = dataagent.P_id;
             ret = string.IsNullOrEmpty(destdirectory) ? ret : rsdataagent.updateDataAgentProperty(dataagent, lst_property);
-            if (ret != (int)RSC_errorcode.success)
+            if (ret != RSC_errorcode.success)
             {
                 MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -335,7 +335,7 @@ namespace DorvoRix
 
                             ret = rsdataagent.updateAmazonS3Property(dataagent, da_s3.getAccessKey(), da_s3.getSecretKey());
 
-                            if (ret != (int)RSC_errorcode.success)
+                            if (ret != RSC_errorcode.success)
                             {
                                 MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret),
                                      RSResource.GetText("zenvoRa Backup"),
@@ -371,7 +371,7 @@ namespace DorvoRix
                                 da_windowsazure.getAccountName(),
                                 da_windowsazure.getAccountKey());
 
-                            if (ret != (int)RSC_errorcode.success)
+                            if (ret != RSC_errorcode.success)
                             {
                                 MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret),
                                      RSResource.GetText("zenvoRa Backup"),
@@ -404,7 +404,7 @@ namespace DorvoRix
 
                             ret = rsdataagent.updateAliYunProperty(dataagent, da_aliyun.getAccessID(), da_aliyun.getAccessKey());
 
-                            if (ret != (int)RSC_errorcode.success)
+                            if (ret != RSC_errorcode.success)
                             {
                                 MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret),
                                      RSResource.GetText("zenvoRa Backup"),
@@ -432,7 +432,7 @@ namespace DorvoRix
                             }
                             ret = rsdataagent.updateFTPServerProperty(dataagent, da_ftpserver.getProperties());
 
-                            if (ret != (int)RSC_errorcode.success)
+                            if (ret != RSC_errorcode.success)
                             {
                                 MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret),
                                      RSResource.GetText("zenvoRa Backup"),
@@ -487,7 +487,7 @@ namespace DorvoRix
 
                 RX_dataset dataset = lst_selected_datasets[cbDataSets.SelectedIndex - 1];
                 ret = BackupDataSets(true, lst_agents[cbAgents.SelectedIndex - 1], dataset, lst_sched_params);
-                if (ret != (int)RSC_errorcode.success)
+                if (ret != RSC_errorcode.success)
                 {
                     MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret),
                          RSResource.GetText("zenvoRa Backup"),
@@ -541,7 +541,7 @@ namespace DorvoRix
                 console.SetAttribute(RX_console.AttributeKey.user_id.ToString(), dataagent.P_user_id);
 
                 RSCommandMessage commandMsg = new RSCommandMessage(
-                    (ushort)RSMessageID.cmd_systray_dataset_sched_create,
+                    RSMessageID.cmd_systray_dataset_sched_create,
                     console.WriteStartElement() + msg + console.WriteEndElement());
 
                 if (!connection.sendMessage(commandMsg))
@@ -556,7 +556,7 @@ namespace DorvoRix
             }
             catch (Exception)
             {
-                ret = (int)RSC_errorcode.console_fail_to_connect_to_dataagent;
+                ret = RSC_errorcode.console_fail_to_connect_to_dataagent;
             }
             finally
             {

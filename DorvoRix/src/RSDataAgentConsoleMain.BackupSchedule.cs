@@ -22,8 +22,8 @@ namespace DorvoRix
 			property.P_name = RX_base.FormatXml(RSC_dataagent_properties.localbackupfolder);
 			property.P_value = RX_base.FormatXml(localbackupfolder);
 			lst_property.Add(property);
-			int ret = string.IsNullOrEmpty(destdirectory) ? (int)RSC_errorcode.success : rsdataagent.updateDataAgentProperty(dataagent, lst_property);
-			if (ret != (int)RSC_errorcode.success)
+			int ret = string.IsNullOrEmpty(destdirectory) ? RSC_errorcode.success : rsdataagent.updateDataAgentProperty(dataagent, lst_property);
+			if (ret != RSC_errorcode.success)
 			{
 				MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("Runtime Settings"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
@@ -63,7 +63,7 @@ namespace DorvoRix
 							return;
 						}
 						ret = rsdataagent.updateAmazonS3Property(dataagent, da_s3.getAccessKey(), da_s3.getSecretKey());
-						if (ret != (int)RSC_errorcode.success)
+						if (ret != RSC_errorcode.success)
 						{
 							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
@@ -88,7 +88,7 @@ namespace DorvoRix
 							return;
 						}
 						ret = rsdataagent.updateWindowsAzureProperty(dataagent, dataAgentWindowsAzure.getProtocol(), dataAgentWindowsAzure.getAccountName(), dataAgentWindowsAzure.getAccountKey());
-						if (ret != (int)RSC_errorcode.success)
+						if (ret != RSC_errorcode.success)
 						{
 							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
@@ -113,7 +113,7 @@ namespace DorvoRix
 							return;
 						}
 						ret = rsdataagent.updateAliYunProperty(dataagent, dataAgentAliYun.getAccessID(), dataAgentAliYun.getAccessKey());
-						if (ret != (int)RSC_errorcode.success)
+						if (ret != RSC_errorcode.success)
 						{
 							MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							return;
@@ -135,7 +135,7 @@ namespace DorvoRix
 						if (dataAgentFTPServer.getProperties() != null && dataAgentFTPServer.getProperties().Count > 0)
 						{
 							ret = rsdataagent.updateFTPServerProperty(dataagent, dataAgentFTPServer.getProperties());
-							if (ret != (int)RSC_errorcode.success)
+							if (ret != RSC_errorcode.success)
 							{
 								MessageBox.Show(RSResource.GetErrorText() + ": " + RSResource.GetErrorMessage(ret), RSResource.GetText("iDataStreams Backup"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 								return;

@@ -111,7 +111,7 @@ namespace DorvoRix {
                 connection = conn.connect(dataagent_hostname, port);
 
                 RSCommandMessage cmdMsg = null;
-                cmdMsg = new RSCommandMessage((ushort)RSMessageID.cmd_systray_dataset_restore_from_windowsazure, xml);
+                cmdMsg = new RSCommandMessage(RSMessageID.cmd_systray_dataset_restore_from_windowsazure, xml);
                 connection.sendMessage(cmdMsg);
                 RSCommandMessage response = connection.readCommandMessage();
                 RX_ack ack = new RX_ack(response.getMessage());
@@ -119,7 +119,7 @@ namespace DorvoRix {
 
             } catch (Exception e) {
                 string s = e.Message;
-                ret = (int)RSC_errorcode.console_fail_to_connect_to_dataagent;
+                ret = RSC_errorcode.console_fail_to_connect_to_dataagent;
             } finally {
                 if (connection != null)
                     connection.close();
@@ -222,7 +222,7 @@ namespace DorvoRix {
                 connection = conn.connect(dataagent_hostname, port);
 
                 RSCommandMessage cmdMsg = null;
-                cmdMsg = new RSCommandMessage((ushort)RSMessageID.cmd_systray_dataset_restore_from_aliyun, xml);
+                cmdMsg = new RSCommandMessage(RSMessageID.cmd_systray_dataset_restore_from_aliyun, xml);
                 connection.sendMessage(cmdMsg);
                 RSCommandMessage response = connection.readCommandMessage();
                 RX_ack ack = new RX_ack(response.getMessage());
@@ -230,7 +230,7 @@ namespace DorvoRix {
 
             } catch (Exception e) {
                 string s = e.Message;
-                ret = (int)RSC_errorcode.dataagent_fail_to_connect_aliyun;
+                ret = RSC_errorcode.dataagent_fail_to_connect_aliyun;
             } finally {
                 if (connection != null)
                     connection.close();
@@ -334,7 +334,7 @@ namespace DorvoRix {
                 connection = conn.connect(dataagent_hostname, port);
 
                 RSCommandMessage cmdMsg = null;
-                cmdMsg = new RSCommandMessage((ushort)RSMessageID.cmd_systray_dataset_restore_from_ftpserver, xml);
+                cmdMsg = new RSCommandMessage(RSMessageID.cmd_systray_dataset_restore_from_ftpserver, xml);
                 connection.sendMessage(cmdMsg);
                 RSCommandMessage response = connection.readCommandMessage();
                 RX_ack ack = new RX_ack(response.getMessage());
@@ -342,7 +342,7 @@ namespace DorvoRix {
 
             } catch (Exception e) {
                 string s = e.Message;
-                ret = (int)RSC_errorcode.console_fail_to_connect_to_dataagent;
+                ret = RSC_errorcode.console_fail_to_connect_to_dataagent;
             } finally {
                 if (connection != null)
                     connection.close();

@@ -36,7 +36,7 @@ namespace DorvoRix.Comm
             }
             xmlRequest += dataset.WriteEndElement();
 
-            return this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_dataset_bmr_create, xmlRequest);
+            return this.sendAndReceiveAck(RSMessageID.cmd_console_dataset_bmr_create, xmlRequest);
 
         }
 
@@ -54,7 +54,7 @@ namespace DorvoRix.Comm
             }
             xmlRequest += dataset.WriteEndElement();
 
-            int rev = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_dataset_bmr_update, xmlRequest);
+            int rev = this.sendAndReceiveAck(RSMessageID.cmd_console_dataset_bmr_update, xmlRequest);
             if (rev == 0)
             {
                 String cachekey = RX_dataset.NodeName + ";dt=" + dataset.GetAttribute(RX_dataset.AttributeKey.DatasetId.ToString());

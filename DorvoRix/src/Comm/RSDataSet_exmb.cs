@@ -41,7 +41,7 @@ namespace DorvoRix.Comm
             if (includeall)
                 req.SetAttribute(RX_console_dataset_exmbfolder_get.AttributeKey.IncludeAll.ToString(), "1");
 
-            lastEventCode = sendRequest((UInt16)RSMessageID.cmd_console_dataset_exmbfolder_get, req.ToXml());
+            lastEventCode = sendRequest(RSMessageID.cmd_console_dataset_exmbfolder_get, req.ToXml());
             string resp = receiveResponse();
 
             RX_ack ack = new RX_ack(resp);
@@ -60,7 +60,7 @@ namespace DorvoRix.Comm
         internal string getDataSetExmbMailBoxes(RX_exmbcontent exmbcontent)
         {
             
-            lastEventCode = sendRequest((UInt16)RSMessageID.cmd_console_dataset_exmbmailbox_get, exmbcontent.ToXml());
+            lastEventCode = sendRequest(RSMessageID.cmd_console_dataset_exmbmailbox_get, exmbcontent.ToXml());
             string resp = receiveResponse();
 
             RX_ack ack = new RX_ack(resp);
@@ -90,7 +90,7 @@ namespace DorvoRix.Comm
             if (includeall)
                 req.SetAttribute(RX_console_dataset_exmbitem_browse.AttributeKey.IncludeAll.ToString(), "1");
 
-            lastEventCode = sendRequest((UInt16)RSMessageID.cmd_console_dataset_exmbitem_browse, req.ToXml());
+            lastEventCode = sendRequest(RSMessageID.cmd_console_dataset_exmbitem_browse, req.ToXml());
             string resp = receiveResponse();
 
             RX_ack ack = new RX_ack(resp);
@@ -133,7 +133,7 @@ namespace DorvoRix.Comm
             sb.Append(dataset.WriteEndElement());
 
 
-            return sendAndReceiveAck((UInt16)RSMessageID.cmd_console_dataset_exmb_create, sb.ToString());
+            return sendAndReceiveAck(RSMessageID.cmd_console_dataset_exmb_create, sb.ToString());
         }
 
         /// <summary>
@@ -167,9 +167,9 @@ namespace DorvoRix.Comm
 
             sb.Append(dataset.WriteEndElement());
 
-            int eventCode = sendAndReceiveAck((UInt16)RSMessageID.cmd_console_dataset_exmb_update, sb.ToString());
+            int eventCode = sendAndReceiveAck(RSMessageID.cmd_console_dataset_exmb_update, sb.ToString());
 
-            if (eventCode == (int)BelriVan.RSC_errorcode.success)
+            if (eventCode == BelriVan.RSC_errorcode.success)
             {
                 string key = RX_dataset.NodeName + ";dt=" + dataset.GetAttribute(RX_dataset.AttributeKey.dataset_id.ToString());
                 RSCaching.remove(RSCaching.CacheKey_Header_DataSet, key);

@@ -39,7 +39,7 @@ namespace DorvoRix.Comm
             request.SetAttribute(RX_console_schedule_list_get.AttributeKey.runinnextsec.ToString(), runinnextsec.ToString());
 
             // 2. send the request to back-end 
-            this.lastEventCode = this.sendRequest((UInt16)RSMessageID.cmd_console_schedule_list_get, request.ToXml());
+            this.lastEventCode = this.sendRequest(RSMessageID.cmd_console_schedule_list_get, request.ToXml());
 
             if (this.lastEventCode != 0)
             {
@@ -88,7 +88,7 @@ namespace DorvoRix.Comm
        
             request.SetAttribute(RX_console_schedule_get.AttributeKey.SchedID.ToString(), sched_id);
             // 2. send the request to back-end 
-            this.lastEventCode = this.sendRequest((UInt16)RSMessageID.cmd_console_schedule_get, request.ToXml());
+            this.lastEventCode = this.sendRequest(RSMessageID.cmd_console_schedule_get, request.ToXml());
 
             if (this.lastEventCode != 0)
             {
@@ -142,7 +142,7 @@ namespace DorvoRix.Comm
 
             request.SetAttribute(RX_console_schedule_get.AttributeKey.SchedID.ToString(), sched_id);
             // 2. send the request to back-end 
-            this.lastEventCode = this.sendRequest((UInt16)RSMessageID.cmd_console_schedule_get, request.ToXml());
+            this.lastEventCode = this.sendRequest(RSMessageID.cmd_console_schedule_get, request.ToXml());
 
             if (this.lastEventCode != 0)
             {
@@ -185,7 +185,7 @@ namespace DorvoRix.Comm
         internal int deleteSchedule(RX_sched sched)
         {
 
-            this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_schedule_delete, sched.ToXml());
+            this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_schedule_delete, sched.ToXml());
             if (this.lastEventCode == 0)
             {
                 RSCaching.remove(RSCaching.CacheKey_Header_Schedule);
@@ -224,12 +224,12 @@ namespace DorvoRix.Comm
             int recordTypeAttr = System.Int32.Parse(sched.GetAttribute(RX_sched.AttributeKey.Recordtype.ToString()));
 
 
-            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_replicate_schedule_create, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_COOKIEDEFERMENT) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
+            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_replicate_schedule_create, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_COOKIEDEFERMENT) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_create, xmlRequest); }
             else { this.lastEventCode = RSC_errorcode.message_not_supported; }
 
             if (this.lastEventCode == 0)
@@ -245,11 +245,11 @@ namespace DorvoRix.Comm
             int recordTypeAttr = System.Int32.Parse(sched.GetAttribute(RX_sched.AttributeKey.Recordtype.ToString()));
 
 
-            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
+            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_update, sched.ToXml()); }
             else { this.lastEventCode = RSC_errorcode.message_not_supported; }
 
             if (this.lastEventCode == 0)
@@ -294,11 +294,11 @@ namespace DorvoRix.Comm
             int recordTypeAttr = System.Int32.Parse(sched.GetAttribute(RX_sched.AttributeKey.Recordtype.ToString()));
 
 
-            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
-            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
+            if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_PREVIEW) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SCHEDULE) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_MIRROR) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_ENQUEUE) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
+            else if (recordTypeAttr == (int)RX_sched.recordTypeValue.SCHEDULE_RECORD_SMARTRUN) { this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_backup_schedule_update, xmlRequest); }
             else { this.lastEventCode = RSC_errorcode.message_not_supported; }
 
             if (this.lastEventCode == 0)
@@ -316,7 +316,7 @@ namespace DorvoRix.Comm
             xmlRequest += sched.WriteEndElement();
 
 
-            this.lastEventCode = this.sendAndReceiveAck((UInt16)RSMessageID.cmd_console_schedule_start, xmlRequest);
+            this.lastEventCode = this.sendAndReceiveAck(RSMessageID.cmd_console_schedule_start, xmlRequest);
 
             return this.lastEventCode;
 
