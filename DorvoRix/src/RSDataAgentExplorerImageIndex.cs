@@ -10,7 +10,7 @@ namespace DorvoRix
     /// <summary>
     /// 数据代理图标索引类
     /// </summary>
-    class DorvoRixImageIndex
+    class RSDataAgentExplorerImageIndex
     {
         // 顺序不可更换
 
