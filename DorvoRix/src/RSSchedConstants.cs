@@ -1,4 +1,5 @@
 using BelriVan;
+using RSWinXml;
 
 namespace DorvoRix
 {
@@ -12,7 +13,7 @@ namespace DorvoRix
         public enum RSC_RETENTIONTYPE { RTT_COUNT = 1 }
         public enum RSC_YESNO { NO = 0, YES = 1 }
         public enum RSC_BACKUPTYPE { LOCAL_BACKUP = 1 }
-        public enum RSC_PARAM_TYPE { INT_TYPE = 1, STRING_TYPE = 2 }
+        public enum RSC_PARAM_TYPE { INT_TYPE = RX_sched_param.PARAM_TYPE.INT, STRING_TYPE = RX_sched_param.PARAM_TYPE.STRING }
         public enum RSC_REPLICATYPE { RTT_NETWORKSHARE = 1, RTT_DELETE_ORIGINALDISK = 2 }
 
         public enum RSC_TASK_BACKUP_FLAG
